@@ -1,0 +1,49 @@
+using System.Collections;
+using UnityEngine;
+
+public class LobbyEntry : LogicalFlowAction
+{
+    public bool uninstall;
+
+    public LobbyEntry()
+    {
+    }
+
+    public override void OnEnter()
+    {
+        base.OnEnter();
+        this.clearPlayerPrefs();
+        // -1 keeps the screen from dimming or sleeping while the game runs.
+        Screen.sleepTimeout = -1;
+        NWWW.Init();
+        GameManager.Init();
+        ResultCommiter.instance.BeginCommit();
+        ConfigDialog.instance.Init();
+        ADmoviectrl.instance.init();
+        base.StartCoroutine(this.GoLobby());
+    }
+
+    private IEnumerator GoLobby()
+    {
+        // The half-second wait lets the services started above settle before the flow advances.
+        yield return new WaitForSeconds(0.5f);
+        GoNext();
+    }
+
+    private void GoNextPhase()
+    {
+        StartCoroutine(this.GoLobby());
+    }
+
+    private void clearPlayerPrefs()
+    {
+        int num = PlayerPrefs.GetInt("needclear", 1);
+        if (num == 1)
+        {
+            // DeleteAll also erases the "needclear" flag, so it must be rewritten afterwards;
+            // otherwise the default of 1 would clear settings again on every launch.
+            PlayerPrefs.DeleteAll();
+            PlayerPrefs.SetInt("needclear", 0);
+        }
+    }
+}

@@ -1,0 +1,54 @@
+using UnityEngine;
+
+public class TestAR : MonoBehaviour
+{
+
+    NativeCamera.Size cameraSize;
+    int cameraIndex = 0;
+    WebCamTexture webcam;
+    GameObject cube;
+
+    // Use this for initialization
+    void Start()
+    {
+        webcam = new WebCamTexture(WebCamTexture.devices[cameraIndex].name, 640, 480);
+        webcam.Play();
+
+        // Read right after Play, so it holds whatever size the WebCamTexture reports then, not
+        // necessarily the requested 640x480.
+        cameraSize = new NativeCamera.Size(webcam.width, webcam.height);
+        Debug.Log(string.Format("Camera Size = {0} x {1}", cameraSize.w, cameraSize.h));
+
+        NativeCamera.Camera.openWebcamTexture(webcam, cameraSize);
+        GetComponent<GUITexture>().texture = webcam;
+
+        cube = GameObject.Find("cube");
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        // Pass data to the plugin only on frames where the webcam delivered a new image.
+        if (webcam.didUpdateThisFrame)
+        {
+            NativeCamera.Camera.updateWebcamTexture();
+        }
+    }
+
+    void OnApplicationPause(bool pause)
+    {
+        if (pause)
+        {
+            NativeCamera.Camera.closeWebcamTexture();
+        }
+        else
+        {
+            NativeCamera.Camera.openWebcamTexture(webcam, cameraSize);
+        }
+    }
+
+    void OnApplicationQuit()
+    {
+        NativeCamera.Camera.closeWebcamTexture();
+    }
+}

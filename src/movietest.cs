@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no behaviour.
+/// </summary>
+public class movietest : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+	}
+}
