@@ -36,7 +36,7 @@ public class AutoAdjustCameraAspect : MonoBehaviour
         screenWidth = Screen.width;
         screenHeight = Screen.height;
 
-        var rect = new Rect();
+        var rect = new Rect(0, 0, 1, 1);
 
         // A screen narrower than the target gets bars top and bottom. With a 16:9 target on a 4:3
         // screen, height = 9/16 * 4/3 = 0.75 and y = 0.125.
