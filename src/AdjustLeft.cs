@@ -1,8 +1,6 @@
 using CYVATO;
 using UnityEngine;
 using UnityEngine.UI;
-using Tether.Modules;
-using Tether.Models;
 
 /// <summary>
 /// Calibration state for the left arm: waving inside leftShakeArea fills a circle over fillTime

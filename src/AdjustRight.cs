@@ -1,8 +1,6 @@
 using CYVATO;
 using UnityEngine;
 using UnityEngine.UI;
-using Tether.Modules;
-using Tether.Models;
 
 /// <summary>
 /// Calibration state for the right arm. It reuses shake area 0 at the mirrored x position and fills

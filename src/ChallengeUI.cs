@@ -51,12 +51,12 @@ public class ChallengeUI : MonoBehaviour {
 
     public void SetVipData(string desc)
     {
-        UserName.text = TachiSetting.currUser.data.nickname;
+        UserName.text = BrarezaSetting.currUser.data.nickname;
         // The avatar is only replaced once the head image is downloaded. Otherwise the previous
         // texture stays.
-        if(TachiSetting.currUser.data.headImage)
+        if(BrarezaSetting.currUser.data.headImage)
         {
-            Profile.texture = TachiSetting.currUser.data.headImage;
+            Profile.texture = BrarezaSetting.currUser.data.headImage;
         }
         ChallengeInfo.text = desc;
     }

@@ -1,5 +1,4 @@
 using UnityEngine;
-using ActiveDialog;
 
 /// <summary>
 /// Coin prop that plays a named clip a given number of times and tells PropControl once the clip

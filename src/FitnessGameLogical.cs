@@ -5,8 +5,6 @@ using System.Linq;
 
 using UnityEngine;
 using CYVATO;
-using Tether.Modules;
-using Tether.Models;
 using UnityEngine.UI;
 
 /// <summary>
@@ -23,11 +21,11 @@ public class FitnessGameLogical : MonoBehaviour
     public static FitnessGameLogical instance;
     public UISprite[] points;
 
-    public CYVATO.uiControl.ScoreType scoreType;
-    public CYVATO.uiControl.LevelType levelType;
-    public CYVATO.uiControl.LevelMode levelMode;
-    public CYVATO.uiControl.TimingType timingType;
-    public CYVATO.uiControl.AddMode addMode;
+    public Refactoring.uiControl.ScoreType scoreType;
+    public Refactoring.uiControl.LevelType levelType;
+    public Refactoring.uiControl.LevelMode levelMode;
+    public Refactoring.uiControl.TimingType timingType;
+    public Refactoring.uiControl.AddMode addMode;
 
     public bool useRenderTexture = false;
     public RenderTexture renderTex = null;
@@ -357,7 +355,7 @@ public class FitnessGameLogical : MonoBehaviour
         }
     }
 
-    public void SetGameTime(float time, CYVATO.uiControl.TimingType timeType)
+    public void SetGameTime(float time, Refactoring.uiControl.TimingType timeType)
     {
         FitnessGaming.instance.SetGameTime(time, timeType);
         // Each new game time also resets the level display to 1.

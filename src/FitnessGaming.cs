@@ -1,12 +1,9 @@
 using UnityEngine;
 using System.Collections;
-using Tether.Modules;
-using Tether.Models;
 using System.Collections.Generic;
 using CYVATO;
 using System;
 using UnityEngine.UI;
-using Facebook.MiniJSON;
 using System.Runtime.InteropServices;
 
 /// <summary>
@@ -21,7 +18,7 @@ public class FitnessGaming : LogicalFlowAction
     public float gameTime = 0;
     public float currTime = 0;
 
-    public CYVATO.uiControl.TimingType timeType = CYVATO.uiControl.TimingType.countdown;
+    public Refactoring.uiControl.TimingType timeType = Refactoring.uiControl.TimingType.countdown;
 
     public GameObject GifCamera;
 
@@ -163,7 +160,7 @@ public class FitnessGaming : LogicalFlowAction
         // countdown shows 0:45.
         int displayTime = (int)currTime;
 
-        if (timeType == CYVATO.uiControl.TimingType.countdown)
+        if (timeType == Refactoring.uiControl.TimingType.countdown)
         {
             displayTime = (int)(gameTime - currTime);
         }
@@ -209,7 +206,7 @@ public class FitnessGaming : LogicalFlowAction
         scoreUI.ShowScore(score, tween);
     }
 
-    public void SetGameTime(float time, CYVATO.uiControl.TimingType type)
+    public void SetGameTime(float time, Refactoring.uiControl.TimingType type)
     {
         gameTime = time;
         timeType = type;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using ActiveDialog;
 
 /// <summary>
 /// Fight intro prop that shows a hint and reports completion on a fixed timer instead of by polling

@@ -465,7 +465,7 @@ public class GameManager : MonoBehaviour
 		if (downloadOk)
 		{
 			string zipfilePath = zipPath;
-			ZipConstants.DefaultCodePage = System.Text.Encoding.UTF8.CodePage;
+			ZipStrings.CodePage = System.Text.Encoding.UTF8.CodePage;
 
 
 			if (d.onInstall != null)
@@ -839,7 +839,7 @@ public class GameManager : MonoBehaviour
 	/// <param name="m"></param>
 	/// <param name="code"></param>
 	/// <returns></returns>
-	public static IEnumerator doUninstallOneGame(MonoBehaviour m, string code, Action<string> onShow)
+	public static IEnumerator doUninstallOneGame(MonoBehaviour m, string code, Action<string> onShow = null)
 	{
 		// 删除游戏
 		InstalledGame ig = getInstallGame(code);

@@ -11,11 +11,6 @@ using Object = System.Object;
 using UnityEngine.UI;//Introduce the names of the namespaces to be used
 using System.Collections;
 
-using BasePropInfo = BrarezaProperties.BasicBrarezaProp;
-using CharacterPropInfo = BrarezaProperties.CharacterBrarezaProp;
-using ExecutionPropInfo = BrarezaProperties.ExecutionBrarezaProp;
-using StaticPropInfo = BrarezaProperties.StaticBrarezaProp;
-using DynamicPropInfo = BrarezaProperties.DynamicBrarezaProp;
 
 
 /// <summary>

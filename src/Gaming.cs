@@ -103,7 +103,7 @@ public class Gaming : LogicalFlowAction
             {
                 gameUI.mainGameUI.currentTrainLayout.SimilarRightGameObject[0].SetActive(true);
             }
-            if (GameConfig.motionCheck == GameConfig.MotionCheck.Mid)
+            if (GameConfig.motionCheck == GameConfig.MotionCheck.Normal)
             {
                 gameUI.mainGameUI.currentTrainLayout.SimilarRightGameObject[1].SetActive(true);
             }
@@ -218,7 +218,7 @@ public class Gaming : LogicalFlowAction
                     gameUI.mainGameUI.currentTrainLayout.realTimeSimilarRight[0].fillAmount = currentR;
                 }
 
-                if (GameConfig.motionCheck == GameConfig.MotionCheck.Mid)
+                if (GameConfig.motionCheck == GameConfig.MotionCheck.Normal)
                 {
                     gameUI.mainGameUI.currentTrainLayout.realTimeSimilarRight[1].fillAmount = rightAbsRaio;
                 }

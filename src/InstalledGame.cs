@@ -35,7 +35,7 @@ public class InstalledGame
             if (string.IsNullOrEmpty(md5))
                 return string.Empty;
             // The path is derived on every read and never stored, so changing md5 moves it.
-            return Path.Combine(TachiSetting.gameDataPath, "GameInstall/" + md5);
+            return Path.Combine(BrarezaSetting.gameDataPath, "GameInstall/" + md5);
         }
     }
 

@@ -309,7 +309,7 @@ public class Loading : MonoBehaviour
 
             // The time is in minutes and is converted to seconds here; for example, the default 6
             // gives 360.
-            FitnessGameLogical.instance.SetGameTime(mGametime * 60, CYVATO.uiControl.TimingType.countdown);
+            FitnessGameLogical.instance.SetGameTime(mGametime * 60, Refactoring.uiControl.TimingType.countdown);
 
             yield return Resources.UnloadUnusedAssets();
             FitnessGaming.instance.showMainUI = false;
@@ -382,9 +382,9 @@ public class Loading : MonoBehaviour
                 };
 
                     myUiControl.gameLevel = 1;
-                    myUiControl.MyUI_init(mGametime * 60, CYVATO.uiControl.ScoreType.score, CYVATO.uiControl.LevelType.unable,
-                                                CYVATO.uiControl.LevelMode.normal, CYVATO.uiControl.TimingType.countdown,
-                                                CYVATO.uiControl.AddMode.smooth, scoreTbl);
+                    myUiControl.MyUI_init(mGametime * 60, Refactoring.uiControl.ScoreType.score, Refactoring.uiControl.LevelType.unable,
+                                                Refactoring.uiControl.LevelMode.normal, Refactoring.uiControl.TimingType.countdown,
+                                                Refactoring.uiControl.AddMode.smooth, scoreTbl);
                     FitnessGameLogical.instance.gameObject.SetActive(false);
 
                     // Passes the install folder so MainControl can find the game's files.
@@ -463,9 +463,9 @@ public class Loading : MonoBehaviour
                     };
 
                     myUiControl.gameLevel = 1;
-                    myUiControl.MyUI_init(mGametime * 60, CYVATO.uiControl.ScoreType.score, CYVATO.uiControl.LevelType.unable,
-                                            CYVATO.uiControl.LevelMode.normal, CYVATO.uiControl.TimingType.countdown,
-                                            CYVATO.uiControl.AddMode.smooth, scoreTbl);
+                    myUiControl.MyUI_init(mGametime * 60, Refactoring.uiControl.ScoreType.score, Refactoring.uiControl.LevelType.unable,
+                                            Refactoring.uiControl.LevelMode.normal, Refactoring.uiControl.TimingType.countdown,
+                                            Refactoring.uiControl.AddMode.smooth, scoreTbl);
 
 
                     GameObject tempTran = GameObject.Find(gameName);

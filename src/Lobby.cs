@@ -449,7 +449,7 @@ public class Lobby : LogicalFlowAction {
 
                         }
                         else {
-                            MessageBox.instance.ShowOK("ok", "ok");
+                            MessageBox.instance.ShowOK("ok", "ok", null);
                             MessageBox.instance.Hide();
                         }
 

@@ -133,7 +133,7 @@ public class Logo : LogicalFlowAction
 
         msg.text = "正在连接服务器，请稍等......";
 
-        string loginUrl = TachiSetting.currStaticApi + "/notices/last";
+        string loginUrl = BrarezaSetting.currStaticApi + "/notices/last";
         StartCoroutine(NWWW.doWebAsyncAccess(loginUrl, handler, null, this));
     }
     // 检查更新
@@ -157,7 +157,7 @@ public class Logo : LogicalFlowAction
                     var isPublished = ((bool)nd["is_published"]);
                     // IsPublished is stored on both branches. UserDialog.SetInfo uses it to choose
                     // which info UI to fill.
-                    TachiSetting.IsPublished = isPublished;
+                    BrarezaSetting.IsPublished = isPublished;
 
                     // On a forced update the only alternative to downloading is quitting. On an
                     // optional one the player can skip.
@@ -181,7 +181,7 @@ public class Logo : LogicalFlowAction
                 {
                     var isPublished = ((bool)nd["is_published"]);
 
-                    TachiSetting.IsPublished = isPublished;
+                    BrarezaSetting.IsPublished = isPublished;
                     Debug.Log("no update");
                     GoNext();
                 }
@@ -196,7 +196,7 @@ public class Logo : LogicalFlowAction
 
         msg.text = "正在检测版本更新，请稍等......";
 
-        string loginUrl = TachiSetting.currStaticApi + "/documents/version/check";
+        string loginUrl = BrarezaSetting.currStaticApi + "/documents/version/check";
 
         StartCoroutine(NWWW.doWebAsyncAccess(loginUrl, handler, null, this));
     }

@@ -151,7 +151,7 @@ public class MessageBox : MonoBehaviour
 		}
 	}
 
-	public void ShowOkCancel(string msg, string ok, string cancel, ClickHandler onOk, ClickHandler onCancel)
+	public void ShowOkCancel(string msg, string ok, string cancel, ClickHandler onOk, ClickHandler onCancel = null)
 	{
 		message.alignment = TextAnchor.MiddleCenter;
 		UICamera.PushSelection (gameObject);

@@ -16,7 +16,7 @@ public class MyInfoUI : MonoBehaviour {
 	/// Loads the head image of the current user each time the panel is shown.
 	/// </summary>
 	void OnEnable(){
-		currData = TachiSetting.currUser.data;
+		currData = BrarezaSetting.currUser.data;
 		StartCoroutine(loadHeadImage());
 	}
 

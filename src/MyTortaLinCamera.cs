@@ -1,7 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using NativeCamera;
+using static NativeCamera;
 
 /// <summary>
 /// Wraps the Unity WebCamTexture that feeds the camera render texture, plus per-region shake

@@ -1,5 +1,5 @@
 using UnityEngine;
-using NativeCamera;
+using static NativeCamera;
 using UnityEngine.UI;
 /// <summary>
 /// Drives silhouette building: while building, each Update may push the webcam render texture to

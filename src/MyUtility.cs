@@ -130,7 +130,7 @@ public class MyUtility : MonoBehaviour
         return result;
     }
 
-    public static bool CheckNetWork(Action onOk)
+    public static bool CheckNetWork(Action onOk = null)
     {
         if (!MyUtility.IsConnectedToInternet())
         {

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using System;
-using LitJson;
 using System.IO;
 using System.Linq;
 using SimpleSQL;

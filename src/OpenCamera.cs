@@ -1,6 +1,5 @@
 using UnityEngine;
-using MotionTekCamera;
-using SuperMotioner.Flow;
+using static TortaLinCamera;
 
 /// <summary>
 /// Shows the shared webcam material tinted with c, and reapplies the tint every frame.
@@ -13,14 +12,14 @@ public class OpenCamera : MonoBehaviour
     {
         meshRenderer = gameObject.GetComponent<MeshRenderer>();
         // Sets the shared camera state to open when this object starts.
-        MotionTekManager.instance.webCamera.currentState = MotionTekCamera.State.NC_OPEN;
-        MotionTekManager.instance.webCamera.cameraMaterial.color = c;
-        meshRenderer.material = MotionTekManager.instance.webCamera.cameraMaterial;
+        TortaLinManager.instance.webCamera.currentState = TortaLinCamera.State.NC_OPEN;
+        TortaLinManager.instance.webCamera.cameraMaterial.color = c;
+        meshRenderer.material = TortaLinManager.instance.webCamera.cameraMaterial;
     }
     // Update is called once per frame
     void Update()
     {
-        MotionTekManager.instance.webCamera.cameraMaterial.color = c;
-        meshRenderer.material = MotionTekManager.instance.webCamera.cameraMaterial;
+        TortaLinManager.instance.webCamera.cameraMaterial.color = c;
+        meshRenderer.material = TortaLinManager.instance.webCamera.cameraMaterial;
     }
 }

@@ -1,11 +1,10 @@
 using UnityEngine;
-using ActiveDialog;
 
 /// <summary>
 /// Base for all props; the defaults do nothing, so a prop that does not override playanime ignores
 /// requests.
 /// </summary>
-public class PropEffect : MonoBehaviour {
+public partial class PropEffect : MonoBehaviour {
 	
 	public virtual void playanime(Propeffectdef animename){
 		

@@ -4,7 +4,7 @@ using UnityEngine;
 /// Base class for per-target visual effects; subclasses play an effect and then call
 /// PropControl.checkanime.
 /// </summary>
-public class PropEffect : MonoBehaviour
+public partial class PropEffect : MonoBehaviour
 {
 	void Start ()
 	{
@@ -12,10 +12,6 @@ public class PropEffect : MonoBehaviour
 	}
 
 	void Update ()
-	{
-	}
-
-	public virtual void playanime (Propeffectdef l)
 	{
 	}
 }

@@ -106,7 +106,7 @@ public class SDKPurchase : MonoBehaviour
                 }
             }
         };
-        string url = string.Format("{0}/learners/products?tokens={1}", TachiSetting.currApiHost, TachiSetting.currUser._token);
+        string url = string.Format("{0}/learners/products?tokens={1}", BrarezaSetting.currApiHost, BrarezaSetting.currUser._token);
         yield return StartCoroutine(NWWW.doWebAsyncAccess(url, GetProducts, null, this));
     }
     void RefreshUI()
@@ -144,7 +144,7 @@ public class SDKPurchase : MonoBehaviour
             }
         };
         // string.Empty leaves the order id segment of the path blank.
-        string url = string.Format("{0}/learners/orders/{1}?product={2}&tokens={3}", TachiSetting.currApiHost,string.Empty, _productItems[i].ProductID, TachiSetting.currUser._token);
+        string url = string.Format("{0}/learners/orders/{1}?product={2}&tokens={3}", BrarezaSetting.currApiHost,string.Empty, _productItems[i].ProductID, BrarezaSetting.currUser._token);
         yield return StartCoroutine(NWWW.doWebAsyncAccess(url, GetProducts, null, this));
     }
     #endregion
@@ -180,7 +180,7 @@ public class SDKPurchase : MonoBehaviour
                 }
             }
         };
-        string url = string.Format("{0}/learners/orders/pay_status?tokens={1}&orders={2}", TachiSetting.currApiHost, TachiSetting.currUser.token, _orderID);
+        string url = string.Format("{0}/learners/orders/pay_status?tokens={1}&orders={2}", BrarezaSetting.currApiHost, BrarezaSetting.currUser.token, _orderID);
         // Polls every 2 seconds. It stops only after a reply with a true status sets _successBuy.
         while (!_successBuy)
         {

@@ -7,11 +7,6 @@ using System.Net.NetworkInformation;
 using Object = System.Object;
 using UnityEngine.UI;//Introduce the names of the namespaces to be used
 
-using BasePropInfo = BrarezaProperties.BasicBrarezaProp;
-using CharacterPropInfo = BrarezaProperties.CharacterBrarezaProp;
-using ExecutionPropInfo = BrarezaProperties.ExecutionBrarezaProp;
-using StaticPropInfo = BrarezaProperties.StaticBrarezaProp;
-using DynamicPropInfo = BrarezaProperties.DynamicBrarezaProp;
 
 
 /// <summary>

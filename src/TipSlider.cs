@@ -14,7 +14,7 @@ public class TipSlider : LogicalFlowAction {
         if (forceShow || GameConfig.firstRun) {
             // Scales the tip pages relative to a 16:9 layout. For example, an aspect of 2.0 gives
             // a scale of 2.0/1.778 ≈ 1.125.
-            float sx = TachiSetting.Aspect / (16f / 9f);
+            float sx = BrarezaSetting.Aspect / (16f / 9f);
             scaleRoot.transform.localScale = Vector3.one * sx;
         } else {
             GoNext();

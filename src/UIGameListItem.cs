@@ -166,7 +166,7 @@ public class UIGameListItem : MonoBehaviour
                 InstalledGame iglg = GameManager.getInstallGame(g.md5);
                 // An installed version that differs from the server version marks the course for
                 // update, unless the global skip flag is set.
-                if (!TachiSetting._skipUpdate && iglg.version != g.version)
+                if (!BrarezaSetting._skipUpdate && iglg.version != g.version)
                 {
                     gameStatus = ItemStatus.NeedUpdate;
                 }
@@ -358,7 +358,7 @@ public class UIGameListItem : MonoBehaviour
             }
         };
 
-        string url = string.Format("{0}/learners/games/{1}/package?tokens={2}&version=3&auth_string={3}", TachiSetting.currApiHost, dlg.id, TachiSetting.currUser.token, TachiSetting.sParam);
+        string url = string.Format("{0}/learners/games/{1}/package?tokens={2}&version=3&auth_string={3}", BrarezaSetting.currApiHost, dlg.id, BrarezaSetting.currUser.token, BrarezaSetting.sParam);
 
         yield return StartCoroutine(NWWW.doWebAsyncAccess(url, getGD, null, this));
     }
@@ -791,7 +791,7 @@ public class UIGameListItem : MonoBehaviour
     private void CheckVersionTrainBtn()
     {
         //本地版本和服务器需要的客户端版本进行比较
-        if (localVersion > TachiSetting.CurrentVesion)
+        if (localVersion > BrarezaSetting.CurrentVesion)
         {
             UIEventListener.Get(trainbtn.gameObject).onClick = TipUpdateClient;
         }

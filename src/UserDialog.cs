@@ -153,7 +153,7 @@ public class UserDialog : MonoBehaviour {
 
     public void SetInfo(UserData data)
     {
-        _currentInfoUi = TachiSetting.IsPublished ? lobbyUI.MyInfoChallengeUI : lobbyUI.MyInfoNormalUI;
+        _currentInfoUi = BrarezaSetting.IsPublished ? lobbyUI.MyInfoChallengeUI : lobbyUI.MyInfoNormalUI;
         currData = data;
         nickname.text = currData.nickname;
         msg1.text = "累计运动" + currData.statistics.days + "天，" + currData.statistics.minutes + "分钟，相当于绕地球跑"
@@ -245,9 +245,9 @@ public class UserDialog : MonoBehaviour {
 
         // The link carries the user token and is URL-escaped before being passed to the QR image
         // service.
-        string link = string.Format("{0}/learners/tokens/authenticate?tokens={1}", TachiSetting.currApiHost, TachiSetting.currUser.token);
+        string link = string.Format("{0}/learners/tokens/authenticate?tokens={1}", BrarezaSetting.currApiHost, BrarezaSetting.currUser.token);
 
-        string qrapi = TachiSetting._isDevelop ? "https://static-dev.example/qrcodes/link.png" : "https://static.example/qrcodes/link.png"; 
+        string qrapi = BrarezaSetting._isDevelop ? "https://static-dev.example/qrcodes/link.png" : "https://static.example/qrcodes/link.png"; 
         string url = string.Format("{0}?link={1}", qrapi, WWW.EscapeURL(link));
         yield return StartCoroutine(NWWW.doWebAsyncAccess(url, onLoadImage, null, this));
     }

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using static UnityEngine.Object;
 /// <summary>
 /// Feeds a WebCamTexture into scaledTexture at width x height and copies it into a smaller
 /// shakeTexture. The native motion measurement reads shakeTexture.

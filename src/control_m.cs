@@ -45,7 +45,7 @@ public class control_m : MonoBehaviour {
 
 	}
 	public void call_adjust(){
-		uicontrol.ChangeUIState (CYVATO.uiControl.UIState.adjustleft);
+		uicontrol.ChangeUIState (Refactoring.uiControl.UIState.adjustleft);
 		mycamera.SetActive (true);
 	}
 	public void After_Pause(){

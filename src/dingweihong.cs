@@ -1,5 +1,4 @@
 using UnityEngine;
-using ActiveDialog;
 
 /// <summary>
 /// Target prop with a glow ring, orbiting balls and a skin that swaps material on hit; start and

@@ -1,5 +1,4 @@
 using UnityEngine;
-using ActiveDialog;
 
 /// <summary>
 /// Target prop like dingweihong, with additional effect_dz objects that orbit in the loop and burst

@@ -1,5 +1,4 @@
 using UnityEngine;
-using ActiveDialog;
 
 /// <summary>
 /// Mole prop that maps lowercase request names to capitalised clip names; unknown names are

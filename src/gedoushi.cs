@@ -1,5 +1,4 @@
 using UnityEngine;
-using ActiveDialog;
 
 /// <summary>
 /// Fighter prop whose numbered clips strike one of four hint points: head, shoulder, hand and leg.

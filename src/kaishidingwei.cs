@@ -47,12 +47,12 @@ public class kaishidingwei : MonoBehaviour {
 		if(uu == UIState.adjustleft){
 			// Creates area 0 if none exists, because every later read uses shakeAreas[0]. Both
 			// circles share this single area by moving it.
-			if(MotionTekManager.instance.webCamera.shakeAreas.Count == 0){
-				MotionTekCamera.ShakeArea mshake = new MotionTekCamera.ShakeArea();
+			if(TortaLinManager.instance.webCamera.shakeAreas.Count == 0){
+				TortaLinCamera.ShakeArea mshake = new TortaLinCamera.ShakeArea();
 				mshake.shakeThrottle = 3;
-				MotionTekManager.instance.webCamera.shakeAreas.Insert(0,mshake);
+				TortaLinManager.instance.webCamera.shakeAreas.Insert(0,mshake);
 			}
-			MotionTekManager.instance.webCamera.shakeAreas [0].position = new Rect (86,121,74,74);
+			TortaLinManager.instance.webCamera.shakeAreas [0].position = new Rect (86,121,74,74);
 			CircleAmount = 0f;
 			CircleCircle.fillAmount = CircleAmount;
 			CircleStarttime = Time.time;
@@ -63,7 +63,7 @@ public class kaishidingwei : MonoBehaviour {
 		else if(uu == UIState.adjustchange){
 			// Leaves circleflag at 2 so the left circle stays full while the animation plays. The
 			// right circle is reset only afterwards, in adjustright.
-			MotionTekManager.instance.webCamera.shakeAreas [0].position = new Rect (480,121,74,74);
+			TortaLinManager.instance.webCamera.shakeAreas [0].position = new Rect (480,121,74,74);
 			CircleCircleRight.fillAmount = 0f;
 			ArrawChangeOnRight();
 			CircleAnimation.Play("leftcircle");
@@ -88,11 +88,11 @@ public class kaishidingwei : MonoBehaviour {
 				// The renderer is looked up by name once and then cached.
 				CameraRenderer = GameObject.Find("WebCamera").GetComponent<Renderer>();
 			}
-			MotionTekManager.instance.webCamera.currentState = MotionTekCamera.State.NC_OPEN;
-			CameraRenderer.material.mainTexture = MotionTekManager.instance.webCamera.cameraTexture;
+			TortaLinManager.instance.webCamera.currentState = TortaLinCamera.State.NC_OPEN;
+			CameraRenderer.material.mainTexture = TortaLinManager.instance.webCamera.cameraTexture;
 		}
 		else{
-			MotionTekManager.instance.webCamera.currentState = MotionTekCamera.State.NC_CLOSE;
+			TortaLinManager.instance.webCamera.currentState = TortaLinCamera.State.NC_CLOSE;
 		}
 	}
 
@@ -152,7 +152,7 @@ public class kaishidingwei : MonoBehaviour {
 			}
 		}
 		
-		if(MotionTekManager.instance.webCamera.shakeAreas [0].shake > 0)
+		if(TortaLinManager.instance.webCamera.shakeAreas [0].shake > 0)
 		{	
 			if(circleflag == -1 || circleflag == 0){
 				circleflag = 1;
@@ -220,7 +220,7 @@ public class kaishidingwei : MonoBehaviour {
 		}
 		
 
-		if(MotionTekManager.instance.webCamera.shakeAreas [0].shake > 0)
+		if(TortaLinManager.instance.webCamera.shakeAreas [0].shake > 0)
 		{	
 			if(circleflag == -1 || circleflag == 0){
 				circleflag = 1;

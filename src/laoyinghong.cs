@@ -1,5 +1,4 @@
 using UnityEngine;
-using ActiveDialog;
 
 /// <summary>
 /// Prop with a hit shake and an upgrade clip, each with its own sound and effect object.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using ActiveDialog;
 
 /// <summary>
 /// Prop that transforms, loops, then ends on a right hit, a wrong hit or on timing out with no hit.

@@ -202,7 +202,7 @@ public class mainctrl : MonoBehaviour
 	}
 	public void call_adjust()
 	{
-		this.uicontrol.ChangeUIState(uiControl.UIState.adjustleft);
+		this.uicontrol.ChangeUIState(Refactoring.uiControl.UIState.adjustleft);
 	}
 	public void Call_Game()
 	{
@@ -233,7 +233,7 @@ public class mainctrl : MonoBehaviour
 				this.bgm.Add(current);
 			}
 		}
-		FitnessGaming.instance.SetGameTime(this.GameOverTime, uiControl.TimingType.countdown);
+		FitnessGaming.instance.SetGameTime(this.GameOverTime, Refactoring.uiControl.TimingType.countdown);
 		// Game-wide static props. They are spawned once by creategamestaticmembers and live for
 		// the whole game. Their children are named "gamestaticprop" so actions and joints can find
 		// them.

@@ -25,7 +25,7 @@ public class master : MonoBehaviour {
 	public GameObject fight_success;
 	public GameObject counter_eff;
 
-	public MotionTekCamera.ShakeArea[] sa;
+	public TortaLinCamera.ShakeArea[] sa;
 	public string status;
 
 	int guard_p;
@@ -60,10 +60,10 @@ public class master : MonoBehaviour {
 			// Twelve areas: 0-3 follow the opponent's model_hp targets, 4-11 follow the eight
 			// player_hp guard targets. Called with 1 only once per game, because each call adds
 			// new areas to the camera list.
-			sa = new MotionTekCamera.ShakeArea[12];
+			sa = new TortaLinCamera.ShakeArea[12];
 			for (int i=0; i < 12; i++) {
-				sa[i] = new MotionTekCamera.ShakeArea ();
-				MotionTekManager.instance.webCamera.shakeAreas.Add (sa [i]);
+				sa[i] = new TortaLinCamera.ShakeArea ();
+				TortaLinManager.instance.webCamera.shakeAreas.Add (sa [i]);
 			}
 			for (int i=0; i < 8; i++) {
 				// Maps the player zone's world position to webcam pixels: x from about -5.88..5.88

@@ -51,7 +51,7 @@ public class mycontrol : MonoBehaviour
 	}
 	public void  call_adjust() {
 
-		uicontrol.ChangeUIState(CYVATO.uiControl.UIState.adjustleft);
+		uicontrol.ChangeUIState(Refactoring.uiControl.UIState.adjustleft);
 		mycamera.SetActive(true);
 	}
 	public void After_Pause(){
@@ -76,7 +76,7 @@ public class mycontrol : MonoBehaviour
 		// Camera areas are cleared before updateshakearea(1) adds twelve new ones, so areas never
 		// pile up across games.
 		AdjustLeft.disableMainUIElements = true;
-		MotionTekManager.instance.webCamera.shakeAreas.Clear();
+		TortaLinManager.instance.webCamera.shakeAreas.Clear();
 		master.GetComponent<master> ().updateshakearea (1);
 		allthings.SetActive (true);
 		// Level 0 must be set before play, because photo_flag[level - 1] in the debuff methods

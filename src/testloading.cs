@@ -9,11 +9,6 @@ using Object = System.Object;
 using UnityEngine.UI;//Introduce the names of the namespaces to be used
 using System.Collections;
 
-using BasePropInfo = BrarezaProperties.BasicBrarezaProp;
-using CharacterPropInfo = BrarezaProperties.CharacterBrarezaProp;
-using ExecutionPropInfo = BrarezaProperties.ExecutionBrarezaProp;
-using StaticPropInfo = BrarezaProperties.StaticBrarezaProp;
-using DynamicPropInfo = BrarezaProperties.DynamicBrarezaProp;
 
 
 using UnityEngine.SceneManagement;
@@ -82,9 +77,9 @@ public class testloading : MonoBehaviour
 
         myUiControl.gameLevel = 1;
         // 120 is the countdown length in seconds.
-        myUiControl.MyUI_init(120, CYVATO.uiControl.ScoreType.score, CYVATO.uiControl.LevelType.unable,
-                                    CYVATO.uiControl.LevelMode.normal, CYVATO.uiControl.TimingType.countdown,
-                                    CYVATO.uiControl.AddMode.smooth, scoreTbl);
+        myUiControl.MyUI_init(120, Refactoring.uiControl.ScoreType.score, Refactoring.uiControl.LevelType.unable,
+                                    Refactoring.uiControl.LevelMode.normal, Refactoring.uiControl.TimingType.countdown,
+                                    Refactoring.uiControl.AddMode.smooth, scoreTbl);
         // Game logic stays off while the help sequence started below runs.
         FitnessGameLogical.instance.gameObject.SetActive(false);
 

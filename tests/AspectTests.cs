@@ -41,7 +41,7 @@ public class AspectTests : SceneTest
 		pos.aspects = new[] { new AspectPosition { aspect = new Vector2(4, 3), position = new Vector3(1, 0, 0) }, new AspectPosition { aspect = new Vector2(16, 9), position = new Vector3(2, 0, 0) } };
 		var scale = go.AddComponent<ScaleWithAspect>();
 		scale.aspects = new[] { new AspectScale { aspect = new Vector2(16, 9), scale = new Vector3(2, 2, 1) } };
-		go.AddComponent<TweenPosition>();
+		go.AddComponent<TweenPosition>().enabled = false;
 		var tween = go.AddComponent<TweenPositionWithAspect>();
 		tween.aspects = new[] { new AspectTweenPosition { aspect = new Vector2(16, 9), from = new Vector3(0, -100, 0), to = Vector3.zero } };
 		go.SetActive(true);

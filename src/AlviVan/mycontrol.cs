@@ -410,7 +410,7 @@ namespace AlviVan
         }
         public void call_adjust()
         {
-            uicontrol.ChangeUIState(CYVATO.uiControl.UIState.adjustleft);
+            uicontrol.ChangeUIState(Refactoring.uiControl.UIState.adjustleft);
             mycamera.SetActive(true);
         }
         //暫停後

@@ -1,6 +1,5 @@
 using UnityEngine;
-using MotionTekCamera;
-using MotionEngine.SDK;
+using static TortaLinCamera;
 
 
 namespace BellaTec {
@@ -191,7 +190,7 @@ public class Ball_control : MonoBehaviour {
 				if(!dis){
 					// Blue balls use the instant shake value with threshold 2; red balls use
 					// avgShake above 5, so a red ball needs sustained motion.
-					if(MotionTekManager.instance.webCamera.shakeAreas[pos].shake>2&&!hit_f){
+					if(TortaLinManager.instance.webCamera.shakeAreas[pos].shake>2&&!hit_f){
 						hit_f = true;
 						blue_boom_action();
 						control.GetComponent<mycontrol>().soundcontrol.playEffectSound(0);
@@ -252,7 +251,7 @@ public class Ball_control : MonoBehaviour {
 				}
 			}else if(color==1){
 				if(!dis){
-					if(MotionTekManager.instance.webCamera.shakeAreas[pos].avgShake>5&&!hit_f){
+					if(TortaLinManager.instance.webCamera.shakeAreas[pos].avgShake>5&&!hit_f){
 						hit_f = true;
 						dis = true;
 						control.GetComponent<mycontrol>().soundcontrol.playEffectSound(1);

@@ -1,12 +1,9 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using MotionTekCamera;
-using SuperMotioner.Flow;
-using SuperMotioner.Init;
+using static TortaLinCamera;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using LitJson;
 using ICSharpCode.SharpZipLib.Zip;
 using SimpleSQL;
 using System;
@@ -1072,7 +1069,7 @@ namespace BellaTec
         }
         public void call_adjust()
         {
-            uicontrol.ChangeUIState(CYVATO.uiControl.UIState.adjustleft);
+            uicontrol.ChangeUIState(Refactoring.uiControl.UIState.adjustleft);
         }
 
 

@@ -87,7 +87,7 @@ namespace CYVATO
         private int NowShake;                   //当前歩频值
         private int PathIndex;                  //路线代号
 
-        private MotionTekCamera mc;             //步频环
+        private TortaLinCamera mc;             //步频环
 
         private TrailRenderer backtrail;        //后提示线
         private TrailRenderer fronttrail;       //前提示线
@@ -370,13 +370,13 @@ namespace CYVATO
         {
             if (type)
             {
-                MotionTekManager.instance.webCamera.currentState = MotionTekCamera.State.NC_OPEN;
-                CameraRenderer.material.mainTexture = MotionTekManager.instance.webCamera.cameraTexture;
+                TortaLinManager.instance.webCamera.currentState = TortaLinCamera.State.NC_OPEN;
+                CameraRenderer.material.mainTexture = TortaLinManager.instance.webCamera.cameraTexture;
 
             }
             else
             {
-                MotionTekManager.instance.webCamera.currentState = MotionTekCamera.State.NC_CLOSE;
+                TortaLinManager.instance.webCamera.currentState = TortaLinCamera.State.NC_CLOSE;
             }
 
         }
@@ -445,13 +445,13 @@ namespace CYVATO
 
             // Maps world x in -8.15..10.05 and z in 5.35..-12.85 (an 18.2-unit span) to 0..640
             // pixels.
-            MotionTekManager.instance.webCamera.shakeAreas[0].position = new Rect(Mathf.FloorToInt(((this.transform.position.x + 8.15f) / 18.2f) * 640), Mathf.FloorToInt(((5.35f - this.transform.position.z) / 18.2f) * 640), 66, 66);
+            TortaLinManager.instance.webCamera.shakeAreas[0].position = new Rect(Mathf.FloorToInt(((this.transform.position.x + 8.15f) / 18.2f) * 640), Mathf.FloorToInt(((5.35f - this.transform.position.z) / 18.2f) * 640), 66, 66);
         }
 
         private void DoMyShake()        //车在加速路段时的判断程序
         {
             lastshake = NowShake;                   //保存上一歩频值
-            NowShake = MotionTekManager.instance.webCamera.shakeAreas[0].shake;     //获取歩频值
+            NowShake = TortaLinManager.instance.webCamera.shakeAreas[0].shake;     //获取歩频值
             // Zero steps leaves the current phase running, so the tyre coasts to a stop or
             // finishes its ramp.
             if (NowShake > 0)

@@ -1,6 +1,5 @@
 using UnityEngine;
-using MotionTekCamera;
-using MotionEngine.SDK;
+using static TortaLinCamera;
 
 namespace CyreVel {
 	public class Redball_control : MonoBehaviour {
@@ -22,7 +21,7 @@ namespace CyreVel {
 	/// Private zone that follows this ball; it is appended to the shared list, after the 36 grid
 	/// zones.
 	/// </summary>
-	MotionTekCamera.ShakeArea sa;
+	TortaLinCamera.ShakeArea sa;
 
 	float piece;
 		/// <summary>
@@ -99,7 +98,7 @@ namespace CyreVel {
 			// Starts off screen so the zone can't register motion before the first ball_update
 			// places it.
 			sa.position = new Rect(-100,-100,30,30);
-			MotionTekManager.instance.webCamera.shakeAreas.Add (sa);
+			TortaLinManager.instance.webCamera.shakeAreas.Add (sa);
 		}
 
 		/// <summary>

@@ -392,7 +392,7 @@ namespace CyreVel
         }
         public void call_adjust()
         {
-            uicontrol.ChangeUIState(CYVATO.uiControl.UIState.adjustleft);
+            uicontrol.ChangeUIState(Refactoring.uiControl.UIState.adjustleft);
             mycamera.SetActive(true);
         }
         public void gamestart()

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using DorraNia2;
-using TortaLinCamera;
+using static TortaLinCamera;
 namespace CyviTia
 {
 	/// <summary>

@@ -1717,7 +1717,7 @@ public class mycontrol : MonoBehaviour
     }
     public void call_adjust()
     {
-        uicontrol.ChangeUIState(uiControl.UIState.adjustleft);
+        uicontrol.ChangeUIState(Refactoring.uiControl.UIState.adjustleft);
         mycamera.SetActive(true);
     }
 

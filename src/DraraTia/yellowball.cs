@@ -1,8 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
-using DorraNia2;
 using CYVATO;
-using TortaLinCamera;
+using static TortaLinCamera;
 using Xft;
 namespace DraraTia
 {

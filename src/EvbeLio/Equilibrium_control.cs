@@ -115,15 +115,15 @@ namespace EvbeLio {
 			SoundControl.playback2();
 			fillAmountCount = 0;
 			
-			MotionTekManager.instance.webCamera.shakeAreas.Clear ();
+			TortaLinManager.instance.webCamera.shakeAreas.Clear ();
 			
 			// Nine zones: 0..2 trigger the up to three figures, and 3..8 are the side-zone pairs
 			// for those figures.
-			MotionTekCamera.ShakeArea[] shakeArea = new MotionTekCamera.ShakeArea[9];
+			TortaLinCamera.ShakeArea[] shakeArea = new TortaLinCamera.ShakeArea[9];
 			for(int i =0; i < 9; i++){
-				shakeArea[i] = new MotionTekCamera.ShakeArea();
+				shakeArea[i] = new TortaLinCamera.ShakeArea();
 				shakeArea[i].shakeThrottle = 2;
-				MotionTekManager.instance.webCamera.shakeAreas.Add(shakeArea[i]);
+				TortaLinManager.instance.webCamera.shakeAreas.Add(shakeArea[i]);
 			}
 			
 			Level = 1;
@@ -158,7 +158,7 @@ namespace EvbeLio {
 			}
 			else if (gs == GameState.adjust)
 			{
-				UIControl.ChangeUIState(CYVATO.uiControl.UIState.adjustleft);
+				UIControl.ChangeUIState(Refactoring.uiControl.UIState.adjustleft);
 			}
 			else if (gs == GameState.gametime)
 			{
@@ -205,22 +205,22 @@ namespace EvbeLio {
 					// Only zones 0..2 are mirrored here. createFromWhich sets the side zones again
 					// for every new round, and that is done after any flip has been queued.
 					for (int i = 0; i < 3; i++) {
-						Rect temp = MotionTekManager.instance.webCamera.shakeAreas[i].position;
+						Rect temp = TortaLinManager.instance.webCamera.shakeAreas[i].position;
 						// Mirrors the zone across a 640-pixel-wide frame: x=175, width=100 becomes
 						// 640-275=365, which lands on the paired rect in r0.
 						temp.x = 640 - (temp.x + temp.width);
-						MotionTekManager.instance.webCamera.shakeAreas[i].position = new Rect(temp);
+						TortaLinManager.instance.webCamera.shakeAreas[i].position = new Rect(temp);
 					}
 					
 				}else{
 					overturnStatus[1] = (overturnStatus[1] + 1 )% 2;
 					
 					for(int i = 0; i < 3; i++){
-						Rect temp = MotionTekManager.instance.webCamera.shakeAreas[i].position;
+						Rect temp = TortaLinManager.instance.webCamera.shakeAreas[i].position;
 						// Mirrors the zone across a 480-pixel-high frame, in the same way as the
 						// horizontal case.
 						temp.y = 480 - (temp.y + temp.height);
-						MotionTekManager.instance.webCamera.shakeAreas[i].position = new Rect(temp);
+						TortaLinManager.instance.webCamera.shakeAreas[i].position = new Rect(temp);
 					}
 				}
 			}
@@ -507,16 +507,16 @@ namespace EvbeLio {
 				// Zones 0..2 are the trigger zones, one per figure; zones 3+2i and 4+2i are figure
 				// i's two side zones. location % 6 drops the +6 from a vertical flip, so the
 				// r0/r1/r2 tables only need six entries.
-				MotionTekManager.instance.webCamera.shakeAreas[0 + i].position = new Rect(r0[location % 6]);
-				MotionTekManager.instance.webCamera.shakeAreas[3 + i * 2].position = new Rect(r1[location % 6]);
-				MotionTekManager.instance.webCamera.shakeAreas[4 + i * 2].position = new Rect(r2[location % 6]);
+				TortaLinManager.instance.webCamera.shakeAreas[0 + i].position = new Rect(r0[location % 6]);
+				TortaLinManager.instance.webCamera.shakeAreas[3 + i * 2].position = new Rect(r1[location % 6]);
+				TortaLinManager.instance.webCamera.shakeAreas[4 + i * 2].position = new Rect(r2[location % 6]);
 				
 				// An odd number of active flips swaps which side rect is left and which is right,
 				// so the two side zones are exchanged to keep leftlose/rightlose tied to the side
 				// the player sees.
 				if ((overturnStatus[0] + overturnStatus[1]) % 2 != 0) {
-					MotionTekManager.instance.webCamera.shakeAreas[4 + i * 2].position = new Rect(r1[location % 6]);
-					MotionTekManager.instance.webCamera.shakeAreas[3 + i * 2].position = new Rect(r2[location % 6]);
+					TortaLinManager.instance.webCamera.shakeAreas[4 + i * 2].position = new Rect(r1[location % 6]);
+					TortaLinManager.instance.webCamera.shakeAreas[3 + i * 2].position = new Rect(r2[location % 6]);
 				}
 			}
 		}
@@ -560,7 +560,7 @@ namespace EvbeLio {
 						// A side zone needs shake above 5 to count as a loss, a stricter test than
 						// the trigger threshold of 2. The break stops checking the other figures
 						// once the round is lost.
-						if (MotionTekManager.instance.webCamera.shakeAreas[3 + i * 2].shake > 5) {
+						if (TortaLinManager.instance.webCamera.shakeAreas[3 + i * 2].shake > 5) {
 							prop[i].setState(PropState.leftlose);
 							for (int j = 0; j < createCount; j++) {
 								if( j != i){
@@ -596,7 +596,7 @@ namespace EvbeLio {
 								failureIndex = 5;
 							}
 							break;
-						}else if(MotionTekManager.instance.webCamera.shakeAreas[4 + i * 2].shake > 5){
+						}else if(TortaLinManager.instance.webCamera.shakeAreas[4 + i * 2].shake > 5){
 							prop[i].setState(PropState.rightlose);
 							for (int j = 0; j < createCount; j++) {
 								if( j != i){
@@ -632,14 +632,14 @@ namespace EvbeLio {
 					}
 					
 					if(prop[i].getState() == PropState.noshake){
-						if(MotionTekManager.instance.webCamera.shakeAreas[0 + i].shake > 2){
+						if(TortaLinManager.instance.webCamera.shakeAreas[0 + i].shake > 2){
 							prop[i].setState(PropState.shake);
 							SoundControl.playContinuedEffectSound(2);
 						}
 					}else if(prop[i].getState() == PropState.shake){
 						// A figure goes back to noshake only after its trigger zone has read 0 for
 						// more than 0.2 s total, which rides over single frames with no motion.
-						if(MotionTekManager.instance.webCamera.shakeAreas[0 + i].shake == 0){
+						if(TortaLinManager.instance.webCamera.shakeAreas[0 + i].shake == 0){
 							prop[i].addNoShakeTime(Time.deltaTime);
 							if(prop[i].getNoShakeTime() > 0.2f) {
 								prop[i].setState(PropState.noshake);

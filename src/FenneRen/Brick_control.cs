@@ -1,7 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using TortaLinCamera;
+using static TortaLinCamera;
 using CYVATO;
 
 namespace FenneRen

@@ -5,7 +5,7 @@ using UnityEngine;
 
 namespace GALNERIX
 {
-	public class Exercise_Control : MonoBehaviour
+	public partial class Exercise_Control : MonoBehaviour
 	{
 		//音乐
 		public AudioClip[] Exercise_sounds;
@@ -208,7 +208,7 @@ namespace GALNERIX
 		
 		public void initCam()
 		{
-			MotionTekCamera camera = MotionTekManager.instance.webCamera;
+			TortaLinCamera camera = TortaLinManager.instance.webCamera;
 			cameraRender.material = camera.cameraMaterial;
 			cameraRender.enabled = true;
 
@@ -533,14 +533,14 @@ namespace GALNERIX
 						//		改区域
 								float tempx=(old.x-femalezero.x)*250;
 								float tempy=(femalezero.y-old.y)*250;
-								MotionTekManager.instance.webCamera.shakeAreas[i].position = new Rect(tempx-75,tempy-75,shakeareasizex[i],shakeareasizey[i]);
+								TortaLinManager.instance.webCamera.shakeAreas[i].position = new Rect(tempx-75,tempy-75,shakeareasizex[i],shakeareasizey[i]);
 
 							}
 							for(int j=0;j<4;++j)
 							{	
 								// For each limb, this accumulates the time during which the
 								// coach's limb moves while its webcam area reports shake 0.
-								if(femaleBoneismoving[j]==true&&MotionTekManager.instance.webCamera.shakeAreas[j].shake==0)
+								if(femaleBoneismoving[j]==true&&TortaLinManager.instance.webCamera.shakeAreas[j].shake==0)
 								{
 									righttimes[j]+=Time.deltaTime;
 								}
@@ -548,7 +548,7 @@ namespace GALNERIX
 							
 							// Area 4 keeps the full 640×480 frame set in startGame, so it measures
 							// overall body movement. Calories accrue only while it reports shake.
-							if(MotionTekManager.instance.webCamera.shakeAreas[4].shake!=0)
+							if(TortaLinManager.instance.webCamera.shakeAreas[4].shake!=0)
 							{
 								righttimes[4]+=Time.deltaTime;
 								
@@ -1020,14 +1020,14 @@ namespace GALNERIX
 		void startGame(){
 			
 			//		初始化动作
-			MotionTekManager.instance.webCamera.shakeAreas.Clear();
+			TortaLinManager.instance.webCamera.shakeAreas.Clear();
 			// Areas 0–3 follow the coach's hands and feet (moved each frame in Update). Area 4
 			// stays full frame for body movement. The order must match femaleBone.
-			MotionTekCamera.ShakeArea[] shakeAreas = new MotionTekCamera.ShakeArea[5];
+			TortaLinCamera.ShakeArea[] shakeAreas = new TortaLinCamera.ShakeArea[5];
 			for (int i = 0; i < 5; i++) {
-				shakeAreas[i]=new MotionTekCamera.ShakeArea();
+				shakeAreas[i]=new TortaLinCamera.ShakeArea();
 				shakeAreas[i].position = new Rect(0,0,640,480);
-				MotionTekManager.instance.webCamera.shakeAreas.Add(shakeAreas[i]);
+				TortaLinManager.instance.webCamera.shakeAreas.Add(shakeAreas[i]);
 			}
 			
 			if(teacher_flag==1)

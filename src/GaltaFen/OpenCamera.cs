@@ -1,8 +1,6 @@
 using System;
-using MotionTek;
 using UnityEngine;
 using UnityEngine.UI;
-using Motiontek;
 
 using Random = System.Random;
 
@@ -18,17 +16,17 @@ namespace GaltaFen
         {
             meshRenderer = gameObject.GetComponent<MeshRenderer>();
             // The camera has to be open before its material is assigned to this mesh.
-            MotionTekManager.instance.webCamera.currentState = MotionTekCamera.State.NC_OPEN;
-            MotionTekManager.instance.webCamera.cameraMaterial.color = c;
-            meshRenderer.material = MotionTekManager.instance.webCamera.cameraMaterial;
+            TortaLinManager.instance.webCamera.currentState = TortaLinCamera.State.NC_OPEN;
+            TortaLinManager.instance.webCamera.cameraMaterial.color = c;
+            meshRenderer.material = TortaLinManager.instance.webCamera.cameraMaterial;
         }
 
         void Update()
         {
             
             // 设置颜色
-            MotionTekManager.instance.webCamera.cameraMaterial.color = c;
-            meshRenderer.material = MotionTekManager.instance.webCamera.cameraMaterial;
+            TortaLinManager.instance.webCamera.cameraMaterial.color = c;
+            meshRenderer.material = TortaLinManager.instance.webCamera.cameraMaterial;
         }
     }
 }

@@ -1,5 +1,4 @@
 using System;
-using MotionTek;
 using UnityEngine;
 using Random = System.Random;
 
@@ -143,7 +142,7 @@ namespace GaltaFen
                 ball_count = ball_configure.level_set[level - 1].ball_num;
                 // The shake areas are cleared before the new balls are set up, so areas from the
                 // previous level are not carried over.
-                MotionTekManager.instance.webCamera.shakeAreas.Clear();
+                TortaLinManager.instance.webCamera.shakeAreas.Clear();
                 
                 int sum = 0;		    //小球的总打击数
                 for (int i=0; i<ball_count; ++i)
@@ -221,7 +220,7 @@ namespace GaltaFen
         
         public void call_adjust()
         {
-            uicontrol.ChangeUIState(CYVATO.uiControl.UIState.adjustleft);
+            uicontrol.ChangeUIState(Refactoring.uiControl.UIState.adjustleft);
             mycamera.SetActive(true);
         }
         

@@ -12,8 +12,8 @@ namespace MelviTra
         public float per_score;//打中一下的得分多少 5個綠燈的全亮得分
         public GameObject control;
 
-        private MotionTekCamera.ShakeArea sa1;//用於shake偵測的shakearea
-        private MotionTekCamera.ShakeArea sa2;//用於shake偵測的shakearea
+        private TortaLinCamera.ShakeArea sa1;//用於shake偵測的shakearea
+        private TortaLinCamera.ShakeArea sa2;//用於shake偵測的shakearea
         private float ro_piece;//旋轉的時間計算 間格
         private float ro_cd;//旋轉的流逝時間
         private float hit_piece;//打中一下後的流動時間
@@ -35,13 +35,13 @@ namespace MelviTra
             {
                 if (index == 0)
                 {
-                    sa1 = new MotionTekCamera.ShakeArea();
-                    MotionTekManager.instance.webCamera.shakeAreas.Add(sa1);
+                    sa1 = new TortaLinCamera.ShakeArea();
+                    TortaLinManager.instance.webCamera.shakeAreas.Add(sa1);
                 }
                 else if (index == 1)
                 {
-                    sa2 = new MotionTekCamera.ShakeArea();
-                    MotionTekManager.instance.webCamera.shakeAreas.Add(sa2);
+                    sa2 = new TortaLinCamera.ShakeArea();
+                    TortaLinManager.instance.webCamera.shakeAreas.Add(sa2);
                 }
                 else { }
             }
@@ -332,8 +332,8 @@ namespace MelviTra
 
             // Removing the shake areas before leaving active_bags lets mycontrol start the next
             // level once all bags end.
-            MotionTekManager.instance.webCamera.shakeAreas.Remove(sa1);
-            MotionTekManager.instance.webCamera.shakeAreas.Remove(sa2);
+            TortaLinManager.instance.webCamera.shakeAreas.Remove(sa1);
+            TortaLinManager.instance.webCamera.shakeAreas.Remove(sa2);
             control.GetComponent<mycontrol>().active_bags.Remove(ind);
         }
         public void restart()//重新啟動這個包轉動

@@ -53,7 +53,7 @@ namespace MelviTra
         }
         public void call_adjust()//進入括約調整
         {
-            uicontrol.ChangeUIState(CYVATO.uiControl.UIState.adjustleft);
+            uicontrol.ChangeUIState(Refactoring.uiControl.UIState.adjustleft);
             mycamera.SetActive(true);
 
         }
@@ -242,7 +242,7 @@ namespace MelviTra
         }//switch到下個命令
         void gamestart()
         {
-            MotionTekManager.instance.webCamera.shakeAreas.Clear();
+            TortaLinManager.instance.webCamera.shakeAreas.Clear();
             allthings.SetActive(true);
             level = 0;
             score = 0;

@@ -6,6 +6,13 @@ namespace Refactoring
 	{
 		
 		public static uiControl instance;	
+		// Modes handed to MyUI_init, SetGameTime and ChangeUIState by the games and the loader.
+		public enum UIState { adjustleft };
+		public enum ScoreType { score };
+		public enum LevelType { unable };
+		public enum LevelMode { normal };
+		public enum TimingType { countdown };
+		public enum AddMode { smooth };
 		public int gameLevel = 1;//玩家游戏难度
 		
 		/// <summary>
@@ -26,11 +33,11 @@ namespace Refactoring
 		/// </summary>
 		public void MyUI_init(
 			                  float limitTime,
-			                  CYVATO.uiControl.ScoreType scoreType,
-			                  CYVATO.uiControl.LevelType levelType,
-							  CYVATO.uiControl.LevelMode levelMode,
-							  CYVATO.uiControl.TimingType timingType,
-			                  CYVATO.uiControl.AddMode addMode,
+			                  ScoreType scoreType,
+			                  LevelType levelType,
+							  LevelMode levelMode,
+							  TimingType timingType,
+			                  AddMode addMode,
 			                  int[] scoreLevel)
 		{
 			FitnessGameLogical.instance.addMode = addMode;
@@ -43,7 +50,7 @@ namespace Refactoring
 		/// The state argument is ignored: each call shows the UI and sends "Next" to the game's
 		/// state machine.
 		/// </summary>
-		public void ChangeUIState(CYVATO.uiControl.UIState state){
+		public void ChangeUIState(UIState state){
 			gameObject.SetActive(true);
 			FitnessGameLogical.instance.SendFSMEvent("Next");
 		}

@@ -28,7 +28,7 @@ namespace TorraLor
         public GameObject eff_wrong;
 
         public GameObject control;
-        private MotionTekCamera.ShakeArea sa;
+        private TortaLinCamera.ShakeArea sa;
 
         float start_time;
         private bool f;
@@ -71,7 +71,7 @@ namespace TorraLor
         public void restart()
         {
             //此处统一设置合法区域
-            sa = new MotionTekCamera.ShakeArea();
+            sa = new TortaLinCamera.ShakeArea();
             // Maps world x in -6..6 to 0..590 camera pixels, e.g. x = 0 gives 295.
             float x = ((this.transform.position.x + 6.0f) / 12.0f) * 590;
             // Maps world y (offset by 20) across 8 units to 0..430 pixels with y flipped, e.g. y =
@@ -80,7 +80,7 @@ namespace TorraLor
             sa.position = new Rect(x, y, 50, 50);
             // Stays in the shared list until disappear removes it; destroying the ball another way
             // leaves the area registered.
-            MotionTekManager.instance.webCamera.shakeAreas.Add(sa);
+            TortaLinManager.instance.webCamera.shakeAreas.Add(sa);
 
             ani.GetComponent<Animation>().Play("开始变身");
             status = "blue";
@@ -106,7 +106,7 @@ namespace TorraLor
         /// </summary>
         void disappear()
         {
-            MotionTekManager.instance.webCamera.shakeAreas.Remove(sa);
+            TortaLinManager.instance.webCamera.shakeAreas.Remove(sa);
             f = false;
             enshake = false;
             light.SetActive(false);

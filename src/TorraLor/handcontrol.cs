@@ -20,7 +20,7 @@ namespace TorraLor
         public GameObject ani;
         public GameObject control;
 
-        private MotionTekCamera.ShakeArea sa1, sa2;
+        private TortaLinCamera.ShakeArea sa1, sa2;
         private float start_time;
         private bool f;
         private int count;
@@ -32,8 +32,8 @@ namespace TorraLor
         }
         void disappear()
         {
-            MotionTekManager.instance.webCamera.shakeAreas.Remove(sa1);
-            MotionTekManager.instance.webCamera.shakeAreas.Remove(sa2);
+            TortaLinManager.instance.webCamera.shakeAreas.Remove(sa1);
+            TortaLinManager.instance.webCamera.shakeAreas.Remove(sa2);
             UnityEngine.Object.Destroy(gameObject);
         }
         void wakeup()
@@ -59,7 +59,7 @@ namespace TorraLor
             {
                 intervalX = 5;
             }
-            sa1 = new MotionTekCamera.ShakeArea();
+            sa1 = new TortaLinCamera.ShakeArea();
             // Maps world x onto the camera image, e.g. x=0 on the left (intervalX 5) gives
             // 0.5*560+90 = 370; sa1 sits 90 pixels right of sa2.
             float Xposition = (transform.position.x + intervalX) / (intervalX * 2) * 560 + 90;
@@ -67,16 +67,16 @@ namespace TorraLor
             // 200.
             float Yposition = (initialY - (transform.position.y - 20)) / (initialY * 2) * 400;
             sa1.position = new Rect(Xposition, Yposition, 80, 80);
-            MotionTekManager.instance.webCamera.shakeAreas.Add(sa1);
+            TortaLinManager.instance.webCamera.shakeAreas.Add(sa1);
             sa1.useCenter = true;
             sa1.useDirection = true;
 
 
-            sa2 = new MotionTekCamera.ShakeArea();
+            sa2 = new TortaLinCamera.ShakeArea();
             Xposition = (transform.position.x + intervalX) / (intervalX * 2) * 560;
             Yposition = (initialY - (transform.position.y - 20)) / (initialY * 2) * 400;
             sa2.position = new Rect(Xposition, Yposition, 80, 80);
-            MotionTekManager.instance.webCamera.shakeAreas.Add(sa2);
+            TortaLinManager.instance.webCamera.shakeAreas.Add(sa2);
             sa2.useCenter = true;
             sa2.useDirection = true;
             // Counting only starts half a second later, after both areas are registered.

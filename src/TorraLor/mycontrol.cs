@@ -1000,7 +1000,7 @@ namespace TorraLor {
         }
         public void call_adjust() {
             //调整画面
-            uicontrol.ChangeUIState(uiControl.UIState.adjustleft);
+            uicontrol.ChangeUIState(Refactoring.uiControl.UIState.adjustleft);
             mycamera.SetActive(true);
         }
         /// <summary>

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using MotionTekCamera;
+using static TortaLinCamera;
 
 namespace ValnoLia
 {
@@ -16,7 +16,7 @@ namespace ValnoLia
         bool hit_f;
         bool hit_count;
         float start_time;
-        MotionTekCamera.ShakeArea sa;
+        TortaLinCamera.ShakeArea sa;
         void OnCollisionEnter(Collision collision)
         {
             // hit_f allows only one wall to count per launch.
@@ -69,7 +69,7 @@ namespace ValnoLia
                     control.GetComponent<mycontrol>().uicontrol.changeColor();
                 }
             }
-            MotionTekManager.instance.webCamera.shakeAreas.Remove(sa);
+            TortaLinManager.instance.webCamera.shakeAreas.Remove(sa);
             GetComponent<PoolGameObject>().ReleaseObject();
         }
 
@@ -83,7 +83,7 @@ namespace ValnoLia
             if(f == 1)
             {
                 sa = new ShakeArea();
-                MotionTekManager.instance.webCamera.shakeAreas.Add(sa);
+                TortaLinManager.instance.webCamera.shakeAreas.Add(sa);
             }
             
             float x = ((transform.localPosition.x + 6.9f) / 13.8f) * 600;

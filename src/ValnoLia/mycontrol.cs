@@ -160,7 +160,7 @@ namespace ValnoLia
 		
 		public void call_adjust()
 		{
-			uicontrol.ChangeUIState(CYVATO.uiControl.UIState.adjustleft);
+			uicontrol.ChangeUIState(Refactoring.uiControl.UIState.adjustleft);
 		}
 		
 		public void gamestart( )

@@ -18,6 +18,7 @@ namespace UnityEngine
 		public WrapMode postWrapMode = WrapMode.ClampForever;
 
 		public AnimationCurve(params Keyframe[] keys) { this.keys = keys ?? new Keyframe[0]; }
+		public int length { get { return keys.Length; } }
 
 		public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
 		{

@@ -11,6 +11,7 @@ namespace UnityEngine
 	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16 }
 	public enum LogType { Error = 0, Assert = 1, Warning = 2, Log = 3, Exception = 4 }
 	public enum NetworkReachability { NotReachable = 0, ReachableViaCarrierDataNetwork = 1, ReachableViaLocalAreaNetwork = 2 }
+	public enum UserAuthorization { WebCam = 1, Microphone = 2 }
 	public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
 
 	public static class Application
@@ -41,6 +42,12 @@ namespace UnityEngine
 		public static NetworkReachability internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 
 		public static void Quit() { Debug.Log("Application.Quit"); EngineHost.RequestQuit(); }
+		[Obsolete] public static void LoadLevel(string name) { UnityEngine.SceneManagement.SceneManager.LoadScene(name); }
+
+		static UserAuthorization granted;
+		/// <summary>The user is taken to agree at once; desktop players need no asking.</summary>
+		public static AsyncOperation RequestUserAuthorization(UserAuthorization mode) { granted |= mode; return new AsyncOperation(); }
+		public static bool HasUserAuthorization(UserAuthorization mode) { return !isMobilePlatform || (granted & mode) == mode; }
 		public static void OpenURL(string url) { Debug.Log("OpenURL: " + url); }
 
 		internal static void Log(string message, string stack, LogType type)

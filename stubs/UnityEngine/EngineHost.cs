@@ -18,6 +18,8 @@ namespace UnityEngine
 		public static bool isEditor;
 		/// <summary>The environment variable that names the folder under which the Application paths lie.</summary>
 		public const string DataPathSetting = "GAME_DATA_PATH";
+		/// <summary>The environment variable that names the folder of the camera's frames (grey PGM images, in name order); unset: no camera.</summary>
+		public const string CameraFramesSetting = "GAME_CAMERA_FRAMES";
 
 		static readonly List<GameObject> gameObjects = new List<GameObject>();
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
@@ -28,12 +30,14 @@ namespace UnityEngine
 
 		class InvokeEntry { public MonoBehaviour owner; public string method; public float due; public float repeat; }
 
-		/// <summary>Clears the scene, time, PlayerPrefs cache and input: a new run of the player.</summary>
+		/// <summary>Clears the scene, time, PlayerPrefs cache, input and loaded resources: a new run of the player. What was registered (scenes, resources, bundle assets) stays.</summary>
 		public static void Reset()
 		{
 			foreach (GameObject go in gameObjects.ToArray()) if (go.transform.parent == null) DestroyNow(go);
 			gameObjects.Clear(); coroutines.Clear(); invokes.Clear(); pendingDestroy.Clear();
 			quitRequested = false;
+			sceneLoads.Clear(); resources.Clear(); AssetBundle.CloseAll();
+			RenderTexture.active = null; UI.Selectable.selected = null;
 			Time.Reset();
 			Screen.SetResolution(1280, 720, true);
 			PlayerPrefs.Reload();
@@ -60,6 +64,7 @@ namespace UnityEngine
 		{
 			Time.Advance(frameTime);
 			Input.BeginFrame();
+			RunSceneLoads();
 			foreach (MonoBehaviour b in Behaviours()) if (Live(b) && !b.started) { b.started = true; Call(b, "Start"); }
 			foreach (MonoBehaviour b in Behaviours()) if (Live(b) && b.started) Call(b, "FixedUpdate");
 			ResumeCoroutines(c => c.waitKind == WaitKind.FixedUpdate);
@@ -87,29 +92,114 @@ namespace UnityEngine
 		{
 			foreach (Camera cam in gameObjects.ToArray().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Camera>())
 				.Where(c => c.enabled).OrderBy(c => c.depth).ToList())
+				RenderCamera(cam);
+		}
+
+		/// <summary>One camera's render: OnWillRenderObject, then its image effects in order.</summary>
+		internal static void RenderCamera(Camera cam)
+		{
+			Camera.current = cam;
+			foreach (Renderer r in gameObjects.ToArray().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Renderer>()).Where(r => r.enabled))
+				foreach (Component c in r.gameObject.components.ToArray())
+					if (c is MonoBehaviour m && Live(m)) Call(m, "OnWillRenderObject");
+			var effects = cam.gameObject.GetComponents<MonoBehaviour>().Where(m => Live(m) && FindMethod(m.GetType(), "OnRenderImage", 2) != null).ToList();
+			if (effects.Count > 0)
 			{
-				Camera.current = cam;
-				foreach (Renderer r in gameObjects.ToArray().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Renderer>()).Where(r => r.enabled))
-					foreach (Component c in r.gameObject.components.ToArray())
-						if (c is MonoBehaviour m && Live(m)) Call(m, "OnWillRenderObject");
-				var effects = cam.gameObject.GetComponents<MonoBehaviour>().Where(m => Live(m) && FindMethod(m.GetType(), "OnRenderImage", 2) != null).ToList();
-				if (effects.Count > 0)
+				Rect px = cam.pixelRect;
+				var source = new RenderTexture(Mathf.Max(1, (int)px.width), Mathf.Max(1, (int)px.height), 24);
+				for (int i = 0; i < effects.Count; i++)
 				{
-					Rect px = cam.pixelRect;
-					var source = new RenderTexture(Mathf.Max(1, (int)px.width), Mathf.Max(1, (int)px.height), 24);
-					for (int i = 0; i < effects.Count; i++)
-					{
-						RenderTexture dest = i == effects.Count - 1 ? cam.targetTexture : new RenderTexture(source.width, source.height, 24);
-						Call(effects[i], "OnRenderImage", source, dest);
-						source = dest;
-					}
+					RenderTexture dest = i == effects.Count - 1 ? cam.targetTexture : new RenderTexture(source.width, source.height, 24);
+					Call(effects[i], "OnRenderImage", source, dest);
+					source = dest;
 				}
-				Camera.current = null;
+			}
+			Camera.current = null;
+		}
+
+		// ---- engine data the host registers: scenes, resources, bundle assets ----
+		static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
+		static readonly Dictionary<string, Func<Object>> resourceMakers = new Dictionary<string, Func<Object>>();
+		static readonly Dictionary<string, Func<Object>> bundleAssetMakers = new Dictionary<string, Func<Object>>(StringComparer.OrdinalIgnoreCase);
+		class Held { public Object strong; public WeakReference<Object> weak; }
+		static readonly Dictionary<string, Held> resources = new Dictionary<string, Held>();
+		class SceneLoad { public string name; public bool additive; public AsyncOperation op; public bool done; }
+		static readonly List<SceneLoad> sceneLoads = new List<SceneLoad>();
+		static int makingAssets;
+
+		/// <summary>The scene of that name: SceneManager.LoadScene and Application.LoadLevel run build, which makes its objects.</summary>
+		public static void RegisterScene(string name, Action build) { scenes[name] = build; }
+		/// <summary>What Resources.Load(path) gives: make runs once (objects it makes are assets, outside the scene) and is kept.</summary>
+		public static void RegisterResource(string path, Func<Object> make) { resourceMakers[path] = make; }
+		/// <summary>What LoadAsset(assetName) gives on a bundle read from a file (or url) named bundleFile.</summary>
+		public static void RegisterBundleAsset(string bundleFile, string assetName, Func<Object> make) { bundleAssetMakers[bundleFile + "/" + assetName] = make; }
+
+		/// <summary>Runs make with the GameObjects it creates kept out of the scene, as prefabs are.</summary>
+		static Object MakeAsset(Func<Object> make)
+		{
+			makingAssets++;
+			try { return make(); }
+			finally { makingAssets--; }
+		}
+
+		internal static Object LoadResource(string path)
+		{
+			Held held;
+			Object o;
+			if (resources.TryGetValue(path, out held) && held.weak.TryGetTarget(out o) && o != null) return held.strong = o;
+			Func<Object> make;
+			if (!resourceMakers.TryGetValue(path, out make)) return null;
+			o = MakeAsset(make);
+			resources[path] = new Held { strong = o, weak = new WeakReference<Object>(o) };
+			return o;
+		}
+
+		/// <summary>Keeps only weak hold of the loaded resources, so the unused ones go.</summary>
+		internal static void ReleaseResources()
+		{
+			foreach (Held h in resources.Values) h.strong = null;
+			GC.Collect();
+		}
+
+		internal static Object MakeBundleAsset(string bundleFile, string assetName)
+		{
+			Func<Object> make;
+			return bundleAssetMakers.TryGetValue(bundleFile + "/" + assetName, out make) ? MakeAsset(make) : null;
+		}
+
+		internal static AsyncOperation QueueSceneLoad(string name, bool additive)
+		{
+			if (name == null || !scenes.ContainsKey(name))
+			{
+				Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings or the AssetBundle has not been loaded.");
+				return null;
+			}
+			var load = new SceneLoad { name = name, additive = additive, op = new AsyncOperation() };
+			load.op.doneWhen = () => load.done;
+			sceneLoads.Add(load);
+			return load.op;
+		}
+
+		/// <summary>Loads the queued scenes in order, stopping at one held by allowSceneActivation = false.</summary>
+		static void RunSceneLoads()
+		{
+			while (sceneLoads.Count > 0 && sceneLoads[0].op.allowSceneActivation)
+			{
+				SceneLoad load = sceneLoads[0];
+				sceneLoads.RemoveAt(0);
+				if (!load.additive) { UnloadScene(); Time.LevelLoaded(); }
+				try { scenes[load.name](); }
+				catch (Exception e) { Debug.LogException(e); }
+				load.done = true;
 			}
 		}
 
 		// ---- objects ----
-		internal static void Register(GameObject go) { gameObjects.Add(go); }
+		internal static void Register(GameObject go)
+		{
+			if (makingAssets > 0) go.isAsset = true;
+			else gameObjects.Add(go);
+		}
 		internal static IEnumerable<GameObject> AllGameObjects() { return gameObjects.Where(g => !g.destroyed).ToArray(); }
 
 		internal static GameObject FindGameObject(string path)
@@ -262,6 +352,7 @@ namespace UnityEngine
 		static GameObject CopyTree(GameObject src, Dictionary<object, object> map)
 		{
 			var go = new GameObject(src.name, false) { layer = src.layer, tag = src.tag };
+			if (src.transform is RectTransform) go.ToRectTransform();
 			map[src] = go;
 			map[src.transform] = go.transform;
 			foreach (Component c in src.components)

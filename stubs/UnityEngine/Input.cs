@@ -14,7 +14,8 @@ namespace UnityEngine
 		JoystickButton0 = 330, JoystickButton1 = 331
 	}
 
-	public class Gyroscope { public bool enabled; }
+	/// <summary>There is no gyro here: the attitude stays at rest.</summary>
+	public class Gyroscope { public bool enabled; public Quaternion attitude { get { return Quaternion.identity; } } }
 
 	public static class Input
 	{

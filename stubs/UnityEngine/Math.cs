@@ -21,6 +21,7 @@ namespace UnityEngine
 		public static float Abs(float f) { return Math.Abs(f); }
 		public static int Abs(int v) { return Math.Abs(v); }
 		public static float Min(float a, float b) { return a < b ? a : b; }
+		public static float Min(params float[] values) { float m = values[0]; foreach (float v in values) m = Min(m, v); return m; }
 		public static int Min(int a, int b) { return a < b ? a : b; }
 		public static float Max(float a, float b) { return a > b ? a : b; }
 		public static int Max(int a, int b) { return a > b ? a : b; }
@@ -385,6 +386,7 @@ namespace UnityEngine
 	{
 		float mx, my, mw, mh;
 		public Rect(float x, float y, float width, float height) { mx = x; my = y; mw = width; mh = height; }
+		public Rect(Rect source) { mx = source.mx; my = source.my; mw = source.mw; mh = source.mh; }
 		public Rect(Vector2 position, Vector2 size) { mx = position.x; my = position.y; mw = size.x; mh = size.y; }
 		public float x { get { return mx; } set { mx = value; } }
 		public float y { get { return my; } set { my = value; } }

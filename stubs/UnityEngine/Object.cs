@@ -66,7 +66,9 @@ namespace UnityEngine
 		[NonSerialized] internal bool activeSelfFlag = true;
 		[NonSerialized] internal bool dontDestroyOnLoad;
 		[NonSerialized] internal int scene;
-		readonly Transform transformComponent;
+		/// <summary>Made by a resource or bundle maker: a prefab, outside the scene and never active.</summary>
+		[NonSerialized] internal bool isAsset;
+		Transform transformComponent;
 		public int layer;
 		string tagName = "Untagged";
 
@@ -90,7 +92,7 @@ namespace UnityEngine
 		public bool activeSelf { get { return activeSelfFlag; } }
 		public bool activeInHierarchy
 		{
-			get { return !destroyed && activeSelfFlag && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
+			get { return !destroyed && !isAsset && activeSelfFlag && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
 		}
 		[Obsolete] public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
 
@@ -110,8 +112,26 @@ namespace UnityEngine
 			return c;
 		}
 
+		/// <summary>Makes the transform a RectTransform (as a UI component needs), keeping its place and values.</summary>
+		internal RectTransform ToRectTransform()
+		{
+			if (transformComponent is RectTransform done) return done;
+			Transform old = transformComponent;
+			var rt = (RectTransform)Activator.CreateInstance(typeof(RectTransform), true);
+			rt.owner = this;
+			components[components.IndexOf(old)] = rt;
+			rt.localPos = old.localPos; rt.localRot = old.localRot; rt.localScl = old.localScl;
+			rt.parentTransform = old.parentTransform;
+			if (old.parentTransform != null) old.parentTransform.children[old.parentTransform.children.IndexOf(old)] = rt;
+			foreach (Transform c in old.children) { c.parentTransform = rt; rt.children.Add(c); }
+			old.destroyed = true;
+			transformComponent = rt;
+			return rt;
+		}
+
 		public Component AddComponent(Type type)
 		{
+			if (type == typeof(RectTransform)) return ToRectTransform();
 			foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
 				if (GetComponent(r.m_Type0) == null) AddComponent(r.m_Type0);
 			Component c = Attach(this, type);

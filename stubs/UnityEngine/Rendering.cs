@@ -19,12 +19,24 @@ namespace UnityEngine
 
 	public class RenderTexture : Texture
 	{
-		public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; }
+		/// <summary>The target that GL.Clear and Texture2D.ReadPixels work on (Graphics.SetRenderTarget sets it).</summary>
+		public static RenderTexture active;
+		public RenderTextureFormat format;
+		public int depth;
+		[NonSerialized] bool created;
+		public RenderTexture(int width, int height, int depth) : this(width, height, depth, RenderTextureFormat.Default) { }
+		public RenderTexture(int width, int height, int depth, RenderTextureFormat format) { this.width = width; this.height = height; this.depth = depth; this.format = format; }
+		public bool Create() { created = true; return true; }
+		public bool IsCreated() { return created; }
+		/// <summary>The contents become undefined: here they are dropped.</summary>
+		public void DiscardContents() { pixels = null; }
 	}
 
 	public class Shader : Object
 	{
 		public static Shader Find(string name) { return new Shader { name = name }; }
+		/// <summary>Shaders need no compiling here.</summary>
+		public static void WarmupAllShaders() { }
 	}
 
 	public class Material : Object
@@ -32,6 +44,8 @@ namespace UnityEngine
 		[NonSerialized] Dictionary<string, object> props = new Dictionary<string, object>();
 		public Shader shader;
 		public Material(Shader shader) { this.shader = shader; name = shader == null ? "" : shader.name; }
+		/// <summary>A material from shader source; its shader is named as the source names it.</summary>
+		[Obsolete] public Material(string contents) : this(Shader.Find(System.Text.RegularExpressions.Regex.Match(contents ?? "", "Shader\\s*\"([^\"]*)\"").Groups[1].Value)) { }
 		public Material(Material source) { shader = source.shader; name = source.name; props = new Dictionary<string, object>(source.props); }
 		internal void CopyProperties() { props = new Dictionary<string, object>(props); }
 
@@ -54,6 +68,9 @@ namespace UnityEngine
 
 	public static class Graphics
 	{
+		public static void SetRenderTarget(RenderTexture rt) { RenderTexture.active = rt; }
+		/// <summary>Draws a texture on the screen: there is no screen, so nothing happens.</summary>
+		public static void DrawTexture(Rect screenRect, Texture texture, Rect sourceRect, int leftBorder, int rightBorder, int topBorder, int bottomBorder) { }
 		/// <summary>Copies source into dest (null: the screen); a material gets source as its _MainTex.</summary>
 		public static void Blit(Texture source, RenderTexture dest) { Blit(source, dest, null); }
 		public static void Blit(Texture source, RenderTexture dest, Material mat)
@@ -78,8 +95,37 @@ namespace UnityEngine
 		public Rect rect { get { return viewport; } set { viewport = value; } }
 		public Rect pixelRect
 		{
-			get { return new Rect(viewport.x * Screen.width, viewport.y * Screen.height, viewport.width * Screen.width, viewport.height * Screen.height); }
+			get
+			{
+				float w = targetTexture != null ? targetTexture.width : Screen.width, h = targetTexture != null ? targetTexture.height : Screen.height;
+				return new Rect(viewport.x * w, viewport.y * h, viewport.width * w, viewport.height * h);
+			}
 			set { viewport = new Rect(value.x / Screen.width, value.y / Screen.height, value.width / Screen.width, value.height / Screen.height); }
+		}
+		public float fieldOfView = 60f;
+		public bool orthographic;
+		public float orthographicSize = 5f;
+		[NonSerialized] float aspectSet = -1f;
+		/// <summary>Width over height of the view, unless set.</summary>
+		public float aspect
+		{
+			get { Rect r = pixelRect; return aspectSet > 0f ? aspectSet : r.height > 0f ? r.width / r.height : 1f; }
+			set { aspectSet = value; }
+		}
+		/// <summary>The texture being rendered into: the target texture (null for the screen).</summary>
+		public RenderTexture activeTexture { get { return targetTexture; } }
+
+		/// <summary>Renders this camera once now: messages and image effects run, nothing is drawn.</summary>
+		public void Render() { EngineHost.RenderCamera(this); }
+
+		/// <summary>Projects a world point to pixels (z: distance in front of the camera).</summary>
+		public Vector3 WorldToScreenPoint(Vector3 position)
+		{
+			Vector3 v = Quaternion.Inverse(transform.rotation) * (position - transform.position);
+			float halfH = orthographic ? orthographicSize : Mathf.Tan(fieldOfView * Mathf.Deg2Rad / 2f) * v.z;
+			float x = halfH == 0f ? 0f : v.x / (halfH * aspect), y = halfH == 0f ? 0f : v.y / halfH;
+			Rect r = pixelRect;
+			return new Vector3(r.x + (x + 1f) / 2f * r.width, r.y + (y + 1f) / 2f * r.height, v.z);
 		}
 	}
 
@@ -132,11 +178,26 @@ namespace UnityEngine
 		public bool IsAlive() { return IsAlive(true); }
 		public bool IsAlive(bool withChildren)
 		{
-			bool self = gameObject.activeInHierarchy && (loop || Elapsed < duration + startLifetime);
+			bool self = gameObject.activeInHierarchy && (float.IsNaN(stopTime)
+				? loop || Elapsed < duration + startLifetime
+				: !cleared && (Time.time - stopTime) * playbackSpeed < startLifetime && (loop || Elapsed < duration + startLifetime));
 			if (self || !withChildren) return self;
 			return GetComponentsInChildren<ParticleSystem>().Any(p => p != this && p.IsAlive(false));
 		}
-		public void Play() { playStart = Time.time; }
+		public float startSize = 1f;
+		[NonSerialized] float stopTime = float.NaN;
+		[NonSerialized] bool cleared;
+		/// <summary>Seconds into the current cycle; setting it moves the start.</summary>
+		public float time
+		{
+			get { float e = Elapsed; return loop && duration > 0f ? e % duration : Mathf.Min(e, duration); }
+			set { playStart = Time.time - (playbackSpeed != 0f ? value / playbackSpeed : 0f); }
+		}
+		public void Play() { playStart = Time.time; stopTime = float.NaN; cleared = false; }
+		/// <summary>Stops emitting; the particles out live their lifetime.</summary>
+		public void Stop() { if (float.IsNaN(stopTime)) stopTime = Time.time; }
+		/// <summary>Removes the particles out.</summary>
+		public void Clear() { cleared = true; }
 	}
 
 	public class ParticleSystemRenderer : Renderer
@@ -144,8 +205,4 @@ namespace UnityEngine
 		public Mesh mesh;
 	}
 
-	public static class Resources
-	{
-		public static Object[] FindObjectsOfTypeAll(Type type) { return EngineHost.FindAll(type, true); }
-	}
 }

@@ -1,0 +1,7 @@
+/// <summary>
+/// Difficulty of a game in the fitness game queue.
+/// </summary>
+public enum GameLevel
+{
+	Normal
+}

@@ -1,0 +1,99 @@
+// Stand-in for NGUI: buttons, toggles, bars, the popup list, event delegates, event listeners and key navigation.
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>A button. A disabled one takes no click from UICamera.</summary>
+public class UIButton : MonoBehaviour
+{
+	[SerializeField] bool mEnabled = true;
+	public bool isEnabled { get { return mEnabled; } set { mEnabled = value; } }
+}
+
+/// <summary>A check box: a click flips its value.</summary>
+public class UIToggle : MonoBehaviour
+{
+	public bool value;
+	void OnClick() { value = !value; }
+}
+
+public class UIProgressBar : MonoBehaviour
+{
+	[SerializeField] float mValue = 1f;
+	public float value { get { return mValue; } set { mValue = Mathf.Clamp01(value); } }
+}
+
+public class UISlider : UIProgressBar
+{
+}
+
+/// <summary>A list of choices; choosing one (setting value) calls onChange with current set to this list.</summary>
+public class UIPopupList : MonoBehaviour
+{
+	public static UIPopupList current;
+	public List<string> items = new List<string>();
+	public List<EventDelegate> onChange = new List<EventDelegate>();
+	[SerializeField] string mSelected;
+
+	public string value
+	{
+		get { return mSelected; }
+		set
+		{
+			if (mSelected == value) return;
+			mSelected = value;
+			UIPopupList before = current;
+			current = this;
+			try { EventDelegate.Execute(onChange); }
+			finally { current = before; }
+		}
+	}
+
+	public void Clear() { items.Clear(); }
+}
+
+/// <summary>One callback in a list of callbacks.</summary>
+public class EventDelegate
+{
+	public delegate void Callback();
+	readonly Callback mCallback;
+	EventDelegate(Callback callback) { mCallback = callback; }
+
+	/// <summary>Adds the callback to the list, once.</summary>
+	public static EventDelegate Add(List<EventDelegate> list, Callback callback)
+	{
+		foreach (EventDelegate d in list) if (d.mCallback == callback) return d;
+		var added = new EventDelegate(callback);
+		list.Add(added);
+		return added;
+	}
+
+	public static void Execute(List<EventDelegate> list)
+	{
+		if (list == null) return;
+		foreach (EventDelegate d in list.ToArray()) if (d.mCallback != null) d.mCallback();
+	}
+}
+
+/// <summary>Passes the messages UICamera sends to an object on to delegates.</summary>
+public class UIEventListener : MonoBehaviour
+{
+	public delegate void VoidDelegate(GameObject go);
+	public VoidDelegate onClick;
+
+	void OnClick() { if (onClick != null) onClick(gameObject); }
+
+	public static UIEventListener Get(GameObject go)
+	{
+		UIEventListener listener = go.GetComponent<UIEventListener>();
+		return listener != null ? listener : go.AddComponent<UIEventListener>();
+	}
+}
+
+/// <summary>Where the arrow keys lead from this object; startsSelected takes the selection when it is enabled.</summary>
+public class UIKeyNavigation : MonoBehaviour
+{
+	public GameObject onUp, onDown, onLeft, onRight;
+	public bool startsSelected;
+
+	void OnEnable() { if (startsSelected) UICamera.SelectOnOpen(gameObject); }
+}
