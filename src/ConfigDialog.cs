@@ -591,9 +591,8 @@ public class ConfigDialog : MonoBehaviour
 
 
 		LobbyUI lobby = GameObject.Find ("lobbyLandScape").GetComponent<LobbyUI> ();
-		// When the lobby holds no panel, NGUIPanel is set to that null value before PushSelection
-		// uses it.
-		if (lobby.NGUIPanel == null) {
+		// The prefab can't hold the lobby's panel, so the dialog takes the lobby's one.
+		if (NGUIPanel == null) {
 			NGUIPanel = lobby.NGUIPanel;
 		}
 		UICamera.PushSelection (NGUIPanel);

@@ -44,6 +44,9 @@ public class LobbyEntry : LogicalFlowAction
             // otherwise the default of 1 would clear settings again on every launch.
             PlayerPrefs.DeleteAll();
             PlayerPrefs.SetInt("needclear", 0);
+            // Logo's first-install clean-ups ran just before this step; their flags must outlive the reset.
+            PlayerPrefs.SetInt("FirstTimeInstall3.0", 1);
+            PlayerPrefs.SetInt("FirstTimeInstall3.2", 1);
         }
     }
 }

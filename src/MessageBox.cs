@@ -75,6 +75,8 @@ public class MessageBox : MonoBehaviour
 
 	private float _waitSecond;
 	private bool _autoHide;
+	private string[] pages;
+	private int page;
 
 	void Update () {
 		if (_waitSecond > 0) {
@@ -105,6 +107,7 @@ public class MessageBox : MonoBehaviour
 	{
 		title.text = string.Empty;
 		titleText = string.Empty;
+		pages = null;
 		ok.SetActive (false);
 		yesNo.SetActive (false);
 	}
@@ -270,9 +273,11 @@ public class MessageBox : MonoBehaviour
 		message.alignment = TextAnchor.UpperLeft;
 		message.lineSpacing = 1.2f;
 		int count = 1;
-			yesText.text = "确认";
-			message.text = msgs [msgs.Length - 1];
+			yesText.text = msgs.Length > 1 ? "下一页" : "确认";
+			message.text = msgs [0];
 			onNext = next;
+			pages = msgs;
+			page = 0;
 
 		noText.text = "取消";
 		this.onCancel = onCancel;
@@ -330,6 +335,11 @@ public class MessageBox : MonoBehaviour
 	{
 		_autoHide = false;
 		_waitSecond = 0;
+		if (pages != null && ++page < pages.Length) {
+			message.text = pages [page];
+			yesText.text = page + 1 < pages.Length ? "下一页" : "确认";
+			return;
+		}
 		if (onNext != null) {
 			onNext();
 			Hide ();

@@ -247,7 +247,7 @@ public class UserDialog : MonoBehaviour {
         // service.
         string link = string.Format("{0}/learners/tokens/authenticate?tokens={1}", BrarezaSetting.currApiHost, BrarezaSetting.currUser.token);
 
-        string qrapi = BrarezaSetting._isDevelop ? "https://static-dev.example/qrcodes/link.png" : "https://static.example/qrcodes/link.png"; 
+        string qrapi = BrarezaSetting.CurrStaticHost + "/qrcodes/link.png";
         string url = string.Format("{0}?link={1}", qrapi, WWW.EscapeURL(link));
         yield return StartCoroutine(NWWW.doWebAsyncAccess(url, onLoadImage, null, this));
     }

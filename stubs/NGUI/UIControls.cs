@@ -2,11 +2,14 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>A button. A disabled one takes no click from UICamera.</summary>
+/// <summary>A button. A disabled one takes no click from UICamera; a click runs onClick (as the scene wired it).</summary>
 public class UIButton : MonoBehaviour
 {
 	[SerializeField] bool mEnabled = true;
+	public List<EventDelegate> onClick = new List<EventDelegate>();
 	public bool isEnabled { get { return mEnabled; } set { mEnabled = value; } }
+
+	void OnClick() { EventDelegate.Execute(onClick); }
 }
 
 /// <summary>A check box: a click flips its value.</summary>
@@ -51,12 +54,31 @@ public class UIPopupList : MonoBehaviour
 	public void Clear() { items.Clear(); }
 }
 
-/// <summary>One callback in a list of callbacks.</summary>
+/// <summary>One callback in a list of callbacks: a delegate, or (as a scene saves it) a target and the name of
+/// its public method, called with the parameters' default values.</summary>
+[System.Serializable]
 public class EventDelegate
 {
 	public delegate void Callback();
 	readonly Callback mCallback;
+	[SerializeField] MonoBehaviour mTarget;
+	[SerializeField] string mMethodName;
+	EventDelegate() { }
 	EventDelegate(Callback callback) { mCallback = callback; }
+	public EventDelegate(MonoBehaviour target, string methodName) { mTarget = target; mMethodName = methodName; }
+
+	void Call()
+	{
+		if (mCallback != null) { mCallback(); return; }
+		if (mTarget == null) return;
+		System.Reflection.MethodInfo m = mTarget.GetType().GetMethod(mMethodName);
+		if (m == null) { Debug.LogError("EventDelegate: " + mTarget.GetType().Name + " has no method " + mMethodName); return; }
+		System.Reflection.ParameterInfo[] ps = m.GetParameters();
+		object[] args = new object[ps.Length];
+		for (int i = 0; i < ps.Length; i++) args[i] = ps[i].HasDefaultValue ? ps[i].DefaultValue : null;
+		try { m.Invoke(mTarget, args); }
+		catch (System.Reflection.TargetInvocationException e) { Debug.LogException(e.InnerException); }
+	}
 
 	/// <summary>Adds the callback to the list, once.</summary>
 	public static EventDelegate Add(List<EventDelegate> list, Callback callback)
@@ -70,7 +92,7 @@ public class EventDelegate
 	public static void Execute(List<EventDelegate> list)
 	{
 		if (list == null) return;
-		foreach (EventDelegate d in list.ToArray()) if (d.mCallback != null) d.mCallback();
+		foreach (EventDelegate d in list.ToArray()) d.Call();
 	}
 }
 

@@ -1,0 +1,103 @@
+// The player: plays the Unity player's part for the game's scripts. It starts the server stand-in,
+// builds the first scene, runs the frame loop and feeds it the keys typed on standard input (one key
+// name a line: Escape, Return, LeftArrow, RightArrow, UpArrow, DownArrow, Space, a letter or a digit).
+using System;
+using System.Collections.Concurrent;
+using System.Diagnostics;
+using System.IO;
+using System.Threading;
+using GameApiServer;
+using UnityEngine;
+
+namespace GamePlayer
+{
+	public static class Program
+	{
+		const string Usage = "usage: Player [--port N] [--no-server] [--frames N] [--fast]";
+
+		public static int Main(string[] args)
+		{
+			int port = 8765, frames = 0;
+			bool startServer = true, fast = false;
+			for (int i = 0; i < args.Length; i++)
+			{
+				if (args[i] == "--port" && i + 1 < args.Length && int.TryParse(args[++i], out port)) continue;
+				if (args[i] == "--frames" && i + 1 < args.Length && int.TryParse(args[++i], out frames)) continue;
+				if (args[i] == "--no-server") { startServer = false; continue; }
+				if (args[i] == "--fast") { fast = true; continue; }
+				Console.Error.WriteLine(Usage);
+				return 2;
+			}
+
+			GameServer server = null;
+			if (startServer)
+			{
+				server = new GameServer();
+				server.Start(port);
+				Console.WriteLine("Server stand-in on " + server.BaseUrl);
+			}
+			if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("GAME_API_HOST")))
+				Environment.SetEnvironmentVariable("GAME_API_HOST", server != null ? server.BaseUrl : "http://127.0.0.1:" + port);
+			if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable(EngineHost.DataPathSetting)))
+				Environment.SetEnvironmentVariable(EngineHost.DataPathSetting, Path.GetFullPath("data"));
+			Console.WriteLine("API " + Environment.GetEnvironmentVariable("GAME_API_HOST") + ", data " + Environment.GetEnvironmentVariable(EngineHost.DataPathSetting));
+
+			var keys = new ConcurrentQueue<KeyCode>();
+			bool inputEnded = false;
+			var reader = new Thread(() =>
+			{
+				string line;
+				while ((line = Console.ReadLine()) != null)
+				{
+					KeyCode key;
+					if (TryKey(line.Trim(), out key)) keys.Enqueue(key);
+					else if (line.Trim().Length > 0) Console.WriteLine("unknown key: " + line.Trim());
+				}
+				inputEnded = true;
+			}) { IsBackground = true };
+			reader.Start();
+
+			EngineHost.Reset();
+			PlayMakerFSM flow = FirstScene.Build();
+
+			// Keys are pressed one a second of game time, so keys piped in all at once reach the
+			// screens they were meant for; without --frames the run ends once input has ended.
+			var clock = Stopwatch.StartNew();
+			float nextKey = 1f;
+			int frame = 0;
+			while (!EngineHost.quit && (frames <= 0 || frame < frames))
+			{
+				KeyCode key;
+				if (Time.time >= nextKey && keys.TryDequeue(out key))
+				{
+					Console.WriteLine("[key " + key + " at " + Time.time.ToString("0.00") + " s, " + flow.ActiveStateName + "]");
+					Input.Press(key);
+					nextKey = Time.time + 1f;
+				}
+				else if (frames <= 0 && inputEnded && keys.IsEmpty && Time.time >= nextKey) break;
+				EngineHost.Frame();
+				frame++;
+				if (!fast)
+				{
+					int ahead = (int)(frame * EngineHost.frameTime * 1000 - clock.ElapsedMilliseconds);
+					if (ahead > 0) Thread.Sleep(ahead);
+				}
+			}
+			Console.WriteLine("[end after " + frame + " frames, " + Time.time.ToString("0.00") + " s, step " + flow.ActiveStateName + (EngineHost.quit ? ", quit" : "") + "]");
+
+			// The player's shutdown destroys every object (OnDestroy saves the settings).
+			EngineHost.Reset();
+			if (server != null) server.Stop();
+			return 0;
+		}
+
+		/// <summary>A KeyCode name (any case), a letter or a digit.</summary>
+		static bool TryKey(string name, out KeyCode key)
+		{
+			key = KeyCode.None;
+			if (name.Length == 1 && char.IsLetter(name[0])) return Enum.TryParse(name.ToUpperInvariant(), out key);
+			if (name.Length == 1 && char.IsDigit(name[0])) return Enum.TryParse("Alpha" + name, out key);
+			return name.Length > 1 && Enum.TryParse(name, true, out key) && Enum.IsDefined(typeof(KeyCode), key);
+		}
+	}
+}

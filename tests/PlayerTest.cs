@@ -1,0 +1,86 @@
+using System;
+using System.Linq;
+using GameApiServer;
+using GamePlayer;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// A run of the player as the example starts it: the server stand-in on a free port (GAME_API_HOST
+/// points at it), the first scene as FirstScene builds it, and helpers to drive it by keys.
+/// </summary>
+public abstract class PlayerTest : SceneTest
+{
+	protected readonly GameServer server = new GameServer();
+	protected PlayMakerFSM flow;
+
+	protected PlayerTest()
+	{
+		server.Start(0);
+		Environment.SetEnvironmentVariable("GAME_API_HOST", server.BaseUrl);
+		// What one run of the player leaves in static state goes, as a new process would start.
+		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+		UICamera.dialogStack.Clear();
+		BrarezaSetting.currUser = BrarezaSetting.User.Load();
+		GameManager.installGames.Clear();
+		GameManager.hasbuygame = false;
+	}
+
+	public override void Dispose()
+	{
+		base.Dispose();
+		server.Stop();
+	}
+
+	protected string State { get { return flow.ActiveStateName; } }
+	protected static MessageBox Box { get { return MessageBox.instance; } }
+	protected static LobbyUI UI { get { return UnityEngine.Object.FindObjectOfType<Lobby>().lobbyUI; } }
+	protected int Logged(string text) { return log.Count(l => l.Contains(text)); }
+	/// <summary>Whether the message box is up with this message.</summary>
+	protected static bool Shows(string message) { return Box.IsShow() && Box.message.text == message; }
+
+	protected void Launch() { flow = FirstScene.Build(); }
+
+	/// <summary>The player quits and starts again on the same data.</summary>
+	protected void Relaunch()
+	{
+		EngineHost.Reset();
+		UICamera.dialogStack.Clear();
+		Launch();
+	}
+
+	protected static void Until(Func<bool> condition, int frames = 3000)
+	{
+		Assert.True(EngineHost.RunUntil(condition, frames), "the condition did not come about");
+	}
+
+	/// <summary>Presses each key in turn, a frame each, and lets the Invokes they start run.</summary>
+	protected static void Press(params KeyCode[] keys)
+	{
+		foreach (KeyCode k in keys)
+		{
+			Input.Press(k);
+			EngineHost.Frame();
+		}
+		EngineHost.RunFor(0.2f);
+	}
+
+	protected bool Loaded { get { return (bool)Get(UnityEngine.Object.FindObjectOfType<Lobby>(), "_isRefreshed"); } }
+
+	/// <summary>From the start to the loaded lobby, leaving the intro pages with Start; the notice is still open.</summary>
+	protected void ToLobby()
+	{
+		Launch();
+		Until(() => State == "TipSlider");
+		Press(KeyCode.RightArrow, KeyCode.Return);
+		Until(() => Loaded);
+	}
+
+	/// <summary>Closes the lobby's notice with its Cancel (OK would open the course it names).</summary>
+	protected void DismissNotice()
+	{
+		Until(() => Box.IsShow() && Box.noText.text == "取消");
+		Box.OnCancel();
+		EngineHost.RunFor(0.5f);
+	}
+}
