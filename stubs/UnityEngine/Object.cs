@@ -65,7 +65,6 @@ namespace UnityEngine
 		[NonSerialized] internal readonly List<Component> components = new List<Component>();
 		[NonSerialized] internal bool activeSelfFlag = true;
 		[NonSerialized] internal bool dontDestroyOnLoad;
-		[NonSerialized] internal int scene;
 		/// <summary>Made by a resource or bundle maker: a prefab, outside the scene and never active.</summary>
 		[NonSerialized] internal bool isAsset;
 		Transform transformComponent;
