@@ -515,7 +515,7 @@ public class UIGameListItem : MonoBehaviour
                 float totalSizeMB = totalSize / 1024 / 1024;
                 totalSizeMB = (float)Math.Round(totalSizeMB, 1);
 
-                dlbtn.GetComponentInChildren<UILabel>().text = string.Format("下载课程({0}M)", totalSizeMB);
+                dlbtn.GetComponentInChildren<UILabel>(true).text = string.Format("下载课程({0}M)", totalSizeMB);
                 UIEventListener.Get(dlbtn).onClick = dodownload;
 
                 if (dlg.type == 6)
@@ -613,7 +613,7 @@ public class UIGameListItem : MonoBehaviour
                         float totalSizeMB = totalSize / 1024 / 1024;
                         totalSizeMB = (float)Math.Round(totalSizeMB, 1);
 
-                        dlbtn.GetComponentInChildren<UILabel>().text = string.Format("下载课程({0}M)", totalSizeMB);
+                        dlbtn.GetComponentInChildren<UILabel>(true).text = string.Format("下载课程({0}M)", totalSizeMB);
                         UIEventListener.Get(dlbtn).onClick = dodownload;
 
                         if (dlg.type == 6)
