@@ -22,6 +22,7 @@ namespace GamePlayer
 			EngineHost.RegisterResource("ConfigDialog", ConfigDialogPrefab);
 			EngineHost.RegisterResource("UpdateClient", UpdateClientPrefab);
 			EngineHost.RegisterResource("ADCanvas", AdCanvasPrefab);
+			LoadingScene.Register();
 
 			var camera = new GameObject("Main Camera") { tag = "MainCamera" };
 			camera.AddComponent<Camera>();
@@ -44,8 +45,9 @@ namespace GamePlayer
 			Lobby lobby = Node("Lobby", uiRoot).AddComponent<Lobby>();
 			lobby.landScapeUI = lobby.lobbyUI = BuildLobbyUI(uiRoot, lobby);
 
+			// GameManager keeps itself across scenes: the scene holds it only where it is loaded first.
 			GameObject manager = Root("GameManager");
-			manager.AddComponent<GameManager>();
+			if (Object.FindObjectOfType<GameManager>() == null) manager.AddComponent<GameManager>();
 
 			GameObject flow = Root("Flow");
 			PlayMakerFSM fsm = flow.AddComponent<PlayMakerFSM>();
@@ -147,7 +149,65 @@ namespace GamePlayer
 
 			ui.MyInfoChallengeUI = BuildMyInfo(go, "MyInfoChallenge", ui.userDialog);
 			ui.MyInfoNormalUI = BuildMyInfo(go, "MyInfoNormal", ui.userDialog);
+			BuildMyLessons(go, ui);
 			return ui;
+		}
+
+		/// <summary>
+		/// The installed courses ("mylesson") and the same list to delete from ("deletelesson"), opened
+		/// by a "我的课程" button right of each "我的" panel's progress; the clock (timer) right of Exit,
+		/// whose taps count towards the settings.
+		/// </summary>
+		static void BuildMyLessons(GameObject lobbyUI, LobbyUI ui)
+		{
+			mylesson lessons = Node("MyLesson", lobbyUI).AddComponent<mylesson>();
+			lessons.myLessonPage = LessonPage(lessons.gameObject, "mylesson", "Click");
+			lessons.activeMyLessonPage = lessons.myLessonPage.transform.parent.gameObject;
+			lessons.activeDeleteLessonPage = LessonPage(lessons.gameObject, "deletelesson", "DeleteGame").transform.parent.gameObject;
+			lessons.DeleteButton = Button(lessons.activeMyLessonPage.transform.Find("TopPanel").gameObject, "DeleteButton", "删除课程", null, null);
+			lessons.deletKeyNavigation = Link(lessons.DeleteButton);
+			lessons.deletKeyNavigation.startsSelected = true;
+			foreach (MyInfoUI info in new[] { ui.MyInfoChallengeUI, ui.MyInfoNormalUI })
+			{
+				GameObject progress = info.transform.Find("Progress").gameObject;
+				GameObject open = Button(info.gameObject, "MyLessons", "我的课程", null, null);
+				EventDelegate.Add(open.GetComponent<UIButton>().onClick, () => lessons.activepage(lessons.myLessonPage));
+				progress.GetComponent<UIKeyNavigation>().onRight = open;
+				Link(open, left: progress);
+			}
+
+			GameObject clock = Node("Clock", lobbyUI);
+			clock.AddComponent<timer>().timerui = Widget<UILabel>(clock, 120, 40);
+			clock.AddComponent<BoxCollider>();
+			Wire(clock, clock.GetComponent<timer>(), "OnHeadClick");
+			GameObject exit = lobbyUI.transform.Find("Buttons/Exit").gameObject;
+			exit.GetComponent<UIKeyNavigation>().onRight = clock;
+			Link(clock, left: exit);
+		}
+
+		/// <summary>A page of courses: TopPanel (the title, then the disk figures), the list (grid, table, tile wired to method).</summary>
+		static UIGameList LessonPage(GameObject parent, string name, string method)
+		{
+			GameObject page = Node(name, parent, false);
+			GameObject top = Node("TopPanel", page);
+			Label(top, "Title", "");
+			GameObject text = Node("text", top);
+			Label(text, "DiskLabel", "");
+			Widget<UISprite>(Node("DiskBar", text), 300, 20);
+			GameObject view = Node("List", page);
+			view.AddComponent<UIScrollView>();
+			view.GetComponent<UIPanel>().baseClipRegion = new Vector4(640f, -360f, 1440f, 600f);
+			UIGameList list = view.AddComponent<UIGameList>();
+			GameObject grid = Node("Grid", view);
+			list.uianchor = grid.AddComponent<UIAnchor>();
+			list.root = Node("Table", grid).AddComponent<UITable>();
+			list.root.columns = 4;
+			GameObject tile = Tile(view, "ItemPrototype", false);
+			UIButton button = tile.GetComponent<UIButton>();
+			button.onClick.Clear();
+			Wire(tile, tile.GetComponent<UIGameListItem>(), method);
+			list.itemPrototype = tile.GetComponent<UIGameListItem>();
+			return list;
 		}
 
 		/// <summary>The "我的" panel: four cells a row (0, 4 and 8 begin the rows), the last eight the recent courses.</summary>
@@ -244,8 +304,9 @@ namespace GamePlayer
 			item.jindutiao = Node("Progress", page, false);
 			item.progressLabel = Label(item.jindutiao, "Label", "");
 			item.percentSprite = Node("Bar", item.jindutiao).AddComponent<UIProgressBar>();
-			Link(item.dlbtn, up: exit);
-			Link(tutorial, right: train, up: exit);
+			// The page's first button takes the selection when it shows.
+			Link(item.dlbtn, up: exit).startsSelected = true;
+			Link(tutorial, right: train, up: exit).startsSelected = true;
 			Link(train, left: tutorial, up: exit);
 			Link(exit, down: item.dlbtn);
 			return go;

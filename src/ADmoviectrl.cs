@@ -46,8 +46,8 @@ public class ADmoviectrl : MonoBehaviour
     }
     public void init()
     {
-        // Should be called once only. Each call adds another listener, so ReadyToPlay would be
-        // handled more than once.
+        // Runs on every entry to the lobby: the listener is replaced, so ReadyToPlay is handled once.
+        ggmovieplayer.Events.RemoveListener(OnVideoEvent);
         ggmovieplayer.Events.AddListener(OnVideoEvent);
     }
     public void Playmovie(string url)

@@ -33,6 +33,7 @@ public sealed class GameServer : IDisposable
 		public bool Free;
 		public byte[] Zip;
 		public string ZipMd5;
+		public bool Withdrawn;
 		public readonly Dictionary<string, byte[]> Videos = new();
 	}
 
@@ -90,7 +91,7 @@ public sealed class GameServer : IDisposable
 			var package = (string)c["package"];
 			if (!string.IsNullOrEmpty(package))
 			{
-				course.Zip = Media.Zip(Path.Combine(DataDir, "packages", package), course.Code);
+				course.Zip = Media.Zip(Path.Combine(DataDir, "packages", package), package);
 				course.ZipMd5 = Media.Md5(course.Zip);
 			}
 			if (c["videos"] is JsonObject videos)
@@ -175,6 +176,29 @@ public sealed class GameServer : IDisposable
 		lock (_lock) { _version["update"] = update; _version["force_update"] = force; }
 	}
 
+	/// <summary>The course's package file is no longer served, though the course still names it.</summary>
+	public void WithdrawPackage(string code)
+	{
+		lock (_lock) _courses.First(x => x.Code == code).Withdrawn = true;
+	}
+
+	/// <summary>Publishes a new version of a course's package: a new zip (its files and a release note), so a new md5.</summary>
+	public void PublishVersion(string code, string version)
+	{
+		lock (_lock)
+		{
+			var c = _courses.First(x => x.Code == code);
+			string copy = Path.Combine(Path.GetTempPath(), "game-package-" + Guid.NewGuid().ToString("N"));
+			foreach (var file in Directory.GetFiles(Path.Combine(DataDir, "packages", (string)c.Data["package"])))
+				File.Copy(file, Path.Combine(Directory.CreateDirectory(copy).FullName, Path.GetFileName(file)));
+			File.WriteAllText(Path.Combine(copy, "release.txt"), version);
+			c.Zip = Media.Zip(copy, (string)c.Data["package"]);
+			c.ZipMd5 = Media.Md5(c.Zip);
+			c.Data["version"] = version;
+			Directory.Delete(copy, true);
+		}
+	}
+
 	static int FreePort()
 	{
 		var t = new TcpListener(IPAddress.Loopback, 0);
@@ -238,6 +262,8 @@ public sealed class GameServer : IDisposable
 			try { res.Close(); } catch (Exception) { }
 		}
 	}
+
+	static readonly string[] PcResources = "breakspeed boxing cascade wildfire energyflow equilibrium gravityball hitcon outbreak precisio pulsate reflex ricochet sidewinder taiji trespass xiaopingguo Exercise".Split(' ').Select(n => n + ".unity3d").ToArray();
 
 	(int, string, byte[], string) Route(string method, string path, Dictionary<string, string> q, JsonNode body)
 	{
@@ -313,7 +339,7 @@ public sealed class GameServer : IDisposable
 			if (seg.Length == 3 && seg[0] == "files" && seg[1] == "packages")
 			{
 				var c = _courses.FirstOrDefault(x => x.Code + ".zip" == seg[2]);
-				if (c?.Zip != null) return (200, "application/zip", c.Zip, null);
+				if (c?.Zip != null && !c.Withdrawn) return (200, "application/zip", c.Zip, null);
 			}
 			if (seg.Length == 4 && seg[0] == "files" && seg[1] == "videos")
 			{
@@ -327,6 +353,9 @@ public sealed class GameServer : IDisposable
 				if (wh.Length == 2 && int.TryParse(wh[0], out int w) && int.TryParse(wh[1], out int h) && w > 0 && h > 0 && w <= 2048 && h <= 2048)
 					return (200, "image/png", Media.SolidPng(w, h, seg[2]), null);
 			}
+			// The program-data bundles the Windows client fetches on its first run: placeholders naming what they hold.
+			if (seg.Length == 3 && seg[0] == "zy" && seg[1] == "pcresource" && PcResources.Contains(seg[2]))
+				return (200, "application/octet-stream", Encoding.UTF8.GetBytes("asset bundle stand-in: " + seg[2]), null);
 			return NotFound();
 		}
 	}

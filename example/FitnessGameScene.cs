@@ -1,0 +1,33 @@
+// The scene "FitnessGame" of a fitness course's FitnessGame.unity3d bundle: the game root (the
+// parent of "WebCamera"), its parts inactive until Loading turns them on, "MainControl" and
+// "soundControl". The root is named after the game of the course's code in Loading.gGameNameTbl.
+using UnityEngine;
+
+namespace GamePlayer
+{
+	public static class FitnessGameScene
+	{
+		public const string Name = "FitnessGame";
+
+		public static void Register()
+		{
+			EngineHost.RegisterScene(Name, () => Build());
+		}
+
+		public static GameObject Build()
+		{
+			Loading.FitnessGameInfo info = Loading.GetGameInfo(Loading.myGameCode);
+			var root = new GameObject(info != null ? info.gameName : Loading.myGameCode);
+			foreach (string part in new[] { "WebCamera", "MainControl", "soundControl" })
+			{
+				var go = new GameObject(part);
+				go.transform.SetParent(root.transform, false);
+				go.SetActive(false);
+			}
+			GameObject sound = root.transform.Find("soundControl").gameObject;
+			sound.AddComponent<AudioSource>();
+			sound.AddComponent<CYVATO.soundControl>().sound = new[] { AudioClip.Create("background", 44100 * 60, 1, 44100, false) };
+			return root;
+		}
+	}
+}

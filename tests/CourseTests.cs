@@ -1,0 +1,113 @@
+using System.Collections;
+using System.IO;
+using System.Linq;
+using System.Net.Http;
+using GamePlayer;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The course page, its download, install, update and link, and starting a course through Loading.</summary>
+public class CourseTests : PlayerTest
+{
+	string Installs { get { return Application.persistentDataPath + "/GameInstall"; } }
+
+	/// <summary>The course at index of the tab of that name opens its page.</summary>
+	UIGameListItem Open(string tab, int index, bool page = true)
+	{
+		UICamera.selectedObject = UI.tagList.items.First(t => t.text == tab).gameObject;
+		Press(KeyCode.Return);
+		UIGameListItem item = UI.gameListNormal.items[index];
+		UICamera.selectedObject = item.gameObject;
+		Press(KeyCode.Return);
+		if (page) Until(() => item.infopage.activeSelf && item.infopic.mainTexture != null);
+		return item;
+	}
+
+	/// <summary>The page's download button, its confirmation, and the install to its end.</summary>
+	static void Download(UIGameListItem item)
+	{
+		Assert.Same(item.dlbtn, UICamera.selectedObject);
+		Press(KeyCode.Return);
+		Assert.Equal("是否要下载并安装此更新", Box.message.text);
+		Press(KeyCode.Return);
+		Until(() => !GameManager.IsInstalling());
+	}
+
+	[Fact]
+	public void ACourseDownloadsInstallsAndStartsInTheGameScene()
+	{
+		ToLobby();
+		DismissNotice();
+		UIGameListItem yoga = Open("推荐", 0);
+		Assert.Equal(640, yoga.infopic.mainTexture.width);
+		Assert.Equal("下载课程(0M)", yoga.dlbtn.GetComponentInChildren<UILabel>().text);
+		Download(yoga);
+		Assert.Equal("安装成功 ", yoga.progressLabel.text);
+		Assert.Equal(1f, yoga.percentSprite.value, 3);
+		Assert.Same(yoga.tutorialbtn.gameObject, UICamera.selectedObject);
+		string folder = GameManager.GetGameRootPath(GameManager.installGames.Keys.Single());
+		Assert.Equal(new[] { "Version.txt", "main.mp4", "package.json", "side.mp4", "tutorial.mp4" }, Directory.GetFiles(folder).Select(Path.GetFileName).OrderBy(f => f, System.StringComparer.Ordinal));
+		Assert.Empty(Directory.GetFiles(Application.persistentDataPath + "/tmp"));
+		Assert.Contains("\"gameids\":[\"L1001\"]", File.ReadAllText(Installs + "/GameInstall.data"));
+
+		// Play: the tutorial starts the "Game" scene with the course's package.
+		Press(KeyCode.Return);
+		Until(() => GameObject.Find("GameRoot") != null);
+		Assert.Equal(GameMode.GameModeType.Tutorial, GameMode.gameMode);
+		Assert.Equal(folder + "/main.mp4", GameStart.currPackage.training.front);
+		Assert.Equal("L1001", PlayerPrefs.GetString("lastgames"));
+
+		// Back to the lobby (as a game ends), then the next start: the record is read back, an
+		// unknown folder goes, and the page offers play.
+		Loading.LoadLevel("Main");
+		Until(() => Object.FindObjectOfType<Lobby>() != null && Loaded);
+		Assert.Single(Object.FindObjectsOfType<GameManager>());
+		// The ad course plays its video, once, with its close countdown.
+		DismissNotice();
+		Open("推荐", 2, false);
+		ADmoviectrl ad = ADmoviectrl.instance;
+		Until(() => ad.lbBG.gameObject.activeSelf);
+		EngineHost.RunFor(2.05f);
+		Assert.Equal("剩7秒关闭", ad.timerLabel.text);
+		Press(KeyCode.Escape);
+		Assert.True(ad.root.activeSelf);
+		Directory.CreateDirectory(Installs + "/stray");
+		GameManager.installGames.Clear();
+		Relaunch();
+		Assert.False(Directory.Exists(Installs + "/stray"));
+		Until(() => State == "Lobby" && Loaded);
+		DismissNotice();
+		yoga = Open("推荐", 0);
+		Assert.True(yoga.playbtn.activeSelf);
+		Assert.False(yoga.dlbtn.activeSelf);
+	}
+
+	[Fact]
+	public void AnUpdateReplacesThePackageAndAPackageOnDiskIsLinkedWithoutADownload()
+	{
+		ToLobby();
+		Until(() => Box.IsShow() && Box.noText.text == "取消");
+		Press(KeyCode.Return);
+		Until(() => GameManager.installGames.Count == 1 && !GameManager.IsInstalling());
+		string old = GameManager.installGames.Keys.Single();
+		Press(KeyCode.Escape);
+
+		UIGameListItem duo = Open("健身", 3);
+		Assert.Equal("课程已下载好，点击安装", duo.dlbtn.GetComponentInChildren<UILabel>().text);
+		Press(KeyCode.Return);
+		Assert.True(duo.playbtn.activeSelf);
+		Assert.Contains("\"gameids\":[\"L1002\",\"L1008\"]", File.ReadAllText(Installs + "/GameInstall.data"));
+
+		server.PublishVersion("boxing", "1.2.0");
+		Relaunch();
+		Until(() => State == "Lobby" && Loaded);
+		DismissNotice();
+		UIGameListItem boxing = Open("训练", 0);
+		Download(boxing);
+		Assert.False(Directory.Exists(Installs + "/" + old));
+		InstalledGame now = GameManager.installGames.Values.Single();
+		Assert.Equal(120, now.version);
+		Assert.Equal(new ArrayList { "L1002", "L1008" }, now.gameID);
+		Assert.True(File.Exists(now.path + "/release.txt"));
+	}
+}
