@@ -7,7 +7,7 @@ public class ProcessResource : MonoBehaviour
 	public UILabel uiText;
 	public UISlider progressBar;
 	WWW  download = null;
-	private string PathURL="http://downloads.example/zy/pcresource/";
+	private string PathURL=BrarezaSetting.CurrStaticHost+"/zy/pcresource/";
 	// Use this for initialization
 	void Start () 
 	{

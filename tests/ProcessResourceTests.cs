@@ -1,0 +1,26 @@
+using System.Linq;
+using GamePlayer;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+/// <summary>The Windows client's first run: ProcessResource downloads the program data, then the lobby opens.</summary>
+public class ProcessResourceTests : PlayerTest
+{
+	[Fact]
+	public void FirstRunDownloadsTheProgramDataThenOpensTheLobby()
+	{
+		// FitnessMain loads the scene (Application.LoadLevel) on the first Windows run ("alreadydl" is "no").
+		ProcessResourceScene.Register();
+		SceneManager.LoadScene("ProcessResource");
+		ProcessResource process = null;
+		Until(() => (process = Object.FindObjectOfType<ProcessResource>()) != null);
+		// The scene is small, so its frames pass quicker than the downloads: room for many frames.
+		Until(() => Object.FindObjectOfType<Lobby>() != null, 100000);
+
+		Assert.Equal(18, server.Requests.Count(r => r.StartsWith("GET /zy/pcresource/") && r.EndsWith(".unity3d")));
+		Assert.DoesNotContain(log, l => l.StartsWith("Error") || l.StartsWith("Exception"));
+		Assert.Equal("yes", PlayerPrefs.GetString("alreadydl"));
+		Assert.Equal("现在我们已经完成了准备，精彩的运动健身即将开始，请稍候", process.uiText.text);
+	}
+}
