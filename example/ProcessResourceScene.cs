@@ -22,8 +22,9 @@ namespace GamePlayer
 		{
 			var root = new GameObject("UI Root");
 			root.SetActive(false);
-			ProcessResource process = new GameObject("ProcessResource").AddComponent<ProcessResource>();
-			process.transform.SetParent(root.transform, false);
+			var go = new GameObject("ProcessResource");
+			go.transform.SetParent(root.transform, false);
+			ProcessResource process = go.AddComponent<ProcessResource>();
 			var text = new GameObject("Text");
 			text.transform.SetParent(process.transform, false);
 			process.uiText = text.AddComponent<UILabel>();
