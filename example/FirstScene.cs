@@ -23,6 +23,7 @@ namespace GamePlayer
 			EngineHost.RegisterResource("UpdateClient", UpdateClientPrefab);
 			EngineHost.RegisterResource("ADCanvas", AdCanvasPrefab);
 			LoadingScene.Register();
+			ProcessResourceScene.Register();
 
 			var camera = new GameObject("Main Camera") { tag = "MainCamera" };
 			camera.AddComponent<Camera>();

@@ -1,6 +1,6 @@
 // The scene "FitnessGame" of a fitness course's FitnessGame.unity3d bundle: the game root (the
-// parent of "WebCamera"), its parts inactive until Loading turns them on, "MainControl" and
-// "soundControl". The root is named after the game of the course's code in Loading.gGameNameTbl.
+// parent of "WebCamera"), its other parts ("MainControl", "soundControl") inactive until Loading
+// turns them on. The root is named after the game of the course's code in Loading.gGameNameTbl.
 using UnityEngine;
 
 namespace GamePlayer
@@ -22,7 +22,7 @@ namespace GamePlayer
 			{
 				var go = new GameObject(part);
 				go.transform.SetParent(root.transform, false);
-				go.SetActive(false);
+				go.SetActive(part == "WebCamera");
 			}
 			GameObject sound = root.transform.Find("soundControl").gameObject;
 			sound.AddComponent<AudioSource>();

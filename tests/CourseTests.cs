@@ -67,10 +67,13 @@ public class CourseTests : PlayerTest
 		Open("推荐", 2, false);
 		ADmoviectrl ad = ADmoviectrl.instance;
 		Until(() => ad.lbBG.gameObject.activeSelf);
-		EngineHost.RunFor(2.05f);
-		Assert.Equal("剩7秒关闭", ad.timerLabel.text);
+		float shown = Time.time;
 		Press(KeyCode.Escape);
 		Assert.True(ad.root.activeSelf);
+		Until(() => ad.closeBtn.activeSelf, 1000);
+		Assert.InRange(Time.time - shown, 8.9f, 9.2f);
+		Press(KeyCode.Escape);
+		Assert.False(ad.root.activeSelf);
 		Directory.CreateDirectory(Installs + "/stray");
 		GameManager.installGames.Clear();
 		Relaunch();
@@ -109,5 +112,54 @@ public class CourseTests : PlayerTest
 		Assert.Equal(120, now.version);
 		Assert.Equal(new ArrayList { "L1002", "L1008" }, now.gameID);
 		Assert.True(File.Exists(now.path + "/release.txt"));
+	}
+
+	/// <summary>Installs the course and plays it; returns when Loading has done its part.</summary>
+	void Play(string tab, int index)
+	{
+		UIGameListItem item = Open(tab, index);
+		Download(item);
+		Press(KeyCode.Return);
+		Until(() => Object.FindObjectOfType<Loading>() != null);
+		Until(() => Object.FindObjectOfType<Loading>() == null);
+	}
+
+	[Fact]
+	public void EachTypeOfCourseLoadsItsScenesAndANewerOneNeedsANewClient()
+	{
+		ToLobby();
+		DismissNotice();
+		Play("健身", 0);
+		Assert.NotNull(GameObject.Find("Exercise_UI"));
+		Assert.Equal(300f, FitnessGaming.instance.gameTime);
+		Assert.Equal("arm", FitnessGameLogical.exerciseMode);
+		Assert.Equal("finishAdjust", AdjustRight.message);
+
+		Loading.LoadLevel("Main");
+		Until(() => Object.FindObjectOfType<Lobby>() != null && Loaded);
+		DismissNotice();
+		Play("健身", 1);
+		Assert.NotNull(GameObject.Find("MainControl"));
+		Assert.Equal(120f, FitnessGaming.instance.gameTime);
+		Assert.False(FitnessGameLogical.instance.gameObject.activeSelf);
+
+		Loading.LoadLevel("Main");
+		Until(() => Object.FindObjectOfType<Lobby>() != null && Loaded);
+		DismissNotice();
+		Play("健身", 2);
+		Assert.Equal("boxing", Loading.gameName);
+		Assert.True(GameObject.Find("boxing/MainControl").activeSelf);
+		Assert.True(GameObject.Find("soundControl").GetComponent<AudioSource>().isPlaying);
+		Assert.Equal(180f, FitnessGaming.instance.gameTime);
+
+		// A course made for a newer client: training asks for the new client.
+		Loading.LoadLevel("Main");
+		Until(() => Object.FindObjectOfType<Lobby>() != null && Loaded);
+		DismissNotice();
+		UIGameListItem taiji = Open("训练", 1);
+		Download(taiji);
+		UICamera.selectedObject = taiji.trainbtn.gameObject;
+		Press(KeyCode.Return);
+		Assert.Equal("运行本游戏需要客户端新版本\n是否下载新版客户端", Box.message.text);
 	}
 }
