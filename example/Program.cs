@@ -5,6 +5,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using GameApiServer;
 using UnityEngine;
@@ -65,14 +66,18 @@ namespace GamePlayer
 			var clock = Stopwatch.StartNew();
 			float nextKey = 1f;
 			int frame = 0;
+			bool pressed = false;
 			while (!EngineHost.quit && (frames <= 0 || frame < frames))
 			{
 				KeyCode key;
+				// Where the key left the focus, once it has settled (before the next key).
+				if (pressed && Time.time >= nextKey) { Console.WriteLine(Focus()); pressed = false; }
 				if (Time.time >= nextKey && keys.TryDequeue(out key))
 				{
 					Console.WriteLine("[key " + key + " at " + Time.time.ToString("0.00") + " s, " + flow.ActiveStateName + "]");
 					Input.Press(key);
 					nextKey = Time.time + 1f;
+					pressed = true;
 				}
 				else if (frames <= 0 && inputEnded && keys.IsEmpty && Time.time >= nextKey) break;
 				EngineHost.Frame();
@@ -83,12 +88,30 @@ namespace GamePlayer
 					if (ahead > 0) Thread.Sleep(ahead);
 				}
 			}
+			if (pressed) Console.WriteLine(Focus());
 			Console.WriteLine("[end after " + frame + " frames, " + Time.time.ToString("0.00") + " s, step " + flow.ActiveStateName + (EngineHost.quit ? ", quit" : "") + "]");
 
 			// The player's shutdown destroys every object (OnDestroy saves the settings).
 			EngineHost.Reset();
 			if (server != null) server.Stop();
 			return 0;
+		}
+
+		/// <summary>The selected object and the dialog on top of UICamera's dialog stack.</summary>
+		static string Focus()
+		{
+			string dialog = UICamera.dialogStack.Count > 0 ? Name(UICamera.dialogStack.Peek().root) : "none";
+			return "  [selected " + Name(UICamera.selectedObject) + ", dialog " + dialog + "]";
+		}
+
+		/// <summary>The object's name, or its path when another active object has the same name.</summary>
+		static string Name(GameObject go)
+		{
+			if (go == null) return "none";
+			if (UnityEngine.Object.FindObjectsOfType<Transform>().Count(t => t.name == go.name) < 2) return go.name;
+			string path = go.name;
+			for (Transform t = go.transform.parent; t != null; t = t.parent) path = t.name + "/" + path;
+			return path;
 		}
 
 		/// <summary>A KeyCode name (any case), a letter or a digit.</summary>
