@@ -67,6 +67,8 @@ public class Lobby : LogicalFlowAction {
     }
 
     void Update() {
+        // The lobby's keys act only while the lobby is the flow's step (not on the intro pages).
+        if (currentCaller != this) return;
         if (Input.anyKeyDown) {
             // When nothing is selected, any key press while the lobby is the current dialog
             // restores focus to the active tab, or else to the first tab. That press is consumed.

@@ -47,6 +47,8 @@ public class LobbyEntry : LogicalFlowAction
             // Logo's first-install clean-ups ran just before this step; their flags must outlive the reset.
             PlayerPrefs.SetInt("FirstTimeInstall3.0", 1);
             PlayerPrefs.SetInt("FirstTimeInstall3.2", 1);
+            // So does the device's account token (slot 0, as userNumber is reset), or the next start is a new user.
+            PlayerPrefs.SetString("token0", BrarezaSetting.currUser.token);
         }
     }
 }

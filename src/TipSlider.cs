@@ -28,10 +28,10 @@ public class TipSlider : LogicalFlowAction {
     }
 
     /// <summary>
-    /// No bounds check. Paging past the first or last child throws from GetChild.
+    /// The page s steps away; paging past the first or last page stays on it.
     /// </summary>
     Transform getSibling(Transform c, int s) {
-        return c.parent.GetChild(c.GetSiblingIndex() + s);
+        return c.parent.GetChild(Mathf.Clamp(c.GetSiblingIndex() + s, 0, c.parent.childCount - 1));
     }
 
     public void PrevPage() {

@@ -100,7 +100,7 @@ public class UIGameListItem : MonoBehaviour
         }
 
         textLabel.text = g.name;
-        setStar(g.star);
+        setStar(g.popular);
         infourl = g.guideimageurl;
         StartCoroutine(setImage(g));
 

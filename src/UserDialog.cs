@@ -222,8 +222,9 @@ public class UserDialog : MonoBehaviour {
     }
 
     void switchAccount() {
-        // Clears the cached game list and returns to the previous lobby step.
+        // Clears the cached game list, closes this dialog and returns to the previous lobby step.
         GameManager.mygamelist.Clear();
+        Hide();
         lobby.GoPrevious();
     }
 

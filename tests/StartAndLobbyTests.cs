@@ -34,6 +34,9 @@ public class StartAndLobbyTests : PlayerTest
 		Press(KeyCode.Return);
 		Until(() => State == "TipSlider");
 		Assert.False(File.Exists(save));
+		// Escape on the intro pages is not the lobby's (once a box was shown, its exit threw).
+		Press(KeyCode.Escape);
+		Assert.Equal(0, Logged("Exception: "));
 
 		// The next launches: the first-install clean-ups don't run again. A forced update offers
 		// only to quit instead; taking it downloads the new client and hands it to the installer.
@@ -74,6 +77,7 @@ public class StartAndLobbyTests : PlayerTest
 		File.WriteAllText(Application.persistentDataPath + "/local.save", "[{\"user\":\"u\",\"playDateTime\":\"2026-01-05 10:00:00\",\"gameName\":\"boxing\","
 			+ "\"gameTime\":10,\"gameScore\":80,\"calorie\":30,\"key\":\"k1\",\"token\":\"demo-token\",\"remark\":\"\",\"sign\":\"s\",\"watch_video\":false,\"photoString\":[]}]");
 		Relaunch();
+		Assert.Equal(BrarezaSetting.currUser.token, BrarezaSetting.User.Load().token);
 		PlayerPrefs.SetInt("enableBGM", 0);
 		Until(() => server.Posted.Any(p => p.Path == "/learners/records"));
 		Assert.Equal("boxing", (string)server.Posted.First(p => p.Path == "/learners/records").Json["record"]["game"]);
@@ -94,8 +98,9 @@ public class StartAndLobbyTests : PlayerTest
 		Assert.Equal("Page0", tips.center.centeredObject.name);
 		Press(KeyCode.Return);
 		Assert.Equal("Page1", tips.center.centeredObject.name);
-		Press(KeyCode.Return);
+		Press(KeyCode.Return, KeyCode.Return);
 		Assert.Equal("Page2", tips.center.centeredObject.name);
+		Assert.Equal(0, Logged("Exception: "));
 		Press(KeyCode.LeftArrow, KeyCode.Return);
 		Assert.Equal("Page1", tips.center.centeredObject.name);
 		Press(KeyCode.RightArrow, KeyCode.RightArrow, KeyCode.Return);
@@ -184,6 +189,7 @@ public class StartAndLobbyTests : PlayerTest
 		UIGameListItem[] items = grid.items.ToArray();
 		Assert.Equal(new[] { "晨间瑜伽", "燃脂拳击", "新品体验" }, items.Select(i => i.textLabel.text));
 		Assert.Equal(new[] { 0, 2, 3 }, items.Select(i => i.yColumn));
+		Assert.Equal(new[] { "****", "***", "**" }, items.Select(i => i.star.text));
 		Assert.Equal(746, items[0].mainTexture.width);
 		Until(() => items.All(i => i.mainTexture.mainTexture != null));
 		Assert.Equal("free", items[0].cornerTexture.mainTexture.name);
@@ -239,6 +245,9 @@ public class StartAndLobbyTests : PlayerTest
 		Until(() => Logged("lobby entry") == 2);
 		Assert.Equal("TipSlider", flow.Fsm.PreviousActiveState.Name);
 		Assert.Equal("Lobby", State);
+		Assert.False(dialog.IsShow());
+		DismissNotice();
+		Assert.True(UICamera.IsCurrentDialog());
 	}
 
 	[Fact]
