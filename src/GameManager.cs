@@ -451,6 +451,11 @@ public class GameManager : MonoBehaviour
 				Debug.Log("start download gamepackage at " + g.url);
 				yield return m.StartCoroutine(NWWW.Download(g.url, file, onFileDownload, m, onDownload));
 			}
+			// A package that could not be had installs nothing: no videos, no record.
+			if (!downloadOk)
+			{
+				yield break;
+			}
 		}
 		string exportLocation = BrarezaSetting.gameDataPath + "/GameInstall/";
 		string packagePath = exportLocation + g.md5;
@@ -459,9 +464,8 @@ public class GameManager : MonoBehaviour
 			Directory.CreateDirectory(packagePath);
 		}
 
-		// downloadOk is true only after a matching cached archive or a successful download; if
-		// neither happened, extraction is skipped but the videos are still fetched and the record
-		// is still saved.
+		// downloadOk is true only after a matching cached archive or a successful download; a
+		// course without an archive skips extraction and fetches its videos.
 		if (downloadOk)
 		{
 			string zipfilePath = zipPath;

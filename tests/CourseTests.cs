@@ -162,4 +162,32 @@ public class CourseTests : PlayerTest
 		Press(KeyCode.Return);
 		Assert.Equal("运行本游戏需要客户端新版本\n是否下载新版客户端", Box.message.text);
 	}
+
+	[Fact]
+	public void ACachedZipIsUsedOnlyWhenItsMd5MatchesAndAMissingPackageInstallsNothing()
+	{
+		ToLobby();
+		DismissNotice();
+		Directory.CreateDirectory(Application.persistentDataPath + "/tmp");
+		using (var http = new HttpClient())
+			File.WriteAllBytes(Application.persistentDataPath + "/tmp/yoga.zip", http.GetByteArrayAsync(server.BaseUrl + "/files/packages/yoga.zip").Result);
+		File.WriteAllText(Application.persistentDataPath + "/tmp/A1.zip", "an old download");
+		server.WithdrawPackage("T1");
+
+		Download(Open("推荐", 0));
+		Assert.Equal(1, server.Requests.Count(r => r.Contains("/files/packages/yoga.zip")));
+		Press(KeyCode.Escape);
+		Download(Open("健身", 0));
+		Assert.Equal(1, server.Requests.Count(r => r.Contains("/files/packages/A1.zip")));
+		Assert.Equal(2, GameManager.installGames.Count);
+		Press(KeyCode.Escape);
+
+		UIGameListItem general = Open("健身", 1);
+		Download(general);
+		Assert.Equal("下载失败, 请稍候再试", Box.message.text);
+		Press(KeyCode.Return);
+		Assert.True(general.dlbtn.activeSelf);
+		Assert.Equal(2, GameManager.installGames.Count);
+		Assert.DoesNotContain("L1006", File.ReadAllText(Installs + "/GameInstall.data"));
+	}
 }
