@@ -16,6 +16,7 @@ namespace GamePlayer
 			NewGameUIScene.Register();
 			GeneralScene.Register();
 			FitnessGameScene.Register();
+			TestLoadingScene.Register();
 		}
 
 		public static Loading Build()

@@ -190,4 +190,16 @@ public class CourseTests : PlayerTest
 		Assert.Equal(2, GameManager.installGames.Count);
 		Assert.DoesNotContain("L1006", File.ReadAllText(Installs + "/GameInstall.data"));
 	}
+
+	[Fact]
+	public void TheTestStartOfTheTargetGameLoadsItsScenesAsTheEditorOpensIt()
+	{
+		LoadingScene.Register();
+		UnityEngine.SceneManagement.SceneManager.LoadScene(TestLoadingScene.Name);
+		Until(() => GameObject.Find("MainControl") != null);
+		EngineHost.RunFor(0.5f);
+		Assert.Equal(GameMode.GameModeType.Train, GameMode.gameMode);
+		Assert.Equal(120f, FitnessGaming.instance.gameTime);
+		Assert.False(FitnessGameLogical.instance.gameObject.activeSelf);
+	}
 }
