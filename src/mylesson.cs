@@ -18,7 +18,7 @@ public class mylesson : MonoBehaviour {
 	bool isMyLesson;
 	void Start(){
 		UIEventListener.Get(DeleteButton).onClick = (go)=>{
-			activepage(activeDeleteLessonPage.GetComponentInChildren<UIGameList>());
+			activepage(activeDeleteLessonPage.GetComponentInChildren<UIGameList>(true));
 		};
 	}
 

@@ -23,6 +23,7 @@ public abstract class PlayerTest : SceneTest
 		UICamera.dialogStack.Clear();
 		BrarezaSetting.currUser = BrarezaSetting.User.Load();
 		GameManager.installGames.Clear();
+		GameManager.mygamelist.Clear();
 		GameManager.hasbuygame = false;
 	}
 
