@@ -33,7 +33,9 @@ namespace UnityEngine
 		/// <summary>Clears the scene, time, PlayerPrefs cache, input and loaded resources: a new run of the player. What was registered (scenes, resources, bundle assets) stays.</summary>
 		public static void Reset()
 		{
-			foreach (GameObject go in gameObjects.ToArray()) if (go.transform.parent == null) DestroyNow(go);
+			// What an OnDestroy makes while the scene goes (a singleton asked for again) goes too.
+			for (int pass = 0; pass < 3; pass++)
+				foreach (GameObject go in gameObjects.ToArray()) if (go.transform.parent == null) DestroyNow(go);
 			gameObjects.Clear(); coroutines.Clear(); invokes.Clear(); pendingDestroy.Clear();
 			quitRequested = false;
 			sceneLoads.Clear(); resources.Clear(); AssetBundle.CloseAll();
