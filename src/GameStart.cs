@@ -49,6 +49,7 @@ public class GameStart : LogicalFlowAction {
 		if(noCam || !_paid)
 		{
 			gameUI.mainGameUI.purchaseUI.OnBackTolobby += BackToLobby;
+			gameUI.mainGameUI.purchaseUI.OnStartGame += SetPaid;
 			gameUI.mainGameUI.purchaseUI.OnStartGame += StartPlayGame;
             gameUI.mainGameUI.purchaseUI.gameObject.SetActive(true);
 			gameUI.mainGameUI.purchaseUI.SetNoCameraPaidValue(noCam,_paid);

@@ -74,6 +74,7 @@ public class PurchaseUI : MonoBehaviour
     void Show()
     {
         GetState();
+        StartCoroutine(GetProductsInfo());
 
         // 0 makes the canvas scale to match screen width only.
         transform.parent.GetComponent<UnityEngine.UI.CanvasScaler>().matchWidthOrHeight = 0f;

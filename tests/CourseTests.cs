@@ -11,28 +11,6 @@ public class CourseTests : PlayerTest
 {
 	string Installs { get { return Application.persistentDataPath + "/GameInstall"; } }
 
-	/// <summary>The course at index of the tab of that name opens its page.</summary>
-	UIGameListItem Open(string tab, int index, bool page = true)
-	{
-		UICamera.selectedObject = UI.tagList.items.First(t => t.text == tab).gameObject;
-		Press(KeyCode.Return);
-		UIGameListItem item = UI.gameListNormal.items[index];
-		UICamera.selectedObject = item.gameObject;
-		Press(KeyCode.Return);
-		if (page) Until(() => item.infopage.activeSelf && item.infopic.mainTexture != null);
-		return item;
-	}
-
-	/// <summary>The page's download button, its confirmation, and the install to its end.</summary>
-	static void Download(UIGameListItem item)
-	{
-		Assert.Same(item.dlbtn, UICamera.selectedObject);
-		Press(KeyCode.Return);
-		Assert.Equal("是否要下载并安装此更新", Box.message.text);
-		Press(KeyCode.Return);
-		Until(() => !GameManager.IsInstalling());
-	}
-
 	[Fact]
 	public void ACourseDownloadsInstallsAndStartsInTheGameScene()
 	{
