@@ -121,6 +121,11 @@ namespace GamePlayer
 			Link(shop, left: bbs, right: config);
 			Link(config, left: shop, right: exit);
 			Link(exit, left: config);
+			// The language popup; the languages are those of the scene's language table.
+			Localization.knownLanguages = new[] { "中文", "English" };
+			GameObject language = Node("Language", bar);
+			language.AddComponent<UIPopupList>();
+			language.AddComponent<LanguageSelection>();
 
 			GameObject tags = Node("Tags", go);
 			tags.AddComponent<UIScrollView>();

@@ -440,8 +440,10 @@ public class ConfigDialog : MonoBehaviour
 	private void ChangeOpenClose(GameObject g,bool isselected,int i)
 	{
 		if (isselected) {
-			// The toggle name holds the chosen int value. It is written into slot i, and then
+			// The slots are taken from GameConfig first (the loaded settings and the enum choices
+			// change only GameConfig), then the toggle name's int value is written into slot i and
 			// every slot is copied back into GameConfig.
+			this.GetOptionValue ();
 			settingValues [i] = int.Parse (g.name);
 			SetOptionValue ();
 			CloseWindow (g);
