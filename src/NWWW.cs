@@ -116,12 +116,13 @@ public class NWWW
 		CancellationTokenSource cancel = new CancellationTokenSource();
 		Task task = w.Fetch(url, toFile, cancel.Token);
 		WWWDisposer.host.Keep(owner, task, cancel);
-		while (!task.IsCompleted)
+		// As with a WWW, the answer comes in a later frame, a failure too.
+		do
 		{
 			if (onDownload != null)
 				onDownload(w);
 			yield return null;
-		}
+		} while (!task.IsCompleted);
 		if (onDownload != null)
 			onDownload(w);
 		w.Finish(w.error == null, callback);

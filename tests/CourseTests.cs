@@ -142,6 +142,25 @@ public class CourseTests : PlayerTest
 	}
 
 	[Fact]
+	public void TheTutorialOfACourseForANewerClientOffersTheUpdate()
+	{
+		ToLobby();
+		DismissNotice();
+		UIGameListItem taiji = Open("训练", 1);
+		Download(taiji);
+		Press(KeyCode.Return);
+		Tutorial tutorial = null;
+		Until(() => (tutorial = Object.FindObjectOfType<Tutorial>()) != null && tutorial.TutorialUI.activeSelf);
+		Assert.Equal("太极入门", tutorial.gameNameText.text);
+		Press(KeyCode.Return);
+		Assert.Equal("运行本游戏需要客户端新版本\n是否下载新版客户端", Box.message.text);
+		// No update was published, so there is nothing to download.
+		Press(KeyCode.Return);
+		Until(() => Shows("下载失败, 请稍候再试"));
+		Assert.False(EngineHost.quit);
+	}
+
+	[Fact]
 	public void ACachedZipIsUsedOnlyWhenItsMd5MatchesAndAMissingPackageInstallsNothing()
 	{
 		ToLobby();

@@ -52,6 +52,7 @@ public class StartAndLobbyTests : PlayerTest
 		Until(() => Shows("发现新版本，是否现在下载？"));
 		Press(KeyCode.Return);
 		Until(() => EngineHost.quit);
+		Assert.Equal("下载中  100.00%", UpdateClient.Instance.progressNum.text);
 		Assert.True(File.Exists(Application.persistentDataPath + "/update/newversion.apk"));
 		Assert.Equal(1, Logged(".startActivity(android.content.Intent)"));
 	}

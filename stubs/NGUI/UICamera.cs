@@ -59,6 +59,8 @@ public class UICamera : MonoBehaviour
 	{
 		if (dialogStack.Count == 0) return true;
 		GameObject top = dialogStack.Peek().root;
+		// A dialog whose scene was unloaded holds the selection no more.
+		if ((object)top != null && top == null) return true;
 		return top != null && go.transform.IsChildOf(top.transform);
 	}
 
