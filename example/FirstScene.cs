@@ -119,6 +119,7 @@ namespace GamePlayer
 			Link(icon, right: bbs);
 			Link(bbs, left: icon, right: shop);
 			Link(shop, left: bbs, right: config);
+			BuildVip(go, bar);
 			Link(config, left: shop, right: exit);
 			Link(exit, left: config);
 			// The language popup; the languages are those of the scene's language table.
@@ -188,7 +189,9 @@ namespace GamePlayer
 			Wire(clock, clock.GetComponent<timer>(), "OnHeadClick");
 			GameObject exit = lobbyUI.transform.Find("Buttons/Exit").gameObject;
 			exit.GetComponent<UIKeyNavigation>().onRight = clock;
-			Link(clock, left: exit);
+			GameObject vip = lobbyUI.transform.Find("Buttons/VIP").gameObject;
+			Link(clock, left: exit, right: vip);
+			Link(vip, left: clock);
 		}
 
 		/// <summary>A page of courses: TopPanel (the title, then the disk figures), the list (grid, table, tile wired to method).</summary>
@@ -391,6 +394,30 @@ namespace GamePlayer
 			UIText(dialog.buttonPrefab, "NameText");
 			UIText(dialog.buttonPrefab, "SettingText");
 			return go;
+		}
+
+		/// <summary>The membership panel (uGUI) that the bar's VIP button opens, and the membership info shown once bought.</summary>
+		static void BuildVip(GameObject lobbyUI, GameObject bar)
+		{
+			GameObject panel = Node("VIPPurchase", lobbyUI, false);
+			SDKPurchaseUI ui = panel.AddComponent<SDKPurchaseUI>();
+			ui.proPriceText = new Text[2];
+			ui.proNameText = new Text[2];
+			ui.productBtn = new Button[2];
+			for (int i = 0; i < 2; i++)
+			{
+				GameObject product = Node("Product" + i, panel);
+				ui.productBtn[i] = product.AddComponent<Button>();
+				ui.proPriceText[i] = UIText(product, "Price");
+				ui.proNameText[i] = UIText(product, "Name");
+			}
+			SDKPurchase purchase = panel.AddComponent<SDKPurchase>();
+			purchase.sdkPurchaseUI = ui;
+			GameObject info = Node("VIPInfo", lobbyUI, false);
+			purchase.vipUI = info.AddComponent<VIPUI>();
+			purchase.vipUI.info = Label(info, "Info", "");
+			GameObject vip = Button(bar, "VIP", "会员", null, null);
+			EventDelegate.Add(vip.GetComponent<UIButton>().onClick, () => panel.SetActive(true));
 		}
 
 		static Object UpdateClientPrefab()

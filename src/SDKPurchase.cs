@@ -90,6 +90,7 @@ public class SDKPurchase : MonoBehaviour
                     Hashtable detail = hs["detail"] as Hashtable;
                     ArrayList productsInfo =detail["products"] as ArrayList;
                     // Expects at least two products. Fewer makes the index throw.
+                    _productItems.Clear();
                     for(int i=0;i<2;i++)
                     {
                         ProductItem item = new ProductItem();
@@ -98,8 +99,6 @@ public class SDKPurchase : MonoBehaviour
                         var price = (float)info["price"];
                         item.VipPrice = price.ToString();
                         item.Name = (string)info["title"];
-                        // The list is appended on every OnEnable, so indices 0 and 1 always keep
-                        // the first products loaded.
                         _productItems.Add(item);
                     }
                     RefreshUI();

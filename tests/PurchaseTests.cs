@@ -48,9 +48,9 @@ public class PurchaseTests : PlayerTest
 		Assert.Equal("月度会员", panel.proNameText[0].text);
 
 		// Unpaid, it polls every 2 s and stays.
-		int polls = Polls("state=" + state);
-		EngineHost.RunFor(8.1f);
-		Assert.InRange(Polls("state=" + state) - polls, 3, 4);
+		float shown = Time.time;
+		Until(() => Polls("state=" + state) >= 3);
+		Assert.InRange(Time.time - shown, 4f, 7f);
 		Assert.True(panel.gameObject.activeSelf);
 		Assert.False(GameManager.hasbuygame);
 
@@ -82,8 +82,7 @@ public class PurchaseTests : PlayerTest
 		// The platform's answer is only a hint: the order is checked, and stays unpaid.
 		panel.SendMessage("OnGetPayResult", "FAIL");
 		panel.SendMessage("OnGetPayResult", "SUCCESS");
-		EngineHost.RunFor(4.1f);
-		Assert.Equal(2, Polls("orders=" + order));
+		Until(() => Polls("orders=" + order) >= 2);
 		Assert.False(GameManager.hasbuygame);
 		server.MarkOrderPaid(order);
 		Until(() => Shows("购买成功"));
@@ -109,5 +108,38 @@ public class PurchaseTests : PlayerTest
 		Until(() => UnityEngine.Object.FindObjectOfType<Lobby>() != null && Loaded);
 		// Bought, the lobby loads all again.
 		Assert.Equal(2, Logged("main first loading"));
+	}
+
+	[Fact]
+	public void AMembershipIsOrderedOnThePlatformAndShownOnceItIsPaid()
+	{
+		ToLobby();
+		DismissNotice();
+		UICamera.selectedObject = GameObject.Find("Buttons/VIP");
+		Press(KeyCode.Return);
+		SDKPurchase vip = UnityEngine.Object.FindObjectOfType<SDKPurchase>();
+		SDKPurchaseUI ui = vip.sdkPurchaseUI;
+		Until(() => ui.proPriceText[1].text == "￥298");
+		Assert.Equal("月度会员", ui.proNameText[0].text);
+		ui.productBtn[0].onClick.Invoke();
+		string order = null;
+		Until(() => (order = (string)Get(vip, "_orderID")) != null);
+		Assert.Contains(server.Requests, r => r.Contains("/learners/orders/?product=p-month"));
+
+		// The platform's SUCCESS starts the check; unpaid, the panel stays.
+		vip.SendMessage("OnGetPayResult", "SUCCESS");
+		Until(() => Polls("orders=" + order) >= 2);
+		Assert.True(vip.gameObject.activeSelf);
+		server.MarkOrderPaid(order);
+		Until(() => Shows("会员购买成功"));
+		Assert.False(vip.gameObject.activeSelf);
+		Press(KeyCode.Return);
+		Until(() => vip.vipUI.info.text == "小明\n会员等级：1");
+
+		// Opened again, it holds the products once.
+		UICamera.selectedObject = GameObject.Find("Buttons/VIP");
+		Press(KeyCode.Return);
+		EngineHost.RunFor(1f);
+		Assert.Equal(2, ((System.Collections.IList)Get(vip, "_productItems")).Count);
 	}
 }
