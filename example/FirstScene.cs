@@ -52,10 +52,14 @@ namespace GamePlayer
 
 			GameObject flow = Root("Flow");
 			PlayMakerFSM fsm = flow.AddComponent<PlayMakerFSM>();
+			// FitnessMain reads the settings (Config.txt) and starts the flow with "Next".
+			fsm.AddState("Start", null);
+			flow.AddComponent<FitnessMain>();
 			fsm.AddState("Logo", logo);
 			fsm.AddState("LobbyEntry", entry);
 			fsm.AddState("TipSlider", tips);
 			fsm.AddState("Lobby", lobby);
+			fsm.AddTransition("Start", "Next", "Logo");
 			fsm.AddTransition("Logo", "Next", "LobbyEntry");
 			fsm.AddTransition("LobbyEntry", "Next", "TipSlider");
 			fsm.AddTransition("TipSlider", "Next", "Lobby");

@@ -21,6 +21,7 @@ public class SettingsTests : PlayerTest
 		NewProcessConfig();
 		Localization.language = "中文";
 		Environment.SetEnvironmentVariable(EngineHost.CameraFramesSetting, null);
+		CYVATO.soundControl.RestoreSetting();
 	}
 
 	/// <summary>A click: the button is selected, then clicked.</summary>
@@ -118,5 +119,25 @@ public class SettingsTests : PlayerTest
 		Assert.Equal("中文", popup.value);
 		popup.value = "English";
 		Assert.Equal("English", Localization.language);
+	}
+
+	[Fact]
+	public void TheSettingsFileIsMadeWithItsDefaultsChoosesTheCameraAndIsReadAtTheNextStart()
+	{
+		string dir = Directory.CreateDirectory(Path.Combine(dataRoot, "frames")).FullName;
+		File.WriteAllText(Path.Combine(dir, "0.pgm"), "P2 1 1 255\n10\n");
+		Environment.SetEnvironmentVariable(EngineHost.CameraFramesSetting, dir);
+		Launch();
+		Until(() => State == "Logo");
+		string file = Application.streamingAssetsPath + "/Config.txt";
+		Assert.Equal("enableSE-1\r\nenableVoice-1\r\nenableBGM-1\r\ndeviceCameraID-0\r\npolicyname-1\r\ntime-0", File.ReadAllText(file));
+		Assert.Equal("Camera frames", TortaLinManager.instance.webCamera.deviceName);
+
+		File.WriteAllText(file, "enableSE-1\r\nenableVoice-0\r\nenableBGM-0\r\ndeviceCameraID-0\r\npolicyname-1\r\ntime-0");
+		Relaunch();
+		Until(() => State == "Logo");
+		Assert.True(CYVATO.soundControl.enableSE);
+		Assert.False(CYVATO.soundControl.enableVoice);
+		Assert.False(CYVATO.soundControl.enableBGM);
 	}
 }

@@ -26,6 +26,8 @@ namespace UnityEngine
 			if (string.IsNullOrEmpty(root)) root = Path.Combine(Directory.GetCurrentDirectory(), "data");
 			root = Path.GetFullPath(root);
 			Directory.CreateDirectory(persistentDataPath);
+			// The build's StreamingAssets folder, where the program keeps its Config.txt.
+			Directory.CreateDirectory(streamingAssetsPath);
 			targetFrameRate = -1;
 		}
 		static string Root { get { if (root == null) Reset(); return root; } }
