@@ -161,7 +161,34 @@ namespace GamePlayer
 			ui.MyInfoChallengeUI = BuildMyInfo(go, "MyInfoChallenge", ui.userDialog);
 			ui.MyInfoNormalUI = BuildMyInfo(go, "MyInfoNormal", ui.userDialog);
 			BuildMyLessons(go, ui);
+			BuildChallenge(go, ui);
 			return ui;
+		}
+
+		/// <summary>
+		/// The family challenge: its button right of "我的课程" in the "我的" panel of the published client
+		/// (MyInfoChallenge), and its dialog, closed: the sign-up page (QR code), the info page (avatar,
+		/// name, text, the win tip and the pay-back QR code, both hidden) and what the pages share.
+		/// </summary>
+		static void BuildChallenge(GameObject lobbyUI, LobbyUI ui)
+		{
+			GameObject go = Node("Challenge", lobbyUI);
+			Challenge challenge = go.AddComponent<Challenge>();
+			ChallengeUI page = challenge.ChallengeUi = go.AddComponent<ChallengeUI>();
+			page.NguiPanel = Node("ChallengePanel", go, false);
+			page.CommonUi = Node("Common", page.NguiPanel, false);
+			page.Buyui = Node("Buy", page.NguiPanel, false);
+			page.Qrcode = Node("Qrcode", page.Buyui).AddComponent<RawImage>();
+			page.Infoui = Node("Info", page.NguiPanel, false);
+			page.Profile = Node("Profile", page.Infoui).AddComponent<RawImage>();
+			page.UserName = UIText(page.Infoui, "UserName");
+			page.ChallengeInfo = UIText(page.Infoui, "ChallengeInfo");
+			page.WinTip = Node("WinTip", page.Infoui, false);
+			page.PayBackQrCode = Node("PayBackQrCode", page.Infoui, false).AddComponent<RawImage>();
+			GameObject lessons = ui.MyInfoChallengeUI.transform.Find("MyLessons").gameObject;
+			GameObject open = Button(ui.MyInfoChallengeUI.gameObject, "Challenge", "家庭挑战", challenge, "OpenChallegeUI");
+			lessons.GetComponent<UIKeyNavigation>().onRight = open;
+			Link(open, left: lessons);
 		}
 
 		/// <summary>

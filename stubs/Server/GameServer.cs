@@ -176,6 +176,12 @@ public sealed class GameServer : IDisposable
 		lock (_lock) { _version["update"] = update; _version["force_update"] = force; }
 	}
 
+	/// <summary>Moves the user's challenge to start this many days from the server's start day, with this many cycles finished.</summary>
+	public void SetChallenge(string token, int startOffsetDays, int finishedTimes)
+	{
+		lock (_lock) { var ch = _users.First(u => u.Token == token).Data["challenge"]; ch["start_offset_days"] = (double)startOffsetDays; ch["finished_times"] = (double)finishedTimes; }
+	}
+
 	/// <summary>The course's package file is no longer served, though the course still names it.</summary>
 	public void WithdrawPackage(string code)
 	{
