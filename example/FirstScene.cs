@@ -194,7 +194,7 @@ namespace GamePlayer
 		/// <summary>
 		/// The installed courses ("mylesson") and the same list to delete from ("deletelesson"), opened
 		/// by a "我的课程" button right of each "我的" panel's progress; the clock (timer) right of Exit,
-		/// whose taps count towards the settings.
+		/// whose taps count towards the settings, then the VIP button.
 		/// </summary>
 		static void BuildMyLessons(GameObject lobbyUI, LobbyUI ui)
 		{
