@@ -1,5 +1,5 @@
 // The scene "FitnessGame" of a fitness course's FitnessGame.unity3d bundle: the game root (the
-// parent of "WebCamera"), its other parts ("MainControl", "soundControl") inactive until Loading
+// parent of "WebCamera", a mesh for the camera's picture), its other parts ("MainControl", "soundControl") inactive until Loading
 // turns them on. The root is named after the game of the course's code in Loading.gGameNameTbl.
 using UnityEngine;
 
@@ -24,6 +24,8 @@ namespace GamePlayer
 				go.transform.SetParent(root.transform, false);
 				go.SetActive(part == "WebCamera");
 			}
+			// The mesh that shows the camera's picture once the calibration opens it.
+			root.transform.Find("WebCamera").gameObject.AddComponent<MeshRenderer>().enabled = false;
 			GameObject sound = root.transform.Find("soundControl").gameObject;
 			sound.AddComponent<AudioSource>();
 			sound.AddComponent<CYVATO.soundControl>().sound = new[] { AudioClip.Create("background", 44100 * 60, 1, 44100, false) };

@@ -80,7 +80,7 @@ namespace GamePlayer
 		}
 
 		/// <summary>The purchase panel: a canvas of its own, the QR code, its tips and the membership buttons.</summary>
-		static PurchaseUI Purchase(GameObject canvas)
+		internal static PurchaseUI Purchase(GameObject canvas)
 		{
 			GameObject go = Node("PurchaseUI", canvas, false);
 			go.AddComponent<CanvasScaler>();

@@ -1,6 +1,7 @@
 // Stand-in for PlayMaker: the PlayMakerFSM component and its Fsm. The states and their event
 // transitions come from the host's part (AddState / AddTransition) instead of an FSM asset; each
-// state runs one LogicalFlowAction (OnEnter on entry, OnUpdate each frame, OnExit on leaving).
+// state runs one LogicalFlowAction (OnEnter on entry, OnUpdate each frame, OnExit on leaving), or
+// calls methods as PlayMaker's Call Method action does (AddCallState).
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -21,6 +22,19 @@ public class PlayMakerFSM : MonoBehaviour
 		return Fsm.AddState(name, action);
 	}
 
+	/// <summary>Host side: a state whose actions are PlayMaker's Call Method: on entry it calls each public
+	/// method of target (no parameters), then sends itself "FINISHED".</summary>
+	public FsmState AddCallState(string name, MonoBehaviour target, params string[] methods)
+	{
+		FsmState s = Fsm.AddState(name, null);
+		s.onEnter = () =>
+		{
+			foreach (string m in methods) target.GetType().GetMethod(m).Invoke(target, null);
+			SendEvent("FINISHED");
+		};
+		return s;
+	}
+
 	/// <summary>Host side: eventName moves fromState to toState; a null fromState makes a global
 	/// transition, taken from any state that has no transition of its own for the event.</summary>
 	public void AddTransition(string fromState, string eventName, string toState) { Fsm.AddTransition(fromState, eventName, toState); }
@@ -38,6 +52,7 @@ namespace HutongGames.PlayMaker
 		internal readonly Dictionary<string, string> transitions = new Dictionary<string, string>();
 		public string Name { get; private set; }
 		public LogicalFlowAction Action { get; private set; }
+		internal Action onEnter;
 		internal FsmState(string name, LogicalFlowAction action) { Name = name; Action = action; }
 	}
 
@@ -137,6 +152,7 @@ namespace HutongGames.PlayMaker
 			PreviousActiveState = last;
 			ActiveState = next;
 			if (next.Action) next.Action.OnEnter();
+			if (next.onEnter != null) next.onEnter();
 		}
 	}
 }
