@@ -1,7 +1,10 @@
 // The scene "Game", the training game of a type 4 course; Loading hands it the course's package
-// through GameStart.currPackage. Its flow: Tutorial (shown in tutorial mode), then GameStart, which
-// opens the purchase panel for a course not bought or with no camera. Position, on its own flow,
-// opens the camera when the scene starts. uGUI buttons are also NGUI buttons, for the remote's keys.
+// through GameStart.currPackage. Its flow: Tutorial (shown in tutorial mode), GameStart, which
+// opens the purchase panel for a course not bought or with no camera, then Gaming, with Pause on
+// Escape or Return (Resume returns, Exit ends the flow; Delete uninstalls the course and loads
+// "Main"), then Result. Position, on its
+// own flow, opens the camera when the scene starts. uGUI buttons are also NGUI buttons, for the
+// remote's keys.
 using RenderHeads.Media.AVProVideo;
 using UnityEngine;
 using UnityEngine.UI;
@@ -21,7 +24,6 @@ namespace GamePlayer
 		{
 			GameObject root = new GameObject("GameRoot");
 			root.SetActive(false);
-			Node("Camera", Node("UI Root", root)).AddComponent<UICamera>();
 			GameObject canvas = Node("Canvas", root);
 			canvas.AddComponent<CanvasScaler>();
 
@@ -30,7 +32,7 @@ namespace GamePlayer
 			GameUI gameUI = main.AddComponent<GameUI>();
 			gameUI.mainGameUI = ui;
 			ui.traning = Node("Training", main);
-			ui.help = Node("Help", main);
+			ui.help = Node("Help", main, false);
 			ui.LoadingObj = Node("Loading", main);
 			ui.trainLayouts = new[] { Layout(main, "One"), Layout(main, "Two"), Layout(main, "Three") };
 			TutorialUI tutorialUI = Node("TutorialUI", main).AddComponent<TutorialUI>();
@@ -47,6 +49,13 @@ namespace GamePlayer
 			MotionDetector detector = Node("Detector", root).AddComponent<MotionDetector>();
 			GameObject audio = Node("GameAudio", root);
 			audio.AddComponent<GameAudiomanager>().AudioSource = audio.AddComponent<AudioSource>();
+			Node("ScreenShot", root).AddComponent<ScreenShot>();
+			VEShakeCompare compare = Node("ShakeCompare", main).AddComponent<VEShakeCompare>();
+			foreach (GameUILayout layout in ui.trainLayouts)
+			{
+				layout.tip.detector = detector;
+				layout.tip.VeShakeCompare = compare;
+			}
 
 			// The camera is opened by Position before the game's flow starts.
 			GameObject position = Node("Position", root);
@@ -66,15 +75,37 @@ namespace GamePlayer
 			tutorial.StartGame = UIButton(tutorial.TutorialUI, "StartGame");
 			tutorial.StartGame.gameObject.AddComponent<UIKeyNavigation>().startsSelected = true;
 			GameStart start = flow.AddComponent<GameStart>();
+			// As the scene saves them: empty, not null.
+			start.frontVideoPath = start.sideVideoPath = start.tutorialVideoPath = string.Empty;
 			Gaming gaming = flow.AddComponent<Gaming>();
 			start.gaming = pos.gaming = gaming;
 			start.gameUI = gaming.gameUI = gameUI;
 			start.detector = gaming.detector = detector;
 			gaming.gameStart = start;
+			gaming.VEShakeCompareObj = compare;
+			Pause pause = BuildPause(root, start, gaming);
 			fsm.AddState("Tutorial", tutorial);
 			fsm.AddState("GameStart", start);
+			fsm.AddState("Gaming", gaming);
+			fsm.AddState("Pause", pause);
+			fsm.AddState("Result", null);
+			fsm.AddState("End", null);
+			// The uninstall that DeleteGame asks for runs on the GameManager, which outlives the scene.
+			fsm.AddCallState("Deleted", () =>
+			{
+				GameManager manager = Object.FindObjectOfType<GameManager>();
+				manager.StartCoroutine(GameManager.DoUnintall(manager, shown => GameManager.Save()));
+			}, () => Loading.LoadLevel("Main"));
 			fsm.AddTransition("Tutorial", "Next", "GameStart");
+			fsm.AddTransition("GameStart", "Next", "Gaming");
+			fsm.AddTransition("Gaming", "Next", "Result");
+			fsm.AddTransition("Gaming", "Pause", "Pause");
+			fsm.AddTransition(null, "Delete", "Deleted");
+			fsm.AddTransition("Pause", "Next", "End");
 
+			// Last: the flow reads a key before the dialog's buttons do, so the Return that resumes is not
+			// taken by the game as a new pause.
+			Node("Camera", Node("UI Root", root)).AddComponent<UICamera>();
 			root.SetActive(true);
 			return root;
 		}
@@ -104,7 +135,36 @@ namespace GamePlayer
 			return purchase;
 		}
 
-		/// <summary>A train layout: three panels (up, middle, down), the camera view and its masks, the title.</summary>
+		/// <summary>The pause dialog, its buttons Resume/Exit (set by Pause), Config and Delete, and its label.</summary>
+		static Pause BuildPause(GameObject root, GameStart start, Gaming gaming)
+		{
+			GameObject go = Node("Pause", root);
+			Pause pause = go.AddComponent<Pause>();
+			pause.gameStart = start;
+			pause.pause = Node("Dialog", go, false);
+			GameObject panel = Node("Panel", pause.pause);
+			pause.leftBtn = UIButton(panel, "Left");
+			pause.leftBtn.gameObject.AddComponent<UIKeyNavigation>().startsSelected = true;
+			pause.rightBtn = UIButton(panel, "Right");
+			Button config = UIButton(panel, "Config");
+			config.onClick.AddListener(pause.Config);
+			Button delete = UIButton(panel, "Delete");
+			delete.onClick.AddListener(gaming.DeleteGame);
+			Button[] buttons = { pause.leftBtn, pause.rightBtn, config, delete };
+			for (int i = 0; i < buttons.Length; i++)
+			{
+				UIKeyNavigation nav = buttons[i].GetComponent<UIKeyNavigation>() ?? buttons[i].gameObject.AddComponent<UIKeyNavigation>();
+				nav.onLeft = i > 0 ? buttons[i - 1].gameObject : null;
+				nav.onRight = i < buttons.Length - 1 ? buttons[i + 1].gameObject : null;
+			}
+			pause.leftText = Text(pause.leftBtn.gameObject, "Text");
+			pause.rightText = Text(pause.rightBtn.gameObject, "Text");
+			pause.label = Text(pause.pause, "Label");
+			return pause;
+		}
+
+		/// <summary>A train layout: three panels (up, middle, down), the camera view and its masks, the
+		/// title, the similarity with its three bars, the time, the segment's bar and the tip.</summary>
 		static GameUILayout Layout(GameObject parent, string name)
 		{
 			GameUILayout layout = Node(name, parent, false).AddComponent<GameUILayout>();
@@ -115,6 +175,28 @@ namespace GamePlayer
 			layout.videoMask = Node("VideoMask", layout.gameObject).AddComponent<RawImage>();
 			layout.title = Node("Title", layout.gameObject);
 			layout.gameName = Text(layout.title, "GameName");
+			layout.similar = Text(layout.gameObject, "Similar");
+			layout.time = Text(layout.gameObject, "Time");
+			layout.segmentTime = Node("SegmentTime", layout.gameObject).AddComponent<Image>();
+			layout.SimilarRightGameObject = new GameObject[3];
+			layout.realTimeSimilarRight = new Image[3];
+			for (int i = 0; i < 3; i++)
+			{
+				layout.SimilarRightGameObject[i] = Node("SimilarBar" + i, layout.gameObject, false);
+				layout.realTimeSimilarRight[i] = Node("Fill", layout.SimilarRightGameObject[i]).AddComponent<Image>();
+			}
+			layout.noBuy = Node("NoBuy", layout.gameObject, false);
+			layout.noCam = Node("NoCam", layout.gameObject, false);
+			layout.tip = Node("Tip", layout.gameObject).AddComponent<Tip>();
+			layout.tip.fsm = Node("Shown", layout.tip.gameObject, false);
+			layout.tip.texture = Node("Picture", layout.tip.fsm).AddComponent<RawImage>();
+			layout.tip.tex = new Texture2D[6];
+			layout.tip.FightingTexture2Ds = new Texture2D[6];
+			for (int i = 0; i < 6; i++)
+			{
+				layout.tip.tex[i] = new Texture2D(128, 64) { name = "tip" + i };
+				layout.tip.FightingTexture2Ds[i] = new Texture2D(128, 64) { name = "fighting tip" + i };
+			}
 			return layout;
 		}
 

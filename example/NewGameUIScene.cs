@@ -80,7 +80,7 @@ namespace GamePlayer
 			fsm.AddState("Start", null);
 			fsm.AddState("AdjustLeft", left);
 			fsm.AddState("AdjustRight", adjustRight);
-			fsm.AddCallState("AdjustEnd", logical, "endDisappearRight");
+			fsm.AddCallState("AdjustEnd", logical.endDisappearRight);
 			fsm.AddTransition("Start", "Next", "AdjustLeft");
 			fsm.AddTransition("AdjustLeft", "Next", "AdjustRight");
 			fsm.AddTransition("AdjustRight", "Next", "AdjustEnd");

@@ -592,10 +592,11 @@ public class ConfigDialog : MonoBehaviour
 		this.ChangeBlock (true);
 
 
-		LobbyUI lobby = GameObject.Find ("lobbyLandScape").GetComponent<LobbyUI> ();
-		// The prefab can't hold the lobby's panel, so the dialog takes the lobby's one.
+		GameObject lobby = GameObject.Find ("lobbyLandScape");
+		// The prefab can't hold the lobby's panel, so the dialog takes the lobby's one; in a game,
+		// where there is no lobby, the dialog is its own.
 		if (NGUIPanel == null) {
-			NGUIPanel = lobby.NGUIPanel;
+			NGUIPanel = lobby ? lobby.GetComponent<LobbyUI> ().NGUIPanel : gameObject;
 		}
 		UICamera.PushSelection (NGUIPanel);
 		NGUIPanel.SetActive (true);

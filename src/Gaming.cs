@@ -702,7 +702,7 @@ public class Gaming : LogicalFlowAction
 
     public void DeleteGame()
     {
-        GameManager.UninstallGame(gameStart.package.code);
+        GameManager.UninstallGame(Loading.gameMD5);
         fsmTarget.SendEvent("Delete");
     }
 

@@ -24,7 +24,7 @@ public class CourseTests : PlayerTest
 		Assert.Equal(1f, yoga.percentSprite.value, 3);
 		Assert.Same(yoga.tutorialbtn.gameObject, UICamera.selectedObject);
 		string folder = GameManager.GetGameRootPath(GameManager.installGames.Keys.Single());
-		Assert.Equal(new[] { "Version.txt", "main.mp4", "package.json", "side.mp4", "tutorial.mp4" }, Directory.GetFiles(folder).Select(Path.GetFileName).OrderBy(f => f, System.StringComparer.Ordinal));
+		Assert.Equal(new[] { "Version.txt", "frame.json", "main.mp4", "package.json", "record.bin", "side.mp4", "tutorial.mp4" }, Directory.GetFiles(folder).Select(Path.GetFileName).OrderBy(f => f, System.StringComparer.Ordinal));
 		Assert.Empty(Directory.GetFiles(Application.persistentDataPath + "/tmp"));
 		Assert.Contains("\"gameids\":[\"L1001\"]", File.ReadAllText(Installs + "/GameInstall.data"));
 

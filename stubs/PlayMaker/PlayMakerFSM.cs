@@ -1,7 +1,7 @@
 // Stand-in for PlayMaker: the PlayMakerFSM component and its Fsm. The states and their event
 // transitions come from the host's part (AddState / AddTransition) instead of an FSM asset; each
 // state runs one LogicalFlowAction (OnEnter on entry, OnUpdate each frame, OnExit on leaving), or
-// calls methods as PlayMaker's Call Method action does (AddCallState).
+// PlayMaker's own actions such as Call Method or Load Level (AddCallState).
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -22,14 +22,14 @@ public class PlayMakerFSM : MonoBehaviour
 		return Fsm.AddState(name, action);
 	}
 
-	/// <summary>Host side: a state whose actions are PlayMaker's Call Method: on entry it calls each public
-	/// method of target (no parameters), then sends itself "FINISHED".</summary>
-	public FsmState AddCallState(string name, MonoBehaviour target, params string[] methods)
+	/// <summary>Host side: a state whose actions are PlayMaker's own (Call Method, Load Level ...), given as
+	/// calls: on entry it makes them in turn, then sends itself "FINISHED".</summary>
+	public FsmState AddCallState(string name, params Action[] actions)
 	{
 		FsmState s = Fsm.AddState(name, null);
 		s.onEnter = () =>
 		{
-			foreach (string m in methods) target.GetType().GetMethod(m).Invoke(target, null);
+			foreach (Action a in actions) a();
 			SendEvent("FINISHED");
 		};
 		return s;
