@@ -14,18 +14,20 @@ namespace GamePlayer
 {
 	public static class Program
 	{
-		const string Usage = "usage: Player [--port N] [--no-server] [--frames N] [--fast]";
+		const string Usage = "usage: Player [--port N] [--no-server] [--frames N] [--fast] [--scene NAME]";
 
 		public static int Main(string[] args)
 		{
 			int port = 8765, frames = 0;
 			bool startServer = true, fast = false;
+			string scene = null;
 			for (int i = 0; i < args.Length; i++)
 			{
 				if (args[i] == "--port" && i + 1 < args.Length && int.TryParse(args[++i], out port)) continue;
 				if (args[i] == "--frames" && i + 1 < args.Length && int.TryParse(args[++i], out frames)) continue;
 				if (args[i] == "--no-server") { startServer = false; continue; }
 				if (args[i] == "--fast") { fast = true; continue; }
+				if (args[i] == "--scene" && i + 1 < args.Length) { scene = args[++i]; continue; }
 				Console.Error.WriteLine(Usage);
 				return 2;
 			}
@@ -59,7 +61,13 @@ namespace GamePlayer
 			reader.Start();
 
 			EngineHost.Reset();
-			PlayMakerFSM flow = FirstScene.Build();
+			// --scene: the registered scene of that name, opened as the editor opens it, instead of "Main".
+			PlayMakerFSM flow = scene == null ? FirstScene.Build() : null;
+			if (scene != null && !CameraTestScenes.Open(scene))
+			{
+				if (server != null) server.Stop();
+				return 2;
+			}
 
 			// Keys are pressed one a second of game time, so keys piped in all at once reach the
 			// screens they were meant for; without --frames the run ends once input has ended.
@@ -74,7 +82,7 @@ namespace GamePlayer
 				if (pressed && Time.time >= nextKey) { Console.WriteLine(Focus()); pressed = false; }
 				if (Time.time >= nextKey && keys.TryDequeue(out key))
 				{
-					Console.WriteLine("[key " + key + " at " + Time.time.ToString("0.00") + " s, " + flow.ActiveStateName + "]");
+					Console.WriteLine("[key " + key + " at " + Time.time.ToString("0.00") + " s, " + (flow != null ? flow.ActiveStateName : scene) + "]");
 					Input.Press(key);
 					nextKey = Time.time + 1f;
 					pressed = true;
@@ -89,7 +97,7 @@ namespace GamePlayer
 				}
 			}
 			if (pressed) Console.WriteLine(Focus());
-			Console.WriteLine("[end after " + frame + " frames, " + Time.time.ToString("0.00") + " s, step " + flow.ActiveStateName + (EngineHost.quit ? ", quit" : "") + "]");
+			Console.WriteLine("[end after " + frame + " frames, " + Time.time.ToString("0.00") + " s, step " + (flow != null ? flow.ActiveStateName : scene) + (EngineHost.quit ? ", quit" : "") + "]");
 
 			// The player's shutdown destroys every object (OnDestroy saves the settings).
 			EngineHost.Reset();
