@@ -27,11 +27,7 @@ public class CameraScenesTests : SceneTest
 		CameraTestScenes.Register();
 	}
 
-	public override void Dispose()
-	{
-		Environment.SetEnvironmentVariable(EngineHost.CameraFramesSetting, null);
-		base.Dispose();
-	}
+	public override void Dispose() { Environment.SetEnvironmentVariable(EngineHost.CameraFramesSetting, null); base.Dispose(); }
 
 	static void Open(string scene, int frames = 20) { SceneManager.LoadScene(scene); EngineHost.RunFrames(frames); }
 	static void Press(params KeyCode[] keys) { foreach (KeyCode k in keys) { Input.Press(k); EngineHost.RunFrames(2); } }
@@ -91,8 +87,7 @@ public class CameraScenesTests : SceneTest
 
 
 		// TestOPenCam: V plays a clip of the fail folder it loaded.
-		string voices = Application.persistentDataPath + "/GameInstall/0e24911cc3ecf9ff4d1f9ac5f1f9ba87/VoiceComment/fail";
-		Directory.CreateDirectory(voices);
+		string voices = Directory.CreateDirectory(Application.persistentDataPath + "/GameInstall/0e24911cc3ecf9ff4d1f9ac5f1f9ba87/VoiceComment/fail").FullName;
 		// A clip the stand-in can read (a WAV header: mono, 8 kHz, 16 bits, 4000 bytes of data).
 		byte[] wav = System.Text.Encoding.ASCII.GetBytes("RIFF....WAVEfmt ").Concat(new byte[] { 16, 0, 0, 0, 1, 0, 1, 0, 0x40, 0x1F, 0, 0, 0x80, 0x3E, 0, 0, 2, 0, 16, 0 })
 			.Concat(System.Text.Encoding.ASCII.GetBytes("data")).Concat(BitConverter.GetBytes(4000)).Concat(new byte[4000]).ToArray();
@@ -112,8 +107,7 @@ public class CameraScenesTests : SceneTest
 	[Fact]
 	public void TheKinectIsNeverThereAndTheSceneGoesOn()
 	{
-		Open("Test2");
-		Open("Test3");
+		Open("Test2"); Open("Test3");
 		Assert.Equal(2, log.Count(l => l == "Log: Kinect count = 0"));
 		var kinect = new TortaLinKinect();
 		kinect.currentState = TortaLinKinect.KinectState.KS_OPEN_AS_CAMERA;
@@ -152,8 +146,7 @@ public class CameraScenesTests : SceneTest
 
 		// The GaltaFen copy, on a mesh of its own, tints the same material its way.
 		UnityEngine.Object.Destroy(GameObject.Find("CameraPicture"));
-		var mesh = new GameObject("GaltaFen");
-		mesh.AddComponent<MeshRenderer>();
+		var mesh = new GameObject("GaltaFen", typeof(MeshRenderer));
 		mesh.AddComponent<GaltaFen.OpenCamera>().c = Color.green;
 		EngineHost.RunFrames(2);
 		Assert.Equal(camera.cameraMaterial, mesh.GetComponent<MeshRenderer>().material);
