@@ -56,6 +56,7 @@ namespace GamePlayer
 				layout.tip.detector = detector;
 				layout.tip.VeShakeCompare = compare;
 			}
+			Precise(root, main, compare);
 
 			// The camera is opened by Position before the game's flow starts.
 			GameObject position = Node("Position", root);
@@ -133,6 +134,25 @@ namespace GamePlayer
 				purchase.proNameText[i] = Text(b.gameObject, "Name");
 			}
 			return purchase;
+		}
+
+		/// <summary>The precise mode's parts: the pose data's reader (NewBoneDataManager, before the flow that looks it up,
+		/// with the SimpleSQLManager that opens OpenPoseDataBytes.bytes) and the compare's boxes (prefab, parent, overlay).</summary>
+		static void Precise(GameObject root, GameObject main, VEShakeCompare compare)
+		{
+			GameObject bones = Node("NewBoneDataManager", root);
+			bones.AddComponent<NewBoneDataManager>().dbManager = bones.AddComponent<SimpleSQL.SimpleSQLManager>();
+			compare.AllParent = Node("ShakeAreas", main).AddComponent<RectTransform>();
+			compare.AllParent.sizeDelta = new Vector2(960, 720);
+			compare.CubeParent = Node("Cubes", compare.AllParent.gameObject).AddComponent<RectTransform>();
+			GameObject cube = new GameObject("ShakeAreaCube");
+			cube.SetActive(false);
+			ShakeAreaCube prefab = cube.AddComponent<ShakeAreaCube>();
+			prefab.MyImage = cube.AddComponent<Image>();
+			prefab.MyRectTransform = prefab.MyImage.rectTransform;
+			prefab.NumText = Text(cube, "Num");
+			prefab.StrengthText = Text(cube, "Strength");
+			compare.ShakeAreaCubePrefab = prefab;
 		}
 
 		/// <summary>The pause dialog, its buttons Resume/Exit (set by Pause), Config and Delete, and its label.</summary>

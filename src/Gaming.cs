@@ -433,7 +433,7 @@ public class Gaming : LogicalFlowAction
 
             // The precise-mode grade is on a 0 to 100 scale, so it is divided to match the 0 to 1
             // thresholds.
-            float currFinalGrade = VEShakeCompareObj.GetCurrentGrade() / 100;//除以100  Gaming里检测到动作则取得分
+            float currFinalGrade = VEShakeCompareObj.GetCurrentGrade() / 100f;//除以100  Gaming里检测到动作则取得分
             Debug.Log("精准模式关键帧成绩 "+ currFinalGrade);
             if (GameConfig.motionCheck == GameConfig.MotionCheck.High)
             {

@@ -3,6 +3,7 @@ using UnityEngine;
 using System;
 using System.IO;
 using System.Linq;
+using System.Globalization;
 using SimpleSQL;
 
 /// <summary>
@@ -184,9 +185,9 @@ public class NewBoneDataManager : MonoBehaviour
             // The stored strings must be "x,y", for example "100,100"; a missing comma throws when
             // the second part is read.
             string[] temTheSize = root.CubeSizeString.Split(',');
-            root.CubeSize = new newBoneVector2(float.Parse(temTheSize[0]), float.Parse(temTheSize[1]));
+            root.CubeSize = new newBoneVector2(float.Parse(temTheSize[0], CultureInfo.InvariantCulture), float.Parse(temTheSize[1], CultureInfo.InvariantCulture));
             string[] temTheD = root.CubeDistanceString.Split(',');
-            root.CubeDistanceV2 = new newBoneVector2(float.Parse(temTheD[0]), float.Parse(temTheD[1]));
+            root.CubeDistanceV2 = new newBoneVector2(float.Parse(temTheD[0], CultureInfo.InvariantCulture), float.Parse(temTheD[1], CultureInfo.InvariantCulture));
 
             CubeSize = root.CubeSize;
             CubeDistanceV2 = root.CubeDistanceV2;

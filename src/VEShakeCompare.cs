@@ -99,11 +99,11 @@ public class VEShakeCompare : MonoBehaviour
             // Indices into NewBoneData.P for the five tracked body points. Every loop that uses
             // "5" per group depends on this array having five entries.
             _recordParts = new int[] { 0, 4, 7, 11, 14 };
-            if (IsTest)
+            if (IsTest || GameConfig.enableHighShowBox)
             {
-                // The debug boxes are created only in test mode: 7 offset groups × 5 points, then
-                // group 7 with the 3 border strips. Without IsTest these lists stay empty and
-                // every display path must also be guarded by IsTest.
+                // The debug boxes are created when the setting will turn test mode on (Gaming sets
+                // IsTest later): 7 offset groups × 5 points, then group 7 with the 3 border strips.
+                // Otherwise these lists stay empty and every display path is guarded by IsTest.
                 for(int i = 0; i < 7; i++)
                 {
                     allShakeAreaCubes.Add(new List<ShakeAreaCube>());

@@ -209,7 +209,7 @@ public class StartAndLobbyTests : PlayerTest
 		// Another tab, and back: a course installed before shows the downloaded badge.
 		GameManager.installGames["m-yoga"] = new InstalledGame { md5 = "m-yoga", gameID = new ArrayList { "L1001" } };
 		Press(KeyCode.DownArrow, KeyCode.Return);
-		Assert.Equal(new[] { "燃脂拳击", "太极入门" }, grid.items.Select(i => i.textLabel.text));
+		Assert.Equal(new[] { "燃脂拳击", "太极入门", "精准拉伸" }, grid.items.Select(i => i.textLabel.text));
 		Press(KeyCode.UpArrow, KeyCode.Return);
 		Assert.Equal("downloaded", grid.items[0].cornerTexture.mainTexture.name);
 

@@ -91,7 +91,10 @@ public sealed class GameServer : IDisposable
 			var package = (string)c["package"];
 			if (!string.IsNullOrEmpty(package))
 			{
-				course.Zip = Media.Zip(Path.Combine(DataDir, "packages", package), package);
+				// A course with a pose description carries the precise mode's database, made here.
+				var pose = (string)c["pose"];
+				var extra = pose == null ? null : new Dictionary<string, byte[]> { ["OpenPoseDataBytes.bytes"] = PoseData.Build(Read(Path.Combine("pose", pose)).AsObject()) };
+				course.Zip = Media.Zip(Path.Combine(DataDir, "packages", package), package, extra);
 				course.ZipMd5 = Media.Md5(course.Zip);
 			}
 			if (c["videos"] is JsonObject videos)

@@ -10,8 +10,9 @@ public static class Media
 	public static string Md5(byte[] data) => Convert.ToHexString(MD5.HashData(data)).ToLowerInvariant();
 
 	/// <summary>Zips a folder under one top folder named <paramref name="top"/> (the client strips that first level).
-	/// Folder entries come before the files inside them; fixed times keep the md5 the same from run to run.</summary>
-	public static byte[] Zip(string folder, string top)
+	/// Folder entries come before the files inside them; fixed times keep the md5 the same from run to run.
+	/// <paramref name="extra"/> adds files made at run time (name in the folder, bytes) after the folder's own.</summary>
+	public static byte[] Zip(string folder, string top, IDictionary<string, byte[]> extra = null)
 	{
 		var stamp = new DateTimeOffset(2024, 1, 1, 0, 0, 0, TimeSpan.Zero);
 		using var ms = new MemoryStream();
@@ -27,6 +28,13 @@ public static class Media
 				using var s = entry.Open();
 				var bytes = File.ReadAllBytes(file);
 				s.Write(bytes, 0, bytes.Length);
+			}
+			foreach (var kv in extra ?? new Dictionary<string, byte[]>())
+			{
+				var entry = zip.CreateEntry(top + "/" + kv.Key, CompressionLevel.Optimal);
+				entry.LastWriteTime = stamp;
+				using var s = entry.Open();
+				s.Write(kv.Value, 0, kv.Value.Length);
 			}
 		}
 		return ms.ToArray();
