@@ -31,7 +31,7 @@ namespace GamePlayer
 			MainGameUI ui = main.AddComponent<MainGameUI>();
 			GameUI gameUI = main.AddComponent<GameUI>();
 			gameUI.mainGameUI = ui;
-			ui.traning = Node("Training", main);
+			ui.traning = Node("Training", main, false);
 			ui.help = Node("Help", main, false);
 			ui.LoadingObj = Node("Loading", main);
 			ui.trainLayouts = new[] { Layout(main, "One"), Layout(main, "Two"), Layout(main, "Three") };
@@ -40,8 +40,9 @@ namespace GamePlayer
 			tutorialUI.gamename = Text(tutorialUI.gameObject, "GameName");
 			ui.tutorialUIs = new[] { tutorialUI };
 			ui.tutorialAspects = new[] { 16f / 9f };
-			ui.frontVideo = Node("FrontVideo", main).AddComponent<MediaPlayer>();
-			ui.sideVideo = Node("SideVideo", main).AddComponent<MediaPlayer>();
+			// The training's players wake with it, when the game starts.
+			ui.frontVideo = Node("FrontVideo", ui.traning).AddComponent<MediaPlayer>();
+			ui.sideVideo = Node("SideVideo", ui.traning).AddComponent<MediaPlayer>();
 			ui.tutorialVideo = Node("TutorialVideo", main).AddComponent<MediaPlayer>();
 			ui.helpVideo = Node("HelpVideo", main).AddComponent<MediaPlayer>();
 			ui.purchaseUI = Purchase(canvas);
@@ -104,6 +105,8 @@ namespace GamePlayer
 			fsm.AddTransition(null, "Delete", "Deleted");
 			fsm.AddTransition("Pause", "Next", "End");
 
+			VideoPlayers(gameUI);
+
 			// Last: the flow reads a key before the dialog's buttons do, so the Return that resumes is not
 			// taken by the game as a new pause.
 			Node("Camera", Node("UI Root", root)).AddComponent<UICamera>();
@@ -118,7 +121,7 @@ namespace GamePlayer
 			go.AddComponent<CanvasScaler>();
 			GameObject common = Node("CommonUI", go);
 			GameObject sdk = Node("SDKUI", go);
-			Node("Video", go).AddComponent<MediaPlayer>();
+			Node("Video", go).AddComponent<MediaPlayer>().gameObject.AddComponent<ShortMovieContrl>();
 			PurchaseUI purchase = go.AddComponent<PurchaseUI>();
 			purchase.Qrcode = Node("Qrcode", common).AddComponent<RawImage>();
 			purchase.titleTips = Text(common, "Title");
@@ -153,6 +156,20 @@ namespace GamePlayer
 			prefab.NumText = Text(cube, "Num");
 			prefab.StrengthText = Text(cube, "Strength");
 			compare.ShakeAreaCubePrefab = prefab;
+		}
+
+		/// <summary>The video players' controllers: the front and side players' on their players (they start
+		/// when the training wakes, after the course's videos are opened); the main UI's tutorial video's on
+		/// the help panel, with its slider, the video's events wired to it.</summary>
+		static void VideoPlayers(GameUI gameUI)
+		{
+			MainGameUI ui = gameUI.mainGameUI;
+			ui.frontVideo.gameObject.AddComponent<mainmoviectrl>().gameUI = gameUI;
+			ui.sideVideo.gameObject.AddComponent<sidemoviectrl>().gameUI = gameUI;
+			helpmoviectrl help = ui.help.AddComponent<helpmoviectrl>();
+			help.gameUI = gameUI;
+			help.us = Node("Slider", ui.help).AddComponent<Slider>();
+			ui.tutorialVideo.Events.AddListener(help.OnVideoEvent);
 		}
 
 		/// <summary>The pause dialog, its buttons Resume/Exit (set by Pause), Config and Delete, and its label.</summary>

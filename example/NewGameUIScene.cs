@@ -1,8 +1,8 @@
 // The scene "NewGameUI", loaded beside a fitness or target game: the game's logic and its flow
 // (FitnessGameLogical with its PlayMakerFSM: an idle "Start", then the calibration steps AdjustLeft
 // and AdjustRight, then "AdjustEnd" calling the logic's endDisappearRight), the calibration's UI
-// with the purchase panel, FitnessGaming with the level label, and the uiControl that the games
-// report to, on the logic's object: it hides it until a game asks for the calibration.
+// with the purchase panel, FitnessGaming with the level, score and time labels, and the uiControl
+// that the games report to, on the logic's object: it hides it until a game asks for the calibration.
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -35,6 +35,10 @@ namespace GamePlayer
 			FitnessGaming gaming = GameScene.Node("FitnessGaming", root).AddComponent<FitnessGaming>();
 			gaming.levelUI = gaming.gameObject.AddComponent<LevelUI>();
 			gaming.levelUI.levelLabel = GameScene.Node("Level", gaming.gameObject).AddComponent<Text>();
+			gaming.scoreUI = gaming.gameObject.AddComponent<ScoreUI>();
+			gaming.scoreUI.scoreLabel = GameScene.Node("Score", gaming.gameObject).AddComponent<Text>();
+			gaming.timeUI = gaming.gameObject.AddComponent<TimeUI>();
+			gaming.timeUI.timeLabel = GameScene.Node("Time", gaming.gameObject).AddComponent<Text>();
 			gaming.topUI = GameScene.Node("TopUI", gaming.gameObject, false);
 
 			// The calibration's UI: the circle that fills with its arrow, the right hand's picture, the

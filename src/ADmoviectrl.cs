@@ -124,8 +124,10 @@ public class ADmoviectrl : MonoBehaviour
 			return;
 
 		foreach (GameObject tempBlock in NGUIBlock) {
-			// Each tagged object must have a BoxCollider in its children, or this throws.
-			tempBlock.GetComponentInChildren<BoxCollider> ().enabled = isEnable;
+			// Each tagged object must have a BoxCollider in its children, or this throws; one that
+			// went with its scene while the ad was open is skipped.
+			if (tempBlock)
+				tempBlock.GetComponentInChildren<BoxCollider> ().enabled = isEnable;
 		}
 	}
 }

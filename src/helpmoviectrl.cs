@@ -15,7 +15,7 @@ public class helpmoviectrl : MonoBehaviour {
 		{
 			float time = Mathf.Abs(pos * gameUI.mainGameUI.tutorialVideo.Info.GetDurationMs() - gameUI.mainGameUI.tutorialVideo.Control.GetCurrentTimeMs());
 			// Seeks only when the slider is more than 10 s away from the current position; the
-			// target uses videolength, which this class never assigns.
+			// target uses videolength, taken when the video is ready.
 			if(time > 10 * 1000)
 			{
 				gameUI.mainGameUI.tutorialVideo.Control.SeekFast(pos * videolength);
@@ -27,6 +27,7 @@ public class helpmoviectrl : MonoBehaviour {
 		if(et != MediaPlayerEvent.EventType.ReadyToPlay)
 			return;
 
+		videolength = mp.Info.GetDurationMs();
 		mp.Control.Play();
 	}
 

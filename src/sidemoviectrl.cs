@@ -25,9 +25,8 @@ public class sidemoviectrl : MonoBehaviour
         switch (et)
         {
             case MediaPlayerEvent.EventType.ReadyToPlay:
-                // Plays only in three-screen mode when not already playing. In any other case the
-                // video is closed.
-                if((GameConfig.screenMode == GameConfig.ScreenMode.Three) && (!mp.Control.IsPlaying()))
+                // Plays only in three-screen mode. In any other case the video is closed.
+                if(GameConfig.screenMode == GameConfig.ScreenMode.Three)
                 {
 
                     mp.Control.Play();
