@@ -5,6 +5,7 @@
 // "Main"), then Result. Position, on its
 // own flow, opens the camera when the scene starts. uGUI buttons are also NGUI buttons, for the
 // remote's keys.
+using System.Linq;
 using RenderHeads.Media.AVProVideo;
 using UnityEngine;
 using UnityEngine.UI;
@@ -90,7 +91,7 @@ namespace GamePlayer
 			fsm.AddState("GameStart", start);
 			fsm.AddState("Gaming", gaming);
 			fsm.AddState("Pause", pause);
-			fsm.AddState("Result", null);
+			fsm.AddState("Result", BuildResult(root, canvas, gameUI, start, detector));
 			fsm.AddState("End", null);
 			// The uninstall that DeleteGame asks for runs on the GameManager, which outlives the scene.
 			fsm.AddCallState("Deleted", () =>
@@ -137,6 +138,50 @@ namespace GamePlayer
 				purchase.proNameText[i] = Text(b.gameObject, "Name");
 			}
 			return purchase;
+		}
+
+		/// <summary>The result screen (ResultUI: score, rank, time, calories, three photo buttons, the GIF, the
+		/// commit button) and the Result step with the camera that draws a photo's watermark.</summary>
+		static Result BuildResult(GameObject root, GameObject canvas, GameUI gameUI, GameStart start, MotionDetector detector)
+		{
+			ResultUI ui = Node("ResultUI", canvas, false).AddComponent<ResultUI>();
+			gameUI.resultUI = ui;
+			ui.photoButtons = new ResultPhotoButton[3];
+			for (int i = 0; i < 3; i++)
+			{
+				ResultPhotoButton photo = Node("Photo" + i, ui.gameObject).AddComponent<ResultPhotoButton>();
+				photo.photo = Node("Picture", photo.gameObject).AddComponent<RawImage>();
+				photo.select = Node("Select", photo.gameObject).AddComponent<Toggle>();
+				ui.photoButtons[i] = photo;
+			}
+			ui.gifGameObject = Node("Gif", ui.gameObject);
+			ui.gifPlayer = ui.gifGameObject.AddComponent<OldMoatGames.AnimatedGifPlayer>();
+			ui.gifUpload = Node("GifUpload", ui.gifGameObject).AddComponent<Toggle>();
+			ui.score = Text(ui.gameObject, "Score");
+			ui.rankTex = Node("Rank", ui.gameObject).AddComponent<RawImage>();
+			ui.rankTexs = new[] { "C-", "C", "C+", "B-", "B", "B+", "A-", "A", "A+", "S" }.Select(r => new Texture2D(64, 64) { name = r }).ToArray();
+			ui.date = Text(ui.gameObject, "Date");
+			ui.time = Text(ui.gameObject, "Time");
+			ui.calorie = Text(ui.gameObject, "Calorie");
+			ui.paid = Node("Paid", ui.gameObject, false);
+			ui.commit = UIButton(ui.gameObject, "Commit");
+			ui.commit.gameObject.AddComponent<UIKeyNavigation>().startsSelected = true;
+			ui.commitText = Text(ui.commit.gameObject, "Text");
+			ui.CurrentTime = Text(ui.gameObject, "CurrentTime");
+			ui.UploadProgressText = Text(ui.gameObject, "UploadProgress");
+
+			Result result = Node("Result", root).AddComponent<Result>();
+			result.gameUI = gameUI;
+			result.gameStart = start;
+			result.detector = detector;
+			GameObject infoCam = Node("InfoCamera", root);
+			result.infoCam = infoCam.AddComponent<Camera>();
+			result.infoCam.enabled = false;
+			result.info = Text(infoCam, "Info");
+			result.infoTex = Node("Photo", infoCam).AddComponent<RawImage>();
+			result.infoResult = Node("Result", infoCam).AddComponent<RawImage>();
+			result.resultTex = Enumerable.Range(0, 4).Select(i => new Texture2D(128, 64) { name = "result" + i }).ToArray();
+			return result;
 		}
 
 		/// <summary>The precise mode's parts: the pose data's reader (NewBoneDataManager, before the flow that looks it up,

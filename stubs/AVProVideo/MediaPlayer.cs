@@ -166,9 +166,11 @@ namespace RenderHeads.Media.AVProVideo
 			if (loop) { positionMs = rangeStartMs; return; }
 			positionMs = end;
 			finished = true;
+			// The project's own callback comes first, as its playVideo hands the end on before the
+			// players' listeners (which close the file) hear of it.
 			Action callback = onFinish;
-			Events.Invoke(this, MediaPlayerEvent.EventType.FinishedPlaying, ErrorCode.None);
 			if (callback != null) callback();
+			Events.Invoke(this, MediaPlayerEvent.EventType.FinishedPlaying, ErrorCode.None);
 		}
 
 		/// <summary>The movie length in ms from the mvhd box inside moov of an MP4/MOV file, or -1

@@ -173,6 +173,10 @@ public sealed class GameServer : IDisposable
 		lock (_lock) { _notice["active"] = message != null; _notice["message"] = message ?? string.Empty; }
 	}
 
+	bool _recordsDown;
+	/// <summary>Results can't be posted while down (the service answers 503).</summary>
+	public void SetRecordsDown(bool down) { lock (_lock) _recordsDown = down; }
+
 	/// <summary>Sets the answer of the client version check.</summary>
 	public void SetUpdate(bool update, bool force)
 	{
@@ -282,7 +286,7 @@ public sealed class GameServer : IDisposable
 			var user = UserFor(q.GetValueOrDefault("tokens"));
 			if (method == "POST")
 			{
-				if (path == "/learners/records") return Json(PostRecord(body));
+				if (path == "/learners/records") return _recordsDown ? (503, "text/plain", Encoding.UTF8.GetBytes("down"), null) : Json(PostRecord(body));
 				if (path == "/learners/actions") return Json(new JsonObject { ["status"] = true });
 				if (path == "/learners/orders") return Json(NewProductOrder(user, q.GetValueOrDefault("product")));
 				return NotFound();
