@@ -74,9 +74,9 @@ namespace GamePlayer
 			tutorial.TutorialUI = Node("TutorialPage", main, false);
 			tutorial.gameNameText = Text(tutorial.TutorialUI, "GameName");
 			tutorial.PauseUI = Node("Pause", tutorial.TutorialUI, false);
-			tutorial.tutorialVideo = ui.tutorialVideo;
 			tutorial.StartGame = UIButton(tutorial.TutorialUI, "StartGame");
 			tutorial.StartGame.gameObject.AddComponent<UIKeyNavigation>().startsSelected = true;
+			TutorialPage(root, tutorial);
 			GameStart start = flow.AddComponent<GameStart>();
 			// As the scene saves them: empty, not null.
 			start.frontVideoPath = start.sideVideoPath = start.tutorialVideoPath = string.Empty;
@@ -280,6 +280,35 @@ namespace GamePlayer
 				layout.tip.FightingTexture2Ds[i] = new Texture2D(128, 64) { name = "fighting tip" + i };
 			}
 			return layout;
+		}
+
+		/// <summary>The tutorial page's parts: its own player with Gamejindutiao (it opens the course's tutorial.mp4
+		/// when the page shows), the slider, the times and the play/pause button; the pause dialog's Continue and
+		/// Lobby (Down from StartGame); the sound control whose presence lets Tutorial read its keys.</summary>
+		static void TutorialPage(GameObject root, Tutorial tutorial)
+		{
+			GameObject page = tutorial.TutorialUI;
+			tutorial.tutorialVideo = Node("Video", page).AddComponent<MediaPlayer>();
+			Gamejindutiao bar = tutorial.tutorialVideo.gameObject.AddComponent<Gamejindutiao>();
+			bar.pauseUI = tutorial;
+			bar.us = Node("Slider", page).AddComponent<Slider>();
+			bar.nowtime = Text(page, "NowTime");
+			bar.remaintime = Text(page, "RemainTime");
+			bar.jiaoxuebutton = UIButton(page, "PlayPause");
+			bar.jiaoxuebutton.gameObject.AddComponent<Image>();
+			bar.jiaoxuebutton.onClick.AddListener(bar.pausejiaoxue);
+			bar.playAndPauseSprite = new[] { new Sprite { name = "pause" }, new Sprite { name = "play" } };
+			GameObject panel = Node("Panel", tutorial.PauseUI);
+			Button resume = UIButton(panel, "Continue");
+			resume.onClick.AddListener(tutorial.PauseHide);
+			Button lobby = UIButton(panel, "Lobby");
+			lobby.onClick.AddListener(tutorial.BackToLobby);
+			tutorial.StartGame.GetComponent<UIKeyNavigation>().onDown = resume.gameObject;
+			resume.gameObject.AddComponent<UIKeyNavigation>().onDown = lobby.gameObject;
+			lobby.gameObject.AddComponent<UIKeyNavigation>().onUp = resume.gameObject;
+			GameObject sound = Node("soundControl", root);
+			sound.AddComponent<AudioSource>();
+			tutorial.soundControl = sound.AddComponent<CYVATO.soundControl>();
 		}
 
 		internal static GameObject Node(string name, GameObject parent, bool active = true)

@@ -17,6 +17,7 @@ namespace GamePlayer
 			GeneralScene.Register();
 			FitnessGameScene.Register();
 			TestLoadingScene.Register();
+			TaiChiGameScene.Register();
 		}
 
 		public static Loading Build()

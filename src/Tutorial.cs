@@ -57,6 +57,7 @@ public class Tutorial : LogicalFlowAction {
 	}
 
 	public void Quit(){
+		GameMode.gameMode = GameMode.GameModeType.Train;
 		GoNext();
 		Debug.Log ("StateName="+fsmTarget.ActiveStateName);
 		Destroy (TutorialUI);
