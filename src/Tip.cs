@@ -28,7 +28,7 @@ public class Tip : MonoBehaviour {
     /// </summary>
     public void Show(TipInfo i)
     {
-        if (detector.totalSimilar > 90|| VeShakeCompare.GetCurrentGrade() > 90)
+        if (detector.totalSimilar > 90|| VeShakeCompare.currentScore > 90)
         {
             texture.texture = tex[(int)i];
         }

@@ -103,5 +103,17 @@ public class PreciseModeTests : PlayerTest
 		// The whole picture moves: the strips beside the body moved, a cheat even with a moving teacher.
 		EngineHost.RunFrames(10);
 		Assert.Equal(-100f, score(100));
+
+		// A tip shown in the middle of a segment leaves the segment's running grade as it was.
+		Tip tip = Make<Tip>();
+		tip.detector = UnityEngine.Object.FindObjectOfType<MotionDetector>();
+		tip.VeShakeCompare = compare;
+		tip.fsm = new GameObject("Shown");
+		tip.texture = Make<UnityEngine.UI.RawImage>();
+		tip.tex = tip.FightingTexture2Ds = new Texture2D[6];
+		compare.ClearCurrentGrade();
+		score(100);
+		tip.Show(Tip.TipInfo.NeedMotion);
+		Assert.Equal(100, compare.GetCurrentGrade());
 	}
 }
