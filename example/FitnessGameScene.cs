@@ -1,6 +1,8 @@
 // The scene "FitnessGame" of a fitness course's FitnessGame.unity3d bundle: the game root (the
 // parent of "WebCamera", a mesh for the camera's picture), its other parts ("MainControl", "soundControl") inactive until Loading
 // turns them on. The root is named after the game of the course's code in Loading.gGameNameTbl.
+using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace GamePlayer
@@ -8,6 +10,12 @@ namespace GamePlayer
 	public static class FitnessGameScene
 	{
 		public const string Name = "FitnessGame";
+
+		/// <summary>What each game's bundle holds besides the common parts, by the game's name (the root's):
+		/// its controller on MainControl and the objects it looks up. One builder file a game.</summary>
+		public static readonly Dictionary<string, Action<GameObject>> Games = new Dictionary<string, Action<GameObject>>
+		{
+		};
 
 		public static void Register()
 		{
@@ -29,6 +37,8 @@ namespace GamePlayer
 			GameObject sound = root.transform.Find("soundControl").gameObject;
 			sound.AddComponent<AudioSource>();
 			sound.AddComponent<CYVATO.soundControl>().sound = new[] { AudioClip.Create("background", 44100 * 60, 1, 44100, false) };
+			Action<GameObject> game;
+			if (Games.TryGetValue(root.name, out game)) game(root);
 			return root;
 		}
 	}

@@ -126,7 +126,7 @@ public class StartAndLobbyTests : PlayerTest
 		Assert.Equal(480, ui.banner.mainTexture.width);
 		Assert.Equal("累计运动12天，340分钟，相当于绕地球跑0.0005圈", ui.userDialog.msg1.text);
 		Assert.Equal(3, BrarezaSetting.currUser.data.ChallengeDate.StatusVaule);
-		Assert.Equal(new[] { "我的", "推荐", "训练", "健身" }, GameTag.tags.Select(t => t.name));
+		Assert.Equal(new[] { "我的", "推荐", "训练", "健身", "游戏" }, GameTag.tags.Select(t => t.name));
 		Assert.Equal(new[] { "晨间瑜伽", "燃脂拳击", "新品体验" }, GameManager.gamelist["推荐"].Select(g => g.name));
 		Assert.Equal(Post, Box.message.text);
 		DismissNotice();
@@ -175,7 +175,7 @@ public class StartAndLobbyTests : PlayerTest
 			Environment.SetEnvironmentVariable("GAME_API_HOST", server.BaseUrl);
 			Press(KeyCode.Return);
 			Until(() => Loaded);
-			Assert.Equal(4, UI.tagList.items.Count);
+			Assert.Equal(5, UI.tagList.items.Count);
 		}
 		finally { silent.Stop(); }
 	}
