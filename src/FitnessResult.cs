@@ -256,6 +256,9 @@ public class FitnessResult : LogicalFlowAction{
 		UnityEngine.Object.Destroy (tmp);
 		yield return new WaitForEndOfFrame();
 		ResultCommiter.instance.AddResult (r);
+		if (commitFinishTarget) {
+			commitFinishTarget.SendMessage (message);
+		}
 	
 	}
 
