@@ -356,7 +356,7 @@ public class PropControl : MonoBehaviour
 				float v = UnityEngine.Random.Range (0, value.Count);
 				float size = (float)value [(int)v];
 				this.transform.localScale = size * scale;
-			} else if (ap.property.Equals ("SetPropLiftTime")) {
+			} else if (ap.property.Equals ("SetPropLifeTime")) {
 				ArrayList value = (ArrayList)ap.value;
 				prop.LifeTime = (int)(float)value [UnityEngine.Random.Range (0, value.Count)];
 			} else if (ap.property.Equals ("SetPropCycleTime")) {

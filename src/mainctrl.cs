@@ -208,6 +208,14 @@ public class mainctrl : MonoBehaviour
 	{
 		this.loadjson();
 	}
+	// Sent to MainControl by receiveUIEvent on resuming from the pause and on the result; the
+	// pause itself stops time, so the game has nothing more to do.
+	public void After_Pause()
+	{
+	}
+	public void call_result()
+	{
+	}
 	/// <summary>
 	/// Parses config.json into static props, levels, groups and props, then starts the first level.
 	/// The JSON decoder returns every number as float, so integers are read as a float cast
@@ -1231,7 +1239,7 @@ public class mainctrl : MonoBehaviour
 				{
 					if (condition[i].timeoperation.Equals("="))
 					{
-						if (FitnessGaming.instance.gameTime - FitnessGaming.instance.currTime != condition[i].timevalue)
+						if ((int)(FitnessGaming.instance.gameTime - FitnessGaming.instance.currTime) != condition[i].timevalue)
 						{
 							flag = false;
 						}
@@ -1940,6 +1948,7 @@ public class mainctrl : MonoBehaviour
 			this.currentlevel++;
 			if (this.currentlevel == this.gamerounds.Count)
 			{
+				this.currentlevel--;
 				this.uicontrol.call_result();
 			}
 			else

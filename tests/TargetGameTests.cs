@@ -1,0 +1,95 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using GameApiServer;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The target game (course T1, "General"): props from the course's config.json, hit by motion in their areas.</summary>
+public class TargetGameTests : PlayerTest
+{
+	public override void Dispose()
+	{
+		Environment.SetEnvironmentVariable(EngineHost.CameraFramesSetting, null);
+		base.Dispose();
+	}
+
+	/// <summary>16x12 grey frames: the picture flickers (where moving holds for a cell), after still frames.</summary>
+	void Frames(int still, Func<int, int, bool> moving)
+	{
+		string dir = Directory.CreateDirectory(Path.Combine(dataRoot, "frames")).FullName;
+		for (int f = 0; f < still + 2000; f++)
+			File.WriteAllText(Path.Combine(dir, f.ToString("D4") + ".pgm"), "P2 16 12 255\n" + string.Concat(Enumerable.Range(0, 192).Select(i => f >= still && f % 2 == 1 && moving(i % 16, i / 16) ? "250 " : "10 ")));
+		Environment.SetEnvironmentVariable(EngineHost.CameraFramesSetting, dir);
+	}
+
+	mainctrl StartTargetGame()
+	{
+		ToLobby();
+		DismissNotice();
+		Download(Open("健身", 1));
+		Press(KeyCode.Return);
+		Until(() => UnityEngine.Object.FindObjectOfType<Loading>() == null && UnityEngine.Object.FindObjectOfType<mainctrl>() != null);
+		return UnityEngine.Object.FindObjectOfType<mainctrl>();
+	}
+
+	[Fact]
+	public void HitsScoreThroughTwoLevelsToTheResult()
+	{
+		Frames(60, (x, y) => true);
+		mainctrl game = StartTargetGame();
+		// StartHelp opened the course's bundle and plays the help, then asks for the calibration.
+		CYVATO.soundControl sound = CYVATO.soundControl.instance;
+		Assert.Equal("help", sound.BeforeGameAudioSource.clip.name);
+		Assert.True(sound.BeforeGameAudioSource.isPlaying);
+		Until(() => FitnessGameLogical.instance.fsm.ActiveStateName == "AdjustLeft");
+		// After the calibration, Call_Game reads config.json: the fighter for the whole game, then
+		// the first level's targets, each on a shake area of its own.
+		Until(() => game.transform.Find("0") != null, 1500);
+		Assert.Equal("gamestaticprop", game.transform.GetChild(0).name);
+		Assert.Equal(120, FitnessGaming.instance.gameTime);
+		List<TortaLinCamera.ShakeArea> areas = TortaLinManager.instance.webCamera.shakeAreas;
+		Until(() => areas[1].position.width > 0);
+		Assert.Equal(new[] { new Rect(110, 110, 20, 20), new Rect(510, 110, 20, 20) }, areas.Select(a => a.position));
+		var scores = new List<int> { 0 };
+		Until(() => { int sc = FitnessGameLogical.instance.gameScore; if (scores.Last() != sc) scores.Add(sc); return FitnessGameLogical.instance.fsm.ActiveStateName == "Result"; }, 8000);
+		// Level 1: +5 from its start condition (over 60 s left), 10 a target, 20 for the ordered
+		// pair; past 40, level 2: its simultaneous pair, 10 each, to 80 and the result.
+		Assert.Equal(new[] { 0, 5, 25, 45, 55, 65, 75, 85 }, scores);
+		Press(KeyCode.Return);
+		PostedItem posted = null;
+		Until(() => (posted = server.Posted.FirstOrDefault(p => p.Path.EndsWith("/learners/records"))) != null);
+		Assert.InRange((int)(double)posted.Json["record"]["score"], 85, 300);
+	}
+
+	[Fact]
+	public void OutOfOrderHitsEndTheGroupWithoutBonusAndTheScoreFollowsItsRules()
+	{
+		// The top pair moves, and of the ordered pair below only the second (right) target.
+		Frames(60, (x, y) => y == 2 || y == 3 || (y == 8 || y == 9) && (x == 2 || x == 3));
+		mainctrl game = StartTargetGame();
+		Until(() => FitnessGameLogical.instance.gameScore == 25, 4000);
+		EngineHost.RunFor(10);
+		Assert.Equal(25, FitnessGameLogical.instance.gameScore);
+		PropControl target = game.transform.Find("1").GetComponent<PropControl>();
+
+		// A loss stops at the level's floor (0 in the first level).
+		game.changescore(-100);
+		Assert.Equal(0, FitnessGameLogical.instance.gameScore);
+		// Conditions on the time left (99.5 s, shown as 99) and the score.
+		FitnessGaming.instance.currTime = 20.5f;
+		Func<int, ArrayList> score = n => new ArrayList { (float)n };
+		game.checkcondition(new List<mainctrl.Condition>
+		{
+			new mainctrl.Condition { timeoperation = "=", timevalue = 99, thenvalue = { new ActionProperty { property = "Score", value = score(7) } } },
+			new mainctrl.Condition { timeoperation = "<", timevalue = 50, thenvalue = { new ActionProperty { property = "Score", value = score(100) } }, elsevalue = { new ActionProperty { property = "Score", value = score(1) } } },
+			new mainctrl.Condition { scoreoperation = ">", scorevalue = 5, thenvalue = { new ActionProperty { property = "Score", value = score(2) } } },
+		});
+		Assert.Equal(10, FitnessGameLogical.instance.gameScore);
+		// A hit action's "PropLifeTime" (read as "SetPropLifeTime") sets the target's life.
+		target.doAction(new ActionProperty { id = target.prop.id, property = "SetPropLifeTime", value = score(20000) });
+		Assert.Equal(20000, target.prop.LifeTime);
+	}
+}
