@@ -93,3 +93,45 @@ public class TargetGameTests : PlayerTest
 		Assert.Equal(20000, target.prop.LifeTime);
 	}
 }
+
+/// <summary>The target game's prop effects, on the course bundle's props under MainControl.</summary>
+public class PropEffectTests : SceneTest
+{
+	[Fact]
+	public void EffectsPlayTheirClipsAndSoundsReportBackAndTheFightersJointsCarryTargets()
+	{
+		GamePlayer.GeneralScene.Register();
+		File.WriteAllText(Path.Combine(dataRoot, "resource"), "bundle");
+		GameObject control = GamePlayer.GeneralScene.Build();
+		mainctrl game = control.GetComponent<mainctrl>();
+		AssetBundle bundle = AssetBundle.LoadFromFile(Path.Combine(dataRoot, "resource"));
+		Func<string, string, Prop, GameObject> make = (asset, name, prop) =>
+		{
+			var go = (GameObject)UnityEngine.Object.Instantiate(bundle.LoadAsset(asset));
+			go.name = name;
+			go.transform.parent = control.transform;
+			go.GetComponent<PropControl>().Create(prop, control);
+			return go;
+		};
+		Func<string, int, Propeffectdef> effect = (name, times) => new Propeffectdef { effectname = name, times = times };
+		GameObject fighter = make("fighter", "gamestaticprop", new Prop { id = 9, isstatic = true, PropActive = true, PropEffectBuffer = { effect("2", 2), effect("13", 1) } });
+		GameObject target = make("target", "levelstaticprop", new Prop { id = 1, isstatic = true, PropActive = true, Jointid = 9, Jointname = "head", PropEffectBuffer = { effect("start", 1), effect("idle", 999999) } });
+		EngineHost.RunFrames(2);
+		// The fighter strikes the head twice (its punch through mainctrl), then on its report plays "13".
+		gedoushi g = fighter.GetComponent<gedoushi>();
+		Assert.Same(g.fight_hint_p[0].transform, target.transform.parent);
+		Assert.Same(g.fight_hint_p[0].transform, g.hiteffect.transform.parent);
+		Assert.True(game.soundcontrol.EffectAudioSource.isPlaying);
+		Animation figure = g.animeGameObject.GetComponent<Animation>();
+		Assert.True(figure["2"].time > 0);
+		EngineHost.RunFor(0.7f);
+		Assert.True(figure["2"].time > 0);
+		EngineHost.RunFor(0.5f);
+		Assert.True(figure["13"].time > 0);
+		// The target's "start" reports back, then its "idle" plays on without end.
+		Animation clips = target.GetComponent<Animation>();
+		Assert.True(clips["idle"].time > 0);
+		EngineHost.RunFor(3);
+		Assert.True(clips.isPlaying && clips["idle"].time > 0);
+	}
+}
