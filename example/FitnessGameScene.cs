@@ -15,6 +15,8 @@ namespace GamePlayer
 		/// its controller on MainControl and the objects it looks up. One builder file a game.</summary>
 		public static readonly Dictionary<string, Action<GameObject>> Games = new Dictionary<string, Action<GameObject>>
 		{
+			{ "hitcon", MelviTraGame.Fill },
+			{ "wildfire", TorraLorGame.Fill },
 		};
 
 		public static void Register()
