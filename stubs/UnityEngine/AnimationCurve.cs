@@ -17,6 +17,7 @@ namespace UnityEngine
 		public WrapMode preWrapMode = WrapMode.ClampForever;
 		public WrapMode postWrapMode = WrapMode.ClampForever;
 
+		public AnimationCurve() : this(new Keyframe[0]) { }
 		public AnimationCurve(params Keyframe[] keys) { this.keys = keys ?? new Keyframe[0]; }
 		public int length { get { return keys.Length; } }
 
