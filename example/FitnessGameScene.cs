@@ -15,13 +15,13 @@ namespace GamePlayer
 		/// its controller on MainControl and the objects it looks up. One builder file a game.</summary>
 		public static readonly Dictionary<string, Action<GameObject>> Games = new Dictionary<string, Action<GameObject>>
 		{
-			{ "hitcon", MelviTraGame.Fill },
-			{ "wildfire", TorraLorGame.Fill },
 			{ "precisio", CYVATOGame.Fill },
 			{ "sidewinder", AlviVanGame.Fill },
 			{ "pulsate", BellaTecGame.Fill },
 			{ "trespass", CyreVelGame.Fill },
 			{ "gravityball", DraraTiaGame.Fill },
+			{ "hitcon", MelviTraGame.Fill },
+			{ "wildfire", TorraLorGame.Fill },
 			{ "cascade", CyviTiaGame.Fill },
 			{ "breakspeed", FenneRenGame.Fill },
 			{ "reflex", GaltaFenGame.Fill },
