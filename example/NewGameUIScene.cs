@@ -3,6 +3,7 @@
 // and AdjustRight, then "AdjustEnd" calling the logic's endDisappearRight), the calibration's UI
 // with the purchase panel, FitnessGaming with the level, score and time labels, and the uiControl
 // that the games report to, on the logic's object: it hides it until a game asks for the calibration.
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -81,14 +82,105 @@ namespace GamePlayer
 			adjustRight.arrow = arrow;
 			logical.adjustRight = adjustRight;
 
+			Playing(root, canvas, gaming);
+			FitnessPause pause = logic.AddComponent<FitnessPause>();
+			pause.Levelup = gaming.levelUp.gameObject.AddComponent<UIPanel>();
+			FitnessResult result = Result(root, canvas);
+
 			fsm.AddState("Start", null);
 			fsm.AddState("AdjustLeft", left);
 			fsm.AddState("AdjustRight", adjustRight);
 			fsm.AddCallState("AdjustEnd", logical.endDisappearRight);
+			// After the calibration: StartGame opens the camera and, a second later, CallGame sends
+			// the game "Call_Game" and the flow "Next".
+			fsm.AddCallState("StartGame", logical.StartGame);
+			fsm.AddState("Gaming", gaming);
+			fsm.AddState("Pause", pause);
+			fsm.AddState("Result", result);
 			fsm.AddTransition("Start", "Next", "AdjustLeft");
 			fsm.AddTransition("AdjustLeft", "Next", "AdjustRight");
 			fsm.AddTransition("AdjustRight", "Next", "AdjustEnd");
+			fsm.AddTransition("AdjustEnd", "FINISHED", "StartGame");
+			fsm.AddTransition("StartGame", "Next", "Gaming");
+			fsm.AddTransition("Gaming", "Result", "Result");
+			fsm.AddTransition(null, "GoResult", "Result");
+			// Resume goes back to the state paused from (FitnessGameLogical.Resume).
+			fsm.AddTransition(null, "Pause", "Pause");
+
+			// Last: the flow reads a key before the dialogs' buttons do.
+			GameScene.Node("Camera", GameScene.Node("UI Root", root)).AddComponent<UICamera>();
 			return logical;
 		}
+
+		/// <summary>What the running game shows and takes: the level bar, the level-up panel, the main
+		/// camera (with the GIF recorder), the photos, and the game's message receiver.</summary>
+		static void Playing(GameObject root, GameObject canvas, FitnessGaming gaming)
+		{
+			gaming.progress = GameScene.Node("Progress", canvas).AddComponent<Slider>();
+			gaming.progress.fillRect = GameScene.Node("Fill", gaming.progress.gameObject).AddComponent<RectTransform>();
+			gaming.progress.fillRect.gameObject.AddComponent<Image>();
+			GameObject levelUp = GameScene.Node("LevelUpPanel", root, false);
+			gaming.levelUp = levelUp.AddComponent<LevelUp>();
+			for (int i = 0; i < 4; i++)
+				gaming.levelUp.levelNumberSprite[i] = GameScene.Node("Number" + i, levelUp).AddComponent<UISprite>();
+			Animation animation = levelUp.AddComponent<Animation>();
+			animation.AddClip(new AnimationClip { name = "Levelup_show", length = 0.5f }, "Levelup_show");
+			animation.AddClip(new AnimationClip { name = "Levelup_hide", length = 0.5f }, "Levelup_hide");
+			GameObject camera = new GameObject("Main Camera") { tag = "MainCamera" };
+			camera.transform.SetParent(root.transform, false);
+			camera.AddComponent<Camera>();
+			gaming.GifCamera = camera;
+			camera.AddComponent<Record>();
+			GameScene.Node("ScreenShot", root).AddComponent<ScreenShot>();
+			GameScene.Node("receiveUIEvent", root).AddComponent<CYVATO.receiveUIEvent>();
+			// The in-game sound switches (effects, voice, music).
+			SettingInGame setting = GameScene.Node("SettingInGame", root, false).AddComponent<SettingInGame>();
+			setting.sound = GameScene.Node("Sound", setting.gameObject).AddComponent<UISprite>();
+			setting.voice = GameScene.Node("Voice", setting.gameObject).AddComponent<UISprite>();
+			setting.bgm = GameScene.Node("BGM", setting.gameObject).AddComponent<UISprite>();
+		}
+
+		/// <summary>The result screen (score, time, calories, rank, three photos, the GIF, the commit button)
+		/// and the Result step with the camera that draws a photo's watermark.</summary>
+		static FitnessResult Result(GameObject root, GameObject canvas)
+		{
+			FitnessResultUI ui = GameScene.Node("FitnessResultUI", canvas, false).AddComponent<FitnessResultUI>();
+			ui.photos = new ResultPhotoButton[3];
+			for (int i = 0; i < 3; i++)
+			{
+				ResultPhotoButton photo = GameScene.Node("Photo" + i, ui.gameObject).AddComponent<ResultPhotoButton>();
+				photo.photo = GameScene.Node("Picture", photo.gameObject).AddComponent<RawImage>();
+				photo.select = GameScene.Node("Select", photo.gameObject).AddComponent<Toggle>();
+				ui.photos[i] = photo;
+			}
+			ui.gifGameObject = GameScene.Node("Gif", ui.gameObject);
+			ui.gifPlayer = ui.gifGameObject.AddComponent<OldMoatGames.AnimatedGifPlayer>();
+			ui.gifUpload = GameScene.Node("GifUpload", ui.gifGameObject).AddComponent<Toggle>();
+			ui.levelSprites = new[] { "A", "B", "C", "S" }.Select(n => new Sprite { name = n }).ToArray();
+			ui.PlusSprites = new[] { "+", "-" }.Select(n => new Sprite { name = n }).ToArray();
+			ui.rankItems = new[] { new FitnessResultUI.RankItem { level = Image(ui.gameObject, "Rank"), plus = Image(ui.gameObject, "Plus") } };
+			ui.scoreLabel = Text(ui.gameObject, "Score");
+			ui.timeLabel = Text(ui.gameObject, "Time");
+			ui.calorieLabel = Text(ui.gameObject, "Calorie");
+			ui.CurrentTime = Text(ui.gameObject, "CurrentTime");
+			ui.UploadProgressText = Text(ui.gameObject, "UploadProgress");
+			GameObject commit = GameScene.Node("Commit", ui.gameObject);
+			ui.commitButton = commit.AddComponent<Button>();
+			EventDelegate.Add(commit.AddComponent<UIButton>().onClick, () => ui.commitButton.onClick.Invoke());
+			commit.AddComponent<UIKeyNavigation>().startsSelected = true;
+			ui.commitButtonLabel = Text(commit, "Text");
+
+			FitnessResult result = GameScene.Node("FitnessResult", root).AddComponent<FitnessResult>();
+			result.FitnessResultUi = ui;
+			GameObject water = GameScene.Node("WaterMark", root, false);
+			result.waterCamera = GameScene.Node("WaterCamera", water).AddComponent<Camera>();
+			result.waterCamera.enabled = false;
+			result.waterText = Text(water, "WaterText");
+			result.waterImage = GameScene.Node("WaterImage", water).AddComponent<RawImage>();
+			return result;
+		}
+
+		static Text Text(GameObject parent, string name) { return GameScene.Node(name, parent).AddComponent<Text>(); }
+		static Image Image(GameObject parent, string name) { return GameScene.Node(name, parent).AddComponent<Image>(); }
 	}
 }

@@ -40,9 +40,10 @@ namespace CYVATO
         public string movie_name = "MovieSamples/RocketBunnies.ogg";
         public string call_adjust = "call_adjust";
 
-        public static bool enableSE = true;
-        public static bool enableVoice = true;
-        public static bool enableBGM = true;
+        // The same settings as GameConfig's, which the players read.
+        public static bool enableSE { get { return GameConfig.enableSE; } set { GameConfig.enableSE = value; } }
+        public static bool enableVoice { get { return GameConfig.enableVoice; } set { GameConfig.enableVoice = value; } }
+        public static bool enableBGM { get { return GameConfig.enableBGM; } set { GameConfig.enableBGM = value; } }
 
         bool BeforeGameFlag = false;
         int BeforeGameIndex = 0;
@@ -85,8 +86,8 @@ namespace CYVATO
             enableBGM = (PlayerPrefs.GetInt("enableBGM", 1) != 0);
         }
         /// <summary>
-        /// Volumes are read from GameConfig, not from this class's own flags; a null instance or an
-        /// unassigned source is skipped, not an error.
+        /// Volumes follow the settings; a null instance or an unassigned source is skipped, not an
+        /// error.
         /// </summary>
         public static void ApplySetting()
         {
