@@ -15,6 +15,7 @@ namespace GamePlayer
 		/// its controller on MainControl and the objects it looks up. One builder file a game.</summary>
 		public static readonly Dictionary<string, Action<GameObject>> Games = new Dictionary<string, Action<GameObject>>
 		{
+			{ "boxing", BoxingGame.Fill },
 			{ "precisio", CYVATOGame.Fill },
 			{ "sidewinder", AlviVanGame.Fill },
 			{ "pulsate", BellaTecGame.Fill },

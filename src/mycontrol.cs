@@ -79,12 +79,13 @@ public class mycontrol : MonoBehaviour
 		TortaLinManager.instance.webCamera.shakeAreas.Clear();
 		master.GetComponent<master> ().updateshakearea (1);
 		allthings.SetActive (true);
-		// Level 0 must be set before play, because photo_flag[level - 1] in the debuff methods
-		// needs level to be at least 1.
-		level = 0;
+		// The player's difficulty (1-3): photo_flag[level - 1] in the debuff methods needs level to
+		// be at least 1, and master.restart sets the round times by it.
+		level = uicontrol.gameLevel;
 		for (int i=0; i<3; i++) {
 			photo_flag[i] = false;
 		}
+		master.GetComponent<master> ().restart ();
 
 		uicontrol.timingStart ();
 
@@ -145,13 +146,16 @@ public class mycontrol : MonoBehaviour
 			n = n * 2;
 		}
 
-		// Health is clamped to 0 and fail set to 1; the bar is only redrawn here.
+		// Health is clamped to 0 and fail set to 1, which ends the game.
 		if (life_player - n <= 0) {
 			fail = 1;
 			life_player = 0;
 			updatelifebar();
+			master.GetComponent<master> ().gameover (false);
+			end ();
 		} else {
 			life_player = life_player - n;
+			updatelifebar();
 		}
 
 
@@ -182,12 +186,18 @@ public class mycontrol : MonoBehaviour
 			hit_effect.SetActive(true);
 			Invoke("hit_effect_reset", 3f);
 		}
+		// The score is the damage dealt to the opponent.
+		score += n;
+		uicontrol.changeScore (score);
 		if (life_master - n <= 0) {
 			fail = -1;
 			life_master = 0;
 			updatelifebar();
+			master.GetComponent<master> ().gameover (true);
+			end ();
 		} else {
 			life_master = life_master - n;
+			updatelifebar();
 		}
 	
 		if (life_master < 80 && photo_flag [level - 1] == false) {
