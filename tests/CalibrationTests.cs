@@ -25,12 +25,12 @@ public class CalibrationTests : PlayerTest
 		Environment.SetEnvironmentVariable(EngineHost.CameraFramesSetting, dir);
 	}
 
-	/// <summary>From the start, the fitness course S8 installed and started, until its game asks for the calibration.</summary>
+	/// <summary>From the start, the fitness course C2 (a game with no builder) installed and started, until its game would ask for the calibration.</summary>
 	void StartFitnessGame()
 	{
 		ToLobby();
 		DismissNotice();
-		Download(Open("健身", 2));
+		Download(Open("游戏", 4));
 		Press(KeyCode.Return);
 		Until(() => UnityEngine.Object.FindObjectOfType<Loading>() == null && FitnessGameLogical.instance != null);
 		// What the game's call_adjust does.
@@ -57,7 +57,8 @@ public class CalibrationTests : PlayerTest
 		Until(() => logic.fsm.ActiveStateName == "AdjustRight");
 		Assert.Equal(new Rect(410, 125, 74, 74), TortaLinManager.instance.webCamera.shakeAreas[0].position);
 		float started = Time.time;
-		Until(() => logic.fsm.ActiveStateName == "AdjustEnd");
+		// AdjustEnd hides the calibration and the flow goes on to the game.
+		Until(() => logic.fsm.ActiveStateName != "AdjustRight");
 		Assert.InRange(Time.time - started, 2.7f, 2.9f);
 		Assert.False(left.circle.activeSelf);
 		Assert.Equal(2, left.circle.GetComponentsInChildren<Transform>(true).Count(t => t.name.StartsWith("CircleParticle")));
