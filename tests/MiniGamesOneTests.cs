@@ -7,37 +7,10 @@ using Xunit;
 /// <summary>The mini-games AlviVan, BellaTec, CYVATO, CyreVel and DraraTia, each started from the lobby's tab 游戏 on waving frames.</summary>
 public class MiniGamesOneTests : PlayerTest
 {
-	public override void Dispose()
-	{
-		Environment.SetEnvironmentVariable(EngineHost.CameraFramesSetting, null);
-		Time.timeScale = 1;
-		base.Dispose();
-	}
-
-	/// <summary>The course at index of 游戏 from the start, its help, the calibration on frames of the whole picture
-	/// flickering, and Call_Game (sent here while the flow after the calibration has no receiveUIEvent yet).</summary>
-	GameObject Play(int index)
-	{
-		string dir = Directory.CreateDirectory(Path.Combine(dataRoot, "frames")).FullName;
-		for (int f = 0; f < 3000; f++)
-			File.WriteAllText(Path.Combine(dir, f.ToString("D4") + ".pgm"), "P2 4 3 255\n" + string.Concat(Enumerable.Repeat(f % 2 == 1 ? "250 " : "10 ", 12)));
-		Environment.SetEnvironmentVariable(EngineHost.CameraFramesSetting, dir);
-		ToLobby();
-		DismissNotice();
-		Download(Open("游戏", index));
-		Press(KeyCode.Return);
-		Until(() => FitnessGameLogical.instance != null && FitnessGameLogical.instance.fsm.ActiveStateName == "AdjustRight", 6000);
-		Until(() => FitnessGameLogical.instance.fsm.ActiveStateName != "AdjustRight");
-		EngineHost.RunFor(2f);
-		GameObject main = GameObject.Find("MainControl");
-		if (GameObject.Find("receiveUIEvent") == null) main.SendMessage("Call_Game");
-		return main;
-	}
-
 	[Fact]
 	public void TyreRunsOnStepsAndScoresNearTheFrontLine()
 	{
-		GameObject main = Play(3);
+		GameObject main = PlayFitnessGame(3);
 		Assert.Equal("precisio", main.transform.parent.name);
 		EngineHost.RunFor(15f);
 		Assert.True(FitnessGameLogical.instance.gameScore > 0);
@@ -46,7 +19,7 @@ public class MiniGamesOneTests : PlayerTest
 	[Fact]
 	public void WavingAtBellBCollectsItForAHundred()
 	{
-		GameObject main = Play(8);
+		GameObject main = PlayFitnessGame(8);
 		Assert.Equal("sidewinder", main.transform.parent.name);
 		EngineHost.RunFor(15f);
 		Assert.True(FitnessGameLogical.instance.gameScore >= 100);
@@ -66,7 +39,7 @@ public class MiniGamesOneTests : PlayerTest
 	[Fact]
 	public void BlueTargetsScoreAndPenaltiesStopAtTheLevelStart()
 	{
-		GameObject main = Play(5);
+		GameObject main = PlayFitnessGame(5);
 		Assert.Equal("pulsate", main.transform.parent.name);
 		var control = main.GetComponent<BellaTec.mycontrol>();
 		EngineHost.RunFor(20f);
@@ -77,7 +50,7 @@ public class MiniGamesOneTests : PlayerTest
 	[Fact]
 	public void BlueBallsScoreAndTheRedWaveCostsPoints()
 	{
-		GameObject main = Play(2);
+		GameObject main = PlayFitnessGame(2);
 		Assert.Equal("trespass", main.transform.parent.name);
 		var control = main.GetComponent<CyreVel.mycontrol>();
 		EngineHost.RunFor(20f);
@@ -89,7 +62,7 @@ public class MiniGamesOneTests : PlayerTest
 	[Fact]
 	public void KnockingTheYellowBallsAwayCountsUp()
 	{
-		GameObject main = Play(11);
+		GameObject main = PlayFitnessGame(11);
 		Assert.Equal("gravityball", main.transform.parent.name);
 		EngineHost.RunFor(15f);
 		Assert.True(FitnessGameLogical.instance.gameScore >= 100);

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using GameApiServer;
 using GamePlayer;
@@ -29,6 +30,8 @@ public abstract class PlayerTest : SceneTest
 
 	public override void Dispose()
 	{
+		Environment.SetEnvironmentVariable(EngineHost.CameraFramesSetting, null);
+		Time.timeScale = 1;
 		base.Dispose();
 		server.Stop();
 	}
@@ -105,5 +108,22 @@ public abstract class PlayerTest : SceneTest
 		Assert.Equal("是否要下载并安装此更新", Box.message.text);
 		Press(KeyCode.Return);
 		Until(() => !GameManager.IsInstalling());
+	}
+
+	/// <summary>The fitness game at index of 游戏 from the start, on frames of the whole picture flickering: its
+	/// help, the calibration, then Call_Game; returns its MainControl.</summary>
+	protected GameObject PlayFitnessGame(int index)
+	{
+		string dir = Directory.CreateDirectory(Path.Combine(dataRoot, "frames")).FullName;
+		for (int f = 0; f < 3000; f++)
+			File.WriteAllText(Path.Combine(dir, f.ToString("D4") + ".pgm"), "P2 4 3 255\n" + string.Concat(Enumerable.Repeat(f % 2 == 1 ? "250 " : "10 ", 12)));
+		Environment.SetEnvironmentVariable(EngineHost.CameraFramesSetting, dir);
+		ToLobby();
+		DismissNotice();
+		Download(Open("游戏", index));
+		Press(KeyCode.Return);
+		Until(() => FitnessGameLogical.instance != null && FitnessGameLogical.instance.fsm != null && FitnessGameLogical.instance.fsm.ActiveStateName == "Gaming", 6000);
+		EngineHost.RunFor(1f);
+		return GameObject.Find("MainControl");
 	}
 }
