@@ -23,7 +23,8 @@ namespace GamePlayer
 			GameObject main = root.transform.Find("MainControl").gameObject;
 			var control = main.AddComponent<mycontrol>();
 			control.uicontrol = Refactoring.uiControl.instance;
-			control.soundcontrol = Sound(root);
+			// The sound control and the intro as every game has them: help, eight effects, no voices.
+			control.soundcontrol = CYVATOGame.Sound(root, 0, 8);
 			control.bgm = new[] { control.soundcontrol.sound[1] };
 
 			GameObject allthings = GameScene.Node("allthings", root);
@@ -103,37 +104,6 @@ namespace GamePlayer
 			UISprite sprite = GameScene.Node(name, parent).AddComponent<UISprite>();
 			sprite.fillAmount = 1f;
 			return sprite;
-		}
-
-		static AudioClip[] Clips(string name, int count, float seconds)
-		{
-			var clips = new AudioClip[count];
-			for (int i = 0; i < count; i++) clips[i] = AudioClip.Create(name + i, (int)(44100 * seconds), 1, 44100, false);
-			return clips;
-		}
-
-		/// <summary>The game's soundControl: music, a second of help, eight effects on their sources, and the intro's
-		/// objects: myscene with firstCamera/camera_bord/video, female_speed and firstCamera's Main Camera.</summary>
-		static CYVATO.soundControl Sound(GameObject root)
-		{
-			GameObject go = root.transform.Find("soundControl").gameObject;
-			var sound = go.GetComponent<CYVATO.soundControl>();
-			sound.sound = new[] { sound.sound[0], AudioClip.Create("fight", 44100 * 60, 1, 44100, false) };
-			sound.BeforeGameSound = Clips("help", 1, 1f);
-			sound.AtGameSound = new AudioClip[0];
-			sound.EffectSound = Clips("effect", 8, 0.3f);
-			sound.BeforeGameAudioSource = GameScene.Node("BeforeGame", go).AddComponent<AudioSource>();
-			sound.AtGameAudioSource = GameScene.Node("AtGame", go).AddComponent<AudioSource>();
-			sound.EffectAudioSource = GameScene.Node("Effect", go).AddComponent<AudioSource>();
-			sound.EffectContinueAudioSource = GameScene.Node("EffectContinue", go).AddComponent<AudioSource>();
-			GameObject scene = GameScene.Node("myscene", root);
-			GameObject camera = GameScene.Node("firstCamera", scene);
-			GameScene.Node("Main Camera", camera).AddComponent<Camera>();
-			GameScene.Node("video", GameScene.Node("camera_bord", camera)).AddComponent<MeshRenderer>().enabled = false;
-			var female = GameScene.Node("female_speed", scene).AddComponent<Animation>();
-			foreach (string clip in new[] { "start", "loop" })
-				female.AddClip(new AnimationClip { name = clip, length = 1f }, clip);
-			return sound;
 		}
 	}
 }
