@@ -33,6 +33,7 @@ namespace GamePlayer
 			foreach (var scene in scenes) EngineHost.RegisterScene(scene.Key, scene.Value);
 			CameraMeshScene.Register();
 			SilhouetteScene.Register();
+			UITestScene.Register();
 		}
 
 		/// <summary>The player's --scene: registers the scenes and opens the one named (false: there is none).</summary>

@@ -107,6 +107,9 @@ namespace GamePlayer
 			// Resume goes back to the state paused from (FitnessGameLogical.Resume).
 			fsm.AddTransition(null, "Pause", "Pause");
 
+			GameObject fps = GameScene.Node("FPS", root);
+			fps.AddComponent<FPS>().label = fps.AddComponent<UILabel>();
+
 			// Last: the flow reads a key before the dialogs' buttons do.
 			GameScene.Node("Camera", GameScene.Node("UI Root", root)).AddComponent<UICamera>();
 			return logical;

@@ -152,4 +152,29 @@ public class CameraScenesTests : SceneTest
 		Assert.Equal(camera.cameraMaterial, mesh.GetComponent<MeshRenderer>().material);
 		Assert.Equal(Color.green, camera.cameraMaterial.color);
 	}
+
+	[Fact]
+	public void TheResultScreenTestCountsUpScoreAndTimeAndReplaysTheLevelLight()
+	{
+		Open(UITestScene.Name);
+		Transform board = GameObject.Find("board").transform;
+		Func<string, string> digit = name => board.Find(name).GetComponent<UISprite>().spriteName;
+		Press(KeyCode.Return);
+		Assert.False(board.Find("5").gameObject.activeSelf);
+		EngineHost.RunFor(3);
+		// 12345 in 21:34, above 10000: the S grade on all three badges, and the quit button.
+		Assert.Equal("score-01 score-02 score-03 score-04 score-05", string.Join(" ", new[] { "1", "2", "3", "4", "5" }.Select(digit)));
+		Assert.Equal("score-02 score-01 score-03 score-04", string.Join(" ", new[] { "a1", "a2", "a3", "a4" }.Select(digit)));
+		Assert.Equal("score-Sb", GameObject.Find("hierarchy2").GetComponent<UISprite>().spriteName);
+		Assert.NotNull(GameObject.Find("button"));
+
+		// Space: the level clip, then the light slides across, then the closing clip.
+		UIPanel light = GameObject.Find("levelPointLight").GetComponent<UIPanel>();
+		Press(KeyCode.Space);
+		EngineHost.RunFor(0.3f);
+		Assert.Equal(-136f, light.clipOffset.x);
+		EngineHost.RunFor(2);
+		Assert.True(light.clipOffset.x >= 170);
+		Assert.False(GameObject.Find("levelpoint").GetComponent<Animation>().isPlaying);
+	}
 }

@@ -32,11 +32,13 @@ public class FitnessFlowTests : PlayerTest
 	{
 		if (equilibrium != null) GamePlayer.FitnessGameScene.Games["equilibrium"] = equilibrium;
 		Environment.SetEnvironmentVariable(EngineHost.CameraFramesSetting, null);
+		Debug.isDebugBuild = true;
 		base.Dispose();
 	}
 
-	/// <summary>From the start: R3 installed and started on waving frames, calibrated, until the game is called.</summary>
-	FitnessGameLogical StartCourse()
+	/// <summary>From the start: R3 installed and started on waving frames, calibrated, until the game is called.
+	/// inMES: a release build of the client in MES use.</summary>
+	FitnessGameLogical StartCourse(bool inMES = false)
 	{
 		string dir = Directory.CreateDirectory(Path.Combine(dataRoot, "frames")).FullName;
 		for (int f = 0; f < 600; f++)
@@ -44,6 +46,8 @@ public class FitnessFlowTests : PlayerTest
 		Environment.SetEnvironmentVariable(EngineHost.CameraFramesSetting, dir);
 		ToLobby();
 		DismissNotice();
+		Debug.isDebugBuild = !inMES;
+		FitnessMain.useInMES = inMES;
 		Download(Open("游戏", 0));
 		Press(KeyCode.Return);
 		Until(() => UnityEngine.Object.FindObjectOfType<Loading>() == null && FitnessGameLogical.instance != null);
@@ -62,6 +66,7 @@ public class FitnessFlowTests : PlayerTest
 		FitnessGameLogical logic = StartCourse();
 		FitnessGaming gaming = FitnessGaming.instance;
 		Assert.Equal(60f, gaming.gameTime);
+		Assert.Matches("^FPS:6[01]$", GameObject.Find("FPS").GetComponent<UILabel>().text);
 		// What the game reports as it runs: a score, the level bar, a level up, a red flash.
 		Refactoring.uiControl.instance.changeScore(5000);
 		Refactoring.uiControl.instance.changeFillAmount(0.5f);
@@ -114,7 +119,8 @@ public class FitnessFlowTests : PlayerTest
 	[Fact]
 	public void EscapePausesTheGameContinueResumesItAndExitCommitsAZeroScore()
 	{
-		FitnessGameLogical logic = StartCourse();
+		FitnessGameLogical logic = StartCourse(true);
+		Assert.Null(GameObject.Find("FPS"));
 		EngineHost.RunFor(1);
 		Key(KeyCode.Escape);
 		Assert.Equal("Pause", logic.fsm.ActiveStateName);

@@ -61,7 +61,8 @@ namespace UnityEngine
 
 	public static class Debug
 	{
-		public static bool isDebugBuild { get { return true; } }
+		/// <summary>A development build (the host may say otherwise).</summary>
+		public static bool isDebugBuild { get; set; } = true;
 		static void Write(LogType type, object message)
 		{
 			string text = message == null ? "Null" : message.ToString();
