@@ -1608,15 +1608,16 @@ public class mainctrl : MonoBehaviour
 		}
 		this.checkcondition(action.condition);
 		// The score may have reached the level threshold during the ending actions above, so this
-		// check must come after them.
+		// check must come after them. The group is taken first: checkleverup moves to the next level.
+		mainctrl.GameGroup group = this.gamerounds[this.currentlevel].gamegroups[groupnum];
 		if (this.checkleverup())
 		{
 			Debug.Log("levelup");
-			for (int j = 0; j < this.gamerounds[this.currentlevel].gamegroups[groupnum].membersGameObject.Count; j++)
+			for (int j = 0; j < group.membersGameObject.Count; j++)
 			{
-				if (this.gamerounds[this.currentlevel].gamegroups[groupnum].membersGameObject[j] != null)
+				if (group.membersGameObject[j] != null)
 				{
-					this.gamerounds[this.currentlevel].gamegroups[groupnum].membersGameObject[j].GetComponent<PropControl>().destroy();
+					group.membersGameObject[j].GetComponent<PropControl>().destroy();
 				}
 			}
 			for (int k = 0; k < base.transform.childCount; k++)

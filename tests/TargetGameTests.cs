@@ -51,8 +51,9 @@ public class TargetGameTests : PlayerTest
 		Assert.Equal("gamestaticprop", game.transform.GetChild(0).name);
 		Assert.Equal(120, FitnessGaming.instance.gameTime);
 		List<TortaLinCamera.ShakeArea> areas = TortaLinManager.instance.webCamera.shakeAreas;
-		Until(() => areas[1].position.width > 0);
-		Assert.Equal(new[] { new Rect(110, 110, 20, 20), new Rect(510, 110, 20, 20) }, areas.Select(a => a.position));
+		// The third, a decoy carried by the fighter's head (at 320, 240 on the picture, the head 1.5 above).
+		Until(() => areas[2].position.width > 0);
+		Assert.Equal(new[] { new Rect(110, 110, 20, 20), new Rect(510, 110, 20, 20), new Rect(310, 158, 20, 20) }, areas.Select(a => a.position));
 		var scores = new List<int> { 0 };
 		Until(() => { int sc = FitnessGameLogical.instance.gameScore; if (scores.Last() != sc) scores.Add(sc); return FitnessGameLogical.instance.fsm.ActiveStateName == "Result"; }, 8000);
 		// Level 1: +5 from its start condition (over 60 s left), 10 a target, 20 for the ordered
@@ -62,6 +63,8 @@ public class TargetGameTests : PlayerTest
 		PostedItem posted = null;
 		Until(() => (posted = server.Posted.FirstOrDefault(p => p.Path.EndsWith("/learners/records"))) != null);
 		Assert.InRange((int)(double)posted.Json["record"]["score"], 85, 300);
+		// The level-up from the first level's second group to the second level (one group) threw nothing.
+		Assert.Equal(0, Logged("at mainctrl."));
 	}
 
 	[Fact]
@@ -91,6 +94,44 @@ public class TargetGameTests : PlayerTest
 		// A hit action's "PropLifeTime" (read as "SetPropLifeTime") sets the target's life.
 		target.doAction(new ActionProperty { id = target.prop.id, property = "SetPropLifeTime", value = score(20000) });
 		Assert.Equal(20000, target.prop.LifeTime);
+	}
+
+	[Fact]
+	public void TargetGameEffectPropsPlayTheirClipsAndSoundsAndReportBack()
+	{
+		// Waving only where the calibration looks (row 4), away from the targets: nothing is hit.
+		Frames(60, (x, y) => y == 4 && (x == 3 || x == 4 || x == 11 || x == 12));
+		mainctrl game = StartTargetGame();
+		Until(() => game.transform.Find("gamestaticprop") != null, 1500);
+		var props = game.GetComponentsInChildren<PropControl>().Where(p => p.name == "gamestaticprop").ToDictionary(p => p.GetComponent<PropEffect>().GetType().Name);
+		Func<PropControl, int> left = p => ((IList)Get(p, "PropEffectBuffer")).Count;
+		// Each config.json names its prop with two effects, a second apart: what the first shows, its
+		// sound through mainctrl, and the effects left once it reported (checkanime plays the next).
+		var effects = new (string prop, string shows, bool sound, int left)[]
+		{
+			("Coin2", "hit", true, 0), ("Coin3", "hit", true, 0), ("Coin4", "hit", true, 0), ("Coin5", "hit", true, 0),
+			("Coin6", "hit", true, 0), ("Coin7", "hit", true, 0), ("SportBall", "hit", true, 0),
+			("stone", "Idle", false, 1),  // endless (999999): it never reports
+			("yinglihuang", null, false, 1),  // plays nothing and never reports
+			("yinlidahuang", "eff_hit1", true, 0), ("dishu", "Hit", true, 0), ("GDjinggong1", "fight_hint", false, 0),
+			("laoyinghong", "抖动", true, 0), ("lianjilan", "循环中被正确击打", true, 0), ("dingweihong", "hit", true, 0),
+			("dingweilan", "hit", true, 0), ("cheat", "m1", false, 0),
+		};
+		AudioSource sound = game.soundcontrol.EffectAudioSource;
+		foreach (var e in effects)
+		{
+			GameObject go = props[e.prop].gameObject;
+			Until(() => left(props[e.prop]) == 1, 120);
+			EngineHost.Frame();
+			Assert.True(e.shows == null || go.GetComponentsInChildren<Animation>().Any(a => a[e.shows] != null && a[e.shows].time > 0)
+				|| go.transform.Find(e.shows) != null && go.transform.Find(e.shows).gameObject.activeSelf
+				|| go.GetComponent<Renderer>() != null && go.GetComponent<Renderer>().sharedMaterial.name == e.shows, e.prop);
+			Assert.True(e.sound == sound.isPlaying, e.prop);
+		}
+		EngineHost.RunFor(2);
+		Assert.Equal(effects.Select(e => e.left), effects.Select(e => left(props[e.prop])));
+		Assert.True(props["stone"].GetComponent<Animation>()["Idle"].time > 10);
+		Assert.Equal("m0", props["cheat"].GetComponent<Renderer>().sharedMaterial.name);
 	}
 }
 
