@@ -27,6 +27,7 @@ namespace GamePlayer
 			{ "breakspeed", FenneRenGame.Fill },
 			{ "reflex", GaltaFenGame.Fill },
 			{ "equilibrium", EvbeLioGame.Fill },
+			{ "ricochet", ValnoLiaGame.Fill },
 		};
 
 		public static void Register()

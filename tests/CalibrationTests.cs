@@ -25,12 +25,12 @@ public class CalibrationTests : PlayerTest
 		Environment.SetEnvironmentVariable(EngineHost.CameraFramesSetting, dir);
 	}
 
-	/// <summary>From the start, the fitness course C2 (a game with no builder) installed and started, until its game would ask for the calibration.</summary>
+	/// <summary>From the start, the fitness course R1 (a game with no builder) installed and started, until its game would ask for the calibration.</summary>
 	void StartFitnessGame()
 	{
 		ToLobby();
 		DismissNotice();
-		Download(Open("游戏", 4));
+		Download(Open("游戏", 12));
 		Press(KeyCode.Return);
 		Until(() => UnityEngine.Object.FindObjectOfType<Loading>() == null && FitnessGameLogical.instance != null);
 		// What the game's call_adjust does.

@@ -69,6 +69,7 @@ namespace UnityEngine
 			RunSceneLoads();
 			foreach (MonoBehaviour b in Behaviours()) if (Live(b) && !b.started) { b.started = true; Call(b, "Start"); }
 			foreach (MonoBehaviour b in Behaviours()) if (Live(b) && b.started) Call(b, "FixedUpdate");
+			PhysicsStep.Run(Time.deltaTime);
 			ResumeCoroutines(c => c.waitKind == WaitKind.FixedUpdate);
 			foreach (MonoBehaviour b in Behaviours()) if (Live(b) && b.started) Call(b, "Update");
 			RunInvokes();

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: the platform (SystemInfo, QualitySettings, the Android bridge,
-// the on-screen keyboard) and physics, which only holds its values (no simulation runs).
+// the on-screen keyboard) and physics' values (PhysicsStep.cs moves the bodies and reports contacts).
 using System;
 using System.IO;
 using System.Linq;
@@ -86,7 +86,7 @@ namespace UnityEngine
 		public void AddForce(float x, float y, float z) { velocity += new Vector3(x, y, z) * (Time.fixedDeltaTime / mass); }
 	}
 
-	/// <summary>What OnCollisionEnter gets; no physics runs here, so the engine never sends one.</summary>
+	/// <summary>What OnCollisionEnter gets (sent by PhysicsStep).</summary>
 	public class Collision
 	{
 		public Collider collider;
