@@ -60,17 +60,50 @@ public class MiniGamesTwoBTests : PlayerTest
 		int high = 0;
 		Until(() => { high = Math.Max(high, FitnessGameLogical.instance.gameScore); return FitnessGameLogical.instance.gameScore < high; });
 		Assert.Equal(high - 200, FitnessGameLogical.instance.gameScore);
+		MiniGamesTwoATests.PausesAndResumes(() => game.start_flag);
 		ToResult();
 	}
 
 	[Fact]
-	public void WildfireChainsHitInOrderScore()
+	public void WildfireChainsHitInOrderScoreOutOfOrderCostAndHandCuesNeedTenFramesApart()
 	{
 		Frames((4000, true));
 		StartGame(1);
 		// The whole picture flickers: each chain is hit ball by ball as they light, +47 a chain.
 		Until(() => FitnessGameLogical.instance.gameScore >= 141);
 		Assert.Equal(141, FitnessGameLogical.instance.gameScore);
+		GameObject main = GameObject.Find("MainControl");
+		var control = main.GetComponent<TorraLor.mycontrol>();
+		MiniGamesTwoATests.PausesAndResumes(() => control.start_flag);
+		// Held still: a chain's last ball hit first costs 47 and turns the balls it skipped red.
+		MiniGamesTwoATests.Hold();
+		int score = FitnessGameLogical.instance.gameScore;
+		TorraLor.ballgroup g = null;
+		Until(() => (g = UnityEngine.Object.FindObjectsOfType<TorraLor.ballgroup>().FirstOrDefault(x => x.capability > 1 && x.balls.Count == x.capability && x.balls.All(b => b != null && b.GetComponent<TorraLor.ballcontrol>().enshake))) != null);
+		var last = (TortaLinCamera.ShakeArea)Get(g.balls.Last().GetComponent<TorraLor.ballcontrol>(), "sa");
+		last.shake = 3;
+		EngineHost.RunFrames(1);
+		last.shake = 0;
+		Assert.Equal(score - 47, FitnessGameLogical.instance.gameScore);
+		Assert.All(g.balls.Take(g.capability - 1), b => Assert.Equal("red", Get(b.GetComponent<TorraLor.ballcontrol>(), "status")));
+		// A hand cue scores 47 once both hands move apart for more than ten frames in a row.
+		var before = UnityEngine.Object.FindObjectsOfType<TorraLor.handcontrol>();
+		main.SendMessage("createhand", 0);
+		var hand = UnityEngine.Object.FindObjectsOfType<TorraLor.handcontrol>().Except(before).Single();
+		EngineHost.RunFor(0.6f);
+		var left = (TortaLinCamera.ShakeArea)Get(hand, "sa1");
+		var right = (TortaLinCamera.ShakeArea)Get(hand, "sa2");
+		Action apart = () => { left.shake = right.shake = 3; left.direction = Vector2.left; right.direction = Vector2.right; };
+		apart();
+		EngineHost.RunFrames(10);
+		right.shake = 0;
+		right.direction = Vector2.zero;
+		EngineHost.RunFrames(1);
+		apart();
+		EngineHost.RunFrames(10);
+		Assert.Equal(score - 47, FitnessGameLogical.instance.gameScore);
+		EngineHost.RunFrames(1);
+		Assert.Equal(score, FitnessGameLogical.instance.gameScore);
 		ToResult();
 	}
 }
