@@ -99,7 +99,7 @@ namespace GamePlayer
 		{
 			var root = new GameObject("ExerciseGame");
 			root.SetActive(false);
-			NewGameUIScene.Logic(root);
+			FitnessGameLogical logical = NewGameUIScene.Logic(root);
 
 			// The coach and her bones (the paths Exercise_Control looks up), and the camera's board.
 			GameObject myscene = GameScene.Node("myscene", root);
@@ -160,9 +160,37 @@ namespace GamePlayer
 			control.njlquad.AddComponent<MeshRenderer>().material = new Material((Shader)null);
 			control.coachQuad = GameScene.Node("coachQuad", ui, false);
 			control.coachQuad.AddComponent<MeshRenderer>().material = new Material((Shader)null);
+			control.chooseBody = Picker(GameScene.Node("ChooseUI", ui, false), logical.GetComponent<PlayMakerFSM>());
 			// What the result step's receiveUIEvent sends call_result to.
 			GameScene.Node("MainControl", root);
 			root.SetActive(true);
+		}
+
+		/// <summary>The body picker, a step of the flow before the calibration: a row of arrows each for the
+		/// body part, the function and the time, and the start button below them, selected.</summary>
+		static ChooseBody Picker(GameObject chooseUI, PlayMakerFSM fsm)
+		{
+			ChooseBody choose = fsm.gameObject.AddComponent<ChooseBody>();
+			choose.chooseUI = chooseUI;
+			choose.bodyText = GameScene.Node("body", chooseUI).AddComponent<UnityEngine.UI.Text>();
+			choose.functionText = GameScene.Node("function", chooseUI).AddComponent<UnityEngine.UI.Text>();
+			choose.timeText = GameScene.Node("time", chooseUI).AddComponent<UnityEngine.UI.Text>();
+			GameObject start = CameraTestScenes.Button(chooseUI, "start", choose, "OnStartGame");
+			UIKeyNavigation belowLeft = CameraTestScenes.Link(start), belowRight = belowLeft;
+			belowLeft.startsSelected = true;
+			foreach (string row in new[] { "Time", "Function", "Body" })
+			{
+				GameObject left = CameraTestScenes.Button(chooseUI, "left" + row, choose, "OnLeftChange" + row);
+				GameObject right = CameraTestScenes.Button(chooseUI, "right" + row, choose, "OnRightChange" + row);
+				belowLeft.onUp = left;
+				belowRight.onUp = right;
+				belowLeft = CameraTestScenes.Link(left, null, belowLeft.gameObject, null, right);
+				belowRight = CameraTestScenes.Link(right, null, belowRight.gameObject, left, null);
+			}
+			fsm.AddState("ChooseBody", choose);
+			fsm.AddTransition("Start", "Next", "ChooseBody");
+			fsm.AddTransition("ChooseBody", "Next", "AdjustLeft");
+			return choose;
 		}
 
 		/// <summary>A chain of children named by the path, made where missing; returns the last.</summary>

@@ -69,7 +69,7 @@ namespace GamePlayer
 				return 2;
 			}
 
-			// Keys are pressed one a second of game time, so keys piped in all at once reach the
+			// Keys are pressed one a second of unscaled game time (so they come while a game is paused), so keys piped in all at once reach the
 			// screens they were meant for; without --frames the run ends once input has ended.
 			var clock = Stopwatch.StartNew();
 			float nextKey = 1f;
@@ -79,15 +79,15 @@ namespace GamePlayer
 			{
 				KeyCode key;
 				// Where the key left the focus, once it has settled (before the next key).
-				if (pressed && Time.time >= nextKey) { Console.WriteLine(Focus()); pressed = false; }
-				if (Time.time >= nextKey && keys.TryDequeue(out key))
+				if (pressed && Time.unscaledTime >= nextKey) { Console.WriteLine(Focus()); pressed = false; }
+				if (Time.unscaledTime >= nextKey && keys.TryDequeue(out key))
 				{
-					Console.WriteLine("[key " + key + " at " + Time.time.ToString("0.00") + " s, " + (flow != null ? flow.ActiveStateName : scene) + "]");
+					Console.WriteLine("[key " + key + " at " + Time.unscaledTime.ToString("0.00") + " s, " + (flow != null ? flow.ActiveStateName : scene) + "]");
 					Input.Press(key);
-					nextKey = Time.time + 1f;
+					nextKey = Time.unscaledTime + 1f;
 					pressed = true;
 				}
-				else if (frames <= 0 && inputEnded && keys.IsEmpty && Time.time >= nextKey) break;
+				else if (frames <= 0 && inputEnded && keys.IsEmpty && Time.unscaledTime >= nextKey) break;
 				EngineHost.Frame();
 				frame++;
 				if (!fast)

@@ -34,18 +34,38 @@ public class ExerciseSessionTests : PlayerTest
 		DismissNotice();
 		Download(Open("健身", 0));
 		Press(KeyCode.Return);
+		// The body picker: the next body part (arms) gives its first function's code, and its time row the 30 s.
+		Until(() => GameObject.Find("ChooseUI") != null, 6000);
+		Assert.Equal("arm", FitnessGameLogical.exerciseMode);
+		Press(KeyCode.UpArrow, KeyCode.RightArrow, KeyCode.Return, KeyCode.UpArrow, KeyCode.UpArrow, KeyCode.Return);
+		ChooseBody picker = UnityEngine.Object.FindObjectOfType<ChooseBody>();
+		Assert.Equal(new[] { "手臂", "燃烧", "30" }, new[] { picker.bodyText.text, picker.functionText.text, picker.timeText.text });
+		Assert.Equal(30, picker.time);
+		Assert.Equal("AB", FitnessGameLogical.exerciseMode);
+		Press(KeyCode.DownArrow, KeyCode.DownArrow, KeyCode.DownArrow, KeyCode.Return);
 		Until(() => GameObject.Find("female") != null, 6000);
 		// The calibration's end started the session: the coach and the greeting of the hour.
 		AudioSource voice = GameObject.Find("soundctrl").GetComponent<AudioSource>();
 		Assert.Equal("soundctrl-time" + (DateTime.Now.Hour < 12 ? 0 : DateTime.Now.Hour < 18 ? 1 : 2), voice.clip.name);
-		Assert.Equal("arm", FitnessGameLogical.exerciseMode);
 		// One minute instead of the course's five, to keep the test short.
 		Loading.mGametime = 1;
 		UISprite status = GameObject.Find("shakestatus").GetComponent<UISprite>();
 		var judged = new List<string>();
-		Until(() => { if (judged.LastOrDefault() != status.spriteName) judged.Add(status.spriteName); return FitnessResult.commitFinishTarget != null; }, 12000);
-		// Moving, the player was praised; still, told to move.
-		Assert.Contains(judged, s => s == "st-pretty" || s == "st-perfect");
+		Func<bool> praised = () => { if (judged.LastOrDefault() != status.spriteName) judged.Add(status.spriteName); return judged.Any(s => s == "st-pretty" || s == "st-perfect"); };
+		// Moving, the player is praised.
+		Until(praised, 3000);
+		// Escape pauses the session and its music; 继续游戏 resumes both.
+		AudioSource music = GameObject.Find("Exercise_UI").GetComponent<AudioSource>();
+		// (Time stands still while paused: a key and a few frames.)
+		Input.Press(KeyCode.Escape);
+		EngineHost.RunFrames(5);
+		Assert.Equal("Pause", FitnessGameLogical.instance.fsm.ActiveStateName);
+		Assert.False(music.isPlaying);
+		Press(KeyCode.RightArrow, KeyCode.Return);
+		Assert.Equal("Gaming", FitnessGameLogical.instance.fsm.ActiveStateName);
+		Assert.True(music.isPlaying);
+		Until(() => { praised(); return FitnessResult.commitFinishTarget != null; }, 12000);
+		// Still, told to move.
 		Assert.Equal("st-move", judged.Last());
 		int score = FitnessGameLogical.instance.gameScore;
 		Assert.InRange(score, 2000, 9000);
