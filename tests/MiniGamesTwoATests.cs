@@ -120,9 +120,6 @@ public class MiniGamesTwoATests : PlayerTest
 		PausesAndResumes(() => control.start_flag);
 		// A ball hit flies to another slot; hit in flight it costs its points back and needs one hit more.
 		Hold();
-		// Unity ends at once a clip played backwards from its start (a hit ball's "收缩" at -5); the engine stand-in never does.
-		Action unstick = () => { foreach (var x in main.GetComponentsInChildren<GaltaFen.ball>()) x.ani_1.GetComponent<Animation>().Stop(); };
-		unstick();
 		GaltaFen.ball b = null;
 		Until(() => (b = main.GetComponentsInChildren<GaltaFen.ball>().FirstOrDefault(x => x.status == "y_f" && x.hit_time - (int)Get(x, "hit") > 1)) != null);
 		int score = Score, hits = b.hit_time, slot = (int)Get(b, "point");
@@ -131,7 +128,6 @@ public class MiniGamesTwoATests : PlayerTest
 		EngineHost.RunFrames(1);
 		sa.shake = 0;
 		Assert.Equal(score + b.score_per_hit, Score);
-		unstick();
 		Until(() => b.status == "r_x");
 		EngineHost.RunFor(0.6f);
 		sa.avgShake = 6;

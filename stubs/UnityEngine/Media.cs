@@ -272,7 +272,8 @@ namespace UnityEngine
 		}
 		internal bool Finished
 		{
-			get { return wrapMode != WrapMode.Loop && wrapMode != WrapMode.PingPong && wrapMode != WrapMode.ClampForever && time >= length; }
+			// Played backwards (a negative speed), a clip ends when its time comes back to 0.
+			get { return wrapMode != WrapMode.Loop && wrapMode != WrapMode.PingPong && wrapMode != WrapMode.ClampForever && (speed < 0f ? time <= 0f : time >= length); }
 		}
 	}
 
@@ -317,7 +318,7 @@ namespace UnityEngine
 		{
 			while (current != null && current.Finished)
 			{
-				float end = current.startedAt + (current.speed != 0f ? current.length / current.speed : 0f);
+				float end = current.startedAt + (current.speed > 0f ? current.length / current.speed : 0f);
 				current.enabled = false;
 				current = null;
 				if (queue.Count == 0) break;
