@@ -40,9 +40,9 @@ public class MiniGamesOneTests : PlayerTest
 		Assert.Equal("Gaming", logic.fsm.ActiveStateName);
 		Assert.Equal(1f, Time.timeScale);
 		Assert.True(running());
+		// Something moves again within a few seconds (a bell may be waiting for its next move).
 		Vector3[] resumed = places();
-		EngineHost.RunFor(1f);
-		Assert.NotEqual(resumed, places());
+		Until(() => !resumed.SequenceEqual(places()), 300);
 	}
 
 	/// <summary>The game ends itself before its time is out: the result shows its score.</summary>
