@@ -80,7 +80,7 @@ namespace GamePlayer
 			return AudioClip.Create(name, (int)(44100 * seconds), 1, 44100, false);
 		}
 
-		static Animation Clips(GameObject go, float length, params string[] names)
+		internal static Animation Clips(GameObject go, float length, params string[] names)
 		{
 			Animation animation = go.AddComponent<Animation>();
 			foreach (string name in names)

@@ -22,7 +22,7 @@ namespace GamePlayer
 			GameObject result1 = CameraTestScenes.Node("result1", CameraTestScenes.Node("result", root));
 			CameraTestScenes.Node("line", result1).AddComponent<UISprite>();
 			for (int i = 1; i <= 4; i++)
-				Clips(Sprite(result1, "point" + i), "datealpha", "datebreath");
+				GeneralScene.Clips(Sprite(result1, "point" + i), 0.5f, "datealpha", "datebreath");
 			GameObject child = CameraTestScenes.Node("Child", result1);
 			Sprite(child, "button");
 			foreach (string badge in new[] { "hierarchy", "hierarchy1", "hierarchy2" })
@@ -33,9 +33,9 @@ namespace GamePlayer
 				Sprite(board, i.ToString());
 				if (i < 5) Sprite(board, "a" + i);
 			}
-			Clips(CameraTestScenes.Node("gameUI", root), "call_result 1");
+			GeneralScene.Clips(CameraTestScenes.Node("gameUI", root), 0.5f, "call_result 1");
 			CameraTestScenes.Node("levelPointLight", root).AddComponent<UIPanel>();
-			GameObject levelpoint = Clips(CameraTestScenes.Node("levelpoint", root), "levelpoint", "levelpointEnd");
+			GameObject levelpoint = GeneralScene.Clips(CameraTestScenes.Node("levelpoint", root), 0.5f, "levelpoint", "levelpointEnd").gameObject;
 			CameraTestScenes.Node("all", levelpoint);
 			uitest screen = root.AddComponent<uitest>();
 			root.SetActive(true);
@@ -46,15 +46,6 @@ namespace GamePlayer
 		{
 			GameObject go = CameraTestScenes.Node(name, parent);
 			go.AddComponent<UISprite>();
-			return go;
-		}
-
-		/// <summary>Placeholder clips of half a second.</summary>
-		static GameObject Clips(GameObject go, params string[] clips)
-		{
-			Animation animation = go.AddComponent<Animation>();
-			foreach (string clip in clips)
-				animation.AddClip(new AnimationClip { name = clip, length = 0.5f }, clip);
 			return go;
 		}
 	}
