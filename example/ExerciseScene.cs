@@ -1,7 +1,7 @@
 // The scene "ExerciseGame" of the ExerciseGame.unity3d bundle (a type 3 course): the game's logic
 // and "Exercise_UI", to which the calibration's end is sent, with the coach session on it
 // (Exercise_Control, kaishidingwei, the voice and effect players soundcontrol, the session's UI
-// "main2"), and "myscene" with the coach "female" (her Animation holding the routine's clips, her
+// "main2", the body picker "ChooseUI"), and "myscene" with the coach "female" (her Animation holding the routine's clips, her
 // hand and foot bones) and the camera's board "camera_bord/game".
 using UnityEngine;
 using GALNERIX;
