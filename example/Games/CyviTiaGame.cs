@@ -58,30 +58,10 @@ namespace GamePlayer
 		/// PlayBeforeGameAudio looks up.</summary>
 		internal static CYVATO.soundControl Sound(GameObject root, int voices, int effects)
 		{
-			GameObject soundObject = root.transform.Find("soundControl").gameObject;
-			CYVATO.soundControl sound = soundObject.GetComponent<CYVATO.soundControl>();
-			sound.sound = new[] { sound.sound[0], Clip("back2", 60f) };
-			sound.BeforeGameSound = new[] { Clip("intro", 1f) };
-			sound.AtGameSound = new AudioClip[voices];
-			for (int i = 0; i < voices; i++) sound.AtGameSound[i] = Clip("voice" + i, 1f);
-			sound.EffectSound = new AudioClip[effects];
-			for (int i = 0; i < effects; i++) sound.EffectSound[i] = Clip("effect" + i, 0.3f);
-			sound.BeforeGameAudioSource = Node("BeforeGame", soundObject).AddComponent<AudioSource>();
-			sound.AtGameAudioSource = Node("AtGame", soundObject).AddComponent<AudioSource>();
-			sound.EffectAudioSource = Node("Effect", soundObject).AddComponent<AudioSource>();
-			sound.EffectContinueAudioSource = Node("EffectContinue", soundObject).AddComponent<AudioSource>();
-
-			GameObject scene = Node("myscene", root, false);
-			GameObject first = Node("firstCamera", scene);
-			Node("Main Camera", first).AddComponent<Camera>();
-			Node("video", Node("camera_bord", first)).AddComponent<MeshRenderer>().enabled = false;
-			Clips(Node("female_speed", scene).AddComponent<Animation>(), 1f, "start", "loop");
+			CYVATO.soundControl sound = CYVATOGame.Sound(root, voices, effects);
+			// The G6 games' intro scene starts off.
+			root.transform.Find("myscene").gameObject.SetActive(false);
 			return sound;
-		}
-
-		static AudioClip Clip(string name, float seconds)
-		{
-			return AudioClip.Create(name, (int)(44100 * seconds), 1, 44100, false);
 		}
 
 		internal static void Clips(Animation animation, float length, params string[] names)

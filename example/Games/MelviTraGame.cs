@@ -13,32 +13,9 @@ namespace GamePlayer
 		/// the intro's scene ("myscene" with firstCamera/camera_bord/video, Main Camera and female_speed).</summary>
 		internal static CYVATO.soundControl Intro(GameObject root)
 		{
-			GameObject soundObject = root.transform.Find("soundControl").gameObject;
-			CYVATO.soundControl sound = soundObject.GetComponent<CYVATO.soundControl>();
-			sound.sound = new[] { sound.sound[0], Clip("back2", 60f) };
-			sound.BeforeGameSound = new[] { Clip("intro", 1f) };
-			sound.AtGameSound = new AudioClip[10];
-			for (int i = 0; i < sound.AtGameSound.Length; i++) sound.AtGameSound[i] = Clip("voice" + i, 1f);
-			sound.EffectSound = new AudioClip[4];
-			for (int i = 0; i < sound.EffectSound.Length; i++) sound.EffectSound[i] = Clip("effect" + i, 0.3f);
-			sound.BeforeGameAudioSource = Node("BeforeGame", soundObject).AddComponent<AudioSource>();
-			sound.AtGameAudioSource = Node("AtGame", soundObject).AddComponent<AudioSource>();
-			sound.EffectAudioSource = Node("Effect", soundObject).AddComponent<AudioSource>();
-			sound.EffectContinueAudioSource = Node("EffectContinue", soundObject).AddComponent<AudioSource>();
-
-			GameObject scene = Node("myscene", root, false);
-			GameObject first = Node("firstCamera", scene);
-			Node("Main Camera", first).AddComponent<Camera>();
-			Node("video", Node("camera_bord", first)).AddComponent<MeshRenderer>().enabled = false;
-			Animation female = Node("female_speed", scene).AddComponent<Animation>();
-			female.AddClip(new AnimationClip { name = "start", length = 1f }, "start");
-			female.AddClip(new AnimationClip { name = "loop", length = 1f, wrapMode = WrapMode.Loop }, "loop");
+			CYVATO.soundControl sound = G6Parts.Sound(root, 10, 4);
+			root.transform.Find("myscene/female_speed").GetComponent<Animation>()["loop"].wrapMode = WrapMode.Loop;
 			return sound;
-		}
-
-		static AudioClip Clip(string name, float seconds)
-		{
-			return AudioClip.Create(name, (int)(44100 * seconds), 1, 44100, false);
 		}
 
 		public static void Fill(GameObject root)
