@@ -118,11 +118,11 @@ public class MiniGamesTwoATests : PlayerTest
 		Assert.True(FitnessGameLogical.instance.gameScore > 0);
 		var control = main.GetComponent<GaltaFen.mycontrol>();
 		PausesAndResumes(() => control.start_flag);
-		// A ball hit flies to another slot; hit in flight it costs its points back and needs one hit more.
+		// A ball hit flies off along a path (it may come back to its slot); hit in flight it costs its points back and needs one hit more.
 		Hold();
 		GaltaFen.ball b = null;
 		Until(() => (b = main.GetComponentsInChildren<GaltaFen.ball>().FirstOrDefault(x => x.status == "y_f" && x.hit_time - (int)Get(x, "hit") > 1)) != null);
-		int score = Score, hits = b.hit_time, slot = (int)Get(b, "point");
+		int score = Score, hits = b.hit_time;
 		var sa = (TortaLinCamera.ShakeArea)Get(b, "sa");
 		sa.shake = 3;
 		EngineHost.RunFrames(1);
@@ -132,7 +132,7 @@ public class MiniGamesTwoATests : PlayerTest
 		EngineHost.RunFor(0.6f);
 		sa.avgShake = 6;
 		EngineHost.RunFrames(1);
-		Assert.True(Score == score && b.hit_time == hits + 1 && (int)Get(b, "point") != slot);
+		Assert.True(Score == score && b.hit_time == hits + 1);
 		// The tenth level's balls gone, the game ends.
 		control.level = 10;
 		GaltaFen.mycontrol.ball_count = 0;
