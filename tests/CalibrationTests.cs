@@ -14,17 +14,6 @@ public class CalibrationTests : PlayerTest
 		base.Dispose();
 	}
 
-	/// <summary>Frames of 16x12 grey pixels, the whole picture flickering where waving is true.</summary>
-	void Frames(params (int count, bool waving)[] parts)
-	{
-		string dir = Directory.CreateDirectory(Path.Combine(dataRoot, "frames")).FullName;
-		int f = 0;
-		foreach (var part in parts)
-			for (int i = 0; i < part.count; i++, f++)
-				File.WriteAllText(Path.Combine(dir, f.ToString("D4") + ".pgm"), "P2 16 12 255\n" + string.Concat(Enumerable.Repeat(part.waving && f % 2 == 1 ? "250 " : "10 ", 192)));
-		Environment.SetEnvironmentVariable(EngineHost.CameraFramesSetting, dir);
-	}
-
 	/// <summary>From the start, the fitness course R1 (a game with no builder) installed and started, until its game would ask for the calibration.</summary>
 	void StartFitnessGame()
 	{

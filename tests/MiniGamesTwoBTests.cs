@@ -16,17 +16,6 @@ public class MiniGamesTwoBTests : PlayerTest
 		base.Dispose();
 	}
 
-	/// <summary>16x12 grey frames: the whole picture flickering where waving is true.</summary>
-	void Frames(params (int count, bool waving)[] parts)
-	{
-		string dir = Directory.CreateDirectory(Path.Combine(dataRoot, "frames")).FullName;
-		int f = 0;
-		foreach (var part in parts)
-			for (int i = 0; i < part.count; i++, f++)
-				File.WriteAllText(Path.Combine(dir, f.ToString("D4") + ".pgm"), "P2 16 12 255\n" + string.Concat(Enumerable.Repeat(part.waving && f % 2 == 1 ? "250 " : "10 ", 192)));
-		Environment.SetEnvironmentVariable(EngineHost.CameraFramesSetting, dir);
-	}
-
 	/// <summary>The course of the tab 游戏 at index started, until its game runs (after the intro and the calibration).</summary>
 	void StartGame(int index)
 	{

@@ -110,6 +110,17 @@ public abstract class PlayerTest : SceneTest
 		Until(() => !GameManager.IsInstalling());
 	}
 
+	/// <summary>Frames of 16x12 grey pixels, the whole picture flickering where waving is true.</summary>
+	protected void Frames(params (int count, bool waving)[] parts)
+	{
+		string dir = Directory.CreateDirectory(Path.Combine(dataRoot, "frames")).FullName;
+		int f = 0;
+		foreach (var part in parts)
+			for (int i = 0; i < part.count; i++, f++)
+				File.WriteAllText(Path.Combine(dir, f.ToString("D4") + ".pgm"), "P2 16 12 255\n" + string.Concat(Enumerable.Repeat(part.waving && f % 2 == 1 ? "250 " : "10 ", 192)));
+		Environment.SetEnvironmentVariable(EngineHost.CameraFramesSetting, dir);
+	}
+
 	/// <summary>The fitness game at index of 游戏 from the start, on frames of the whole picture flickering: its
 	/// help, the calibration, then Call_Game; returns its MainControl.</summary>
 	protected GameObject PlayFitnessGame(int index)
