@@ -20,7 +20,7 @@ namespace UnityEngine
 			foreach (GameObject go in EngineHost.AllGameObjects())
 			{
 				if (!go.activeInHierarchy) continue;
-				foreach (Component c in go.components.ToArray())
+				foreach (Component c in go.components)
 				{
 					if (c.destroyed) continue;
 					if (c is Rigidbody rb) bodies.Add(rb);
