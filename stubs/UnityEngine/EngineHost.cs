@@ -64,6 +64,7 @@ namespace UnityEngine
 
 		public static void Frame()
 		{
+			WWW.AwaitPending(frameTime);
 			Time.Advance(frameTime);
 			Input.BeginFrame();
 			RunSceneLoads();

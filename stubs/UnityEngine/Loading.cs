@@ -120,6 +120,8 @@ namespace UnityEngine
 	public sealed class WWW : CustomYieldInstruction
 	{
 		static readonly HttpClient client = new HttpClient();
+		/// <summary>The downloads in flight, which a frame waits on for up to its own time.</summary>
+		static readonly List<Task> pending = new List<Task>();
 		readonly string url;
 		readonly Task task;
 		byte[] data;
@@ -132,6 +134,7 @@ namespace UnityEngine
 		{
 			this.url = url;
 			task = Task.Run(() => Fetch(postData, headers, cacheFile));
+			lock (pending) pending.Add(task);
 		}
 
 		static string LocalPath(string url)
@@ -187,6 +190,15 @@ namespace UnityEngine
 				}
 			}
 			catch (Exception e) { failure = e is HttpRequestException ? e.Message : "Couldn't open " + url + ": " + e.Message; }
+		}
+
+		/// <summary>A frame of the player lasts its time, so a download in flight gets that much real time a frame,
+		/// however fast the frames run here.</summary>
+		internal static void AwaitPending(float seconds)
+		{
+			Task[] running;
+			lock (pending) { pending.RemoveAll(t => t.IsCompleted); running = pending.ToArray(); }
+			if (running.Length > 0) Task.WaitAny(running, (int)(seconds * 1000));
 		}
 
 		public bool isDone { get { return task.IsCompleted; } }
