@@ -87,7 +87,8 @@ public class MiniGamesTwoATests : PlayerTest
 		Set(control, "fillAmountCount", 3);
 		Until(() => FitnessGameLogical.instance.fsm.ActiveStateName == "Result");
 		Assert.Equal(11, (int)Get(control, "Level"));
-		Assert.Equal(0, Logged("Exception"));
+		// Every effect it plays (the round's start plays the fifth) is in the scene.
+		Assert.Equal(0, Logged("Exception") + Logged("out of range"));
 	}
 
 	[Fact]

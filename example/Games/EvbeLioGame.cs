@@ -13,7 +13,7 @@ namespace GamePlayer
 		{
 			GameObject main = root.transform.Find("MainControl").gameObject;
 			EvbeLio.Equilibrium_control control = main.AddComponent<EvbeLio.Equilibrium_control>();
-			control.SoundControl = G6Parts.Sound(root, 7, 4);
+			control.SoundControl = G6Parts.Sound(root, 7, 5);
 			control.UIControl = Refactoring.uiControl.instance;
 			control.mttm = new Material(Shader.Find("Transparent/Cutout/Soft Edge Unlit"));
 			control.mtfg = new Material(Shader.Find("Self-Illumin/Diffuse"));
