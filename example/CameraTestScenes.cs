@@ -40,6 +40,7 @@ namespace GamePlayer
 		public static bool Open(string name)
 		{
 			LoadingScene.Register();
+			ProcessResourceScene.Register();
 			Register();
 			return SceneManager.LoadSceneAsync(name) != null;
 		}

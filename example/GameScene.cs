@@ -16,9 +16,12 @@ namespace GamePlayer
 	{
 		public const string Name = "Game";
 
+		/// <summary>"Game" is built in its newer form, TaiChiGame's (the player's --taichi).</summary>
+		public static bool Newer;
+
 		public static void Register()
 		{
-			EngineHost.RegisterScene(Name, () => Build());
+			EngineHost.RegisterScene(Name, () => { if (Newer) TaiChiGameScene.Build(); else Build(); });
 		}
 
 		public static GameObject Build()

@@ -14,12 +14,13 @@ namespace GamePlayer
 {
 	public static class Program
 	{
-		const string Usage = "usage: Player [--port N] [--no-server] [--frames N] [--fast] [--scene NAME]";
+		const string Usage = "usage: Player [--port N] [--no-server] [--frames N] [--fast] [--scene NAME] [--platform NAME] [--taichi]";
 
 		public static int Main(string[] args)
 		{
 			int port = 8765, frames = 0;
-			bool startServer = true, fast = false;
+			bool startServer = true, fast = false, taichi = false;
+			RuntimePlatform platform = RuntimePlatform.LinuxPlayer;
 			string scene = null;
 			for (int i = 0; i < args.Length; i++)
 			{
@@ -28,6 +29,8 @@ namespace GamePlayer
 				if (args[i] == "--no-server") { startServer = false; continue; }
 				if (args[i] == "--fast") { fast = true; continue; }
 				if (args[i] == "--scene" && i + 1 < args.Length) { scene = args[++i]; continue; }
+				if (args[i] == "--platform" && i + 1 < args.Length && Enum.TryParse(args[++i], out platform) && Enum.IsDefined(typeof(RuntimePlatform), platform)) continue;
+				if (args[i] == "--taichi") { taichi = true; continue; }
 				Console.Error.WriteLine(Usage);
 				return 2;
 			}
@@ -61,6 +64,7 @@ namespace GamePlayer
 			reader.Start();
 
 			EngineHost.Reset();
+			Options(platform, taichi);
 			// --scene: the registered scene of that name, opened as the editor opens it, instead of "Main".
 			PlayMakerFSM flow = scene == null ? FirstScene.Build() : null;
 			if (scene != null && !CameraTestScenes.Open(scene))
@@ -103,6 +107,14 @@ namespace GamePlayer
 			EngineHost.Reset();
 			if (server != null) server.Stop();
 			return 0;
+		}
+
+		/// <summary>What --platform and --taichi set (the tests start so too): the platform Application.platform reports
+		/// (WindowsPlayer: the first run loads ProcessResource) and whether "Game" is built in its newer form, TaiChiGame's.</summary>
+		public static void Options(RuntimePlatform platform, bool taichi)
+		{
+			EngineHost.platform = platform;
+			GameScene.Newer = taichi;
 		}
 
 		/// <summary>The selected object and the dialog on top of UICamera's dialog stack.</summary>

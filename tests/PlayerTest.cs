@@ -26,6 +26,7 @@ public abstract class PlayerTest : SceneTest
 		GameManager.installGames.Clear();
 		GameManager.mygamelist.Clear();
 		GameManager.hasbuygame = false;
+		GamePlayer.Program.Options(RuntimePlatform.LinuxPlayer, false);
 	}
 
 	public override void Dispose()

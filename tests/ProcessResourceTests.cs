@@ -1,7 +1,6 @@
 using System.Linq;
 using GamePlayer;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 /// <summary>The Windows client's first run: ProcessResource downloads the program data, then the lobby opens.</summary>
@@ -10,9 +9,9 @@ public class ProcessResourceTests : PlayerTest
 	[Fact]
 	public void FirstRunDownloadsTheProgramDataThenOpensTheLobby()
 	{
-		// FitnessMain loads the scene (Application.LoadLevel) on the first Windows run ("alreadydl" is "no").
-		ProcessResourceScene.Register();
-		SceneManager.LoadScene("ProcessResource");
+		// The player's --platform WindowsPlayer: FitnessMain loads the scene on the first run ("alreadydl" is "no").
+		GamePlayer.Program.Options(RuntimePlatform.WindowsPlayer, false);
+		Launch();
 		ProcessResource process = null;
 		Until(() => (process = Object.FindObjectOfType<ProcessResource>()) != null);
 		// The scene is small, so its frames pass quicker than the downloads: room for many frames.

@@ -100,10 +100,10 @@ public class TutorialTests : PlayerTest
 		}
 	}
 
-	/// <summary>The course's page, with the newer scene standing in for "Game" (the lobby registers the scenes as it loads).</summary>
+	/// <summary>The course's page, with "Game" in its newer form (the player's --taichi).</summary>
 	TaiChiTutorial Newer(UIGameListItem item, bool train, Func<TaiChiTutorial, bool> ready)
 	{
-		EngineHost.RegisterScene(GameScene.Name, () => TaiChiGameScene.Build());
+		GamePlayer.Program.Options(RuntimePlatform.LinuxPlayer, true);
 		return Begin(item ?? Open("推荐", 0), train, ready);
 	}
 
