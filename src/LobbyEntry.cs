@@ -42,6 +42,7 @@ public class LobbyEntry : LogicalFlowAction
         {
             // DeleteAll also erases the "needclear" flag, so it must be rewritten afterwards;
             // otherwise the default of 1 would clear settings again on every launch.
+            string alreadydl = PlayerPrefs.GetString("alreadydl", "no");
             PlayerPrefs.DeleteAll();
             PlayerPrefs.SetInt("needclear", 0);
             // Logo's first-install clean-ups ran just before this step; their flags must outlive the reset.
@@ -49,6 +50,8 @@ public class LobbyEntry : LogicalFlowAction
             PlayerPrefs.SetInt("FirstTimeInstall3.2", 1);
             // So does the device's account token (slot 0, as userNumber is reset), or the next start is a new user.
             PlayerPrefs.SetString("token0", BrarezaSetting.currUser.token);
+            // So does ProcessResource's flag (the first Windows run fetched the program data just before), or the next start fetches it again.
+            PlayerPrefs.SetString("alreadydl", alreadydl);
         }
     }
 }

@@ -19,6 +19,8 @@ public class ProcessResourceTests : PlayerTest
 
 		Assert.Equal(18, server.Requests.Count(r => r.StartsWith("GET /zy/pcresource/") && r.EndsWith(".unity3d")));
 		Assert.DoesNotContain(log, l => l.StartsWith("Error") || l.StartsWith("Exception"));
+		// The lobby's first-run reset (LobbyEntry) keeps the flag: the next start goes straight to the lobby.
+		Until(() => PlayerPrefs.GetInt("needclear", 1) == 0);
 		Assert.Equal("yes", PlayerPrefs.GetString("alreadydl"));
 		Assert.Equal("现在我们已经完成了准备，精彩的运动健身即将开始，请稍候", process.uiText.text);
 	}
