@@ -41,6 +41,7 @@ namespace GamePlayer
 		{
 			LoadingScene.Register();
 			ProcessResourceScene.Register();
+			EngineHost.RegisterScene(FirstScene.Name, () => FirstScene.Build());
 			Register();
 			return SceneManager.LoadSceneAsync(name) != null;
 		}

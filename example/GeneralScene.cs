@@ -1,4 +1,4 @@
-// The scene "General", the target game of a type 7 course ("general" as the test start names it):
+// The scene "General", the target game of a type 7 course (the test start's "general": TestLoadingScene):
 // "MainControl" with mainctrl, which gets "StartHelp" with the course's folder and reads its
 // "resource" bundle and config.json; the sound control with the help audio and the help's scene
 // ("myscene": its video board, camera and the speaking figure); the root "TargetGame" holds MainControl
@@ -18,7 +18,6 @@ namespace GamePlayer
 		public static void Register()
 		{
 			EngineHost.RegisterScene(Name, () => Build());
-			EngineHost.RegisterScene("general", () => Build());
 			foreach (string clip in new[] { "bgm", "level", "good" })
 			{
 				string name = clip;

@@ -133,6 +133,19 @@ public class TargetGameTests : PlayerTest
 		Assert.True(props["stone"].GetComponent<Animation>()["Idle"].time > 10);
 		Assert.Equal("m0", props["cheat"].GetComponent<Renderer>().sharedMaterial.name);
 	}
+
+	/// <summary>The player's --scene testloading: the local test reads the game from StreamingAssets and calibrates
+	/// (no course: the purchase panel); Escape leaves for the lobby.</summary>
+	[Fact]
+	public void TheLocalTestReadsTheGameFromStreamingAssetsAndEscapeLeavesForTheLobby()
+	{
+		Assert.True(GamePlayer.CameraTestScenes.Open("testloading"));
+		Until(() => FitnessGameLogical.instance != null && FitnessGameLogical.instance.isActiveAndEnabled && FitnessGameLogical.instance.fsm.ActiveStateName == "AdjustLeft");
+		Assert.NotNull(Get(UnityEngine.Object.FindObjectOfType<mainctrl>(), "ab"));
+		Press(KeyCode.Escape);
+		Until(() => UnityEngine.Object.FindObjectOfType<Lobby>() != null);
+		Assert.DoesNotContain(log, l => l.StartsWith("Error"));
+	}
 }
 
 /// <summary>The target game's prop effects, on the course bundle's props under MainControl.</summary>
