@@ -1,5 +1,5 @@
 // The scene "TaiChiGame": the "Game" scene with the newer tutorial step, TaiChiTutorial, in place of
-// Tutorial (nothing in the code picks it; a test registers it as "Game", so Loading hands it the
+// Tutorial (nothing in the code picks it; the player's --taichi builds "Game" so, and Loading hands it the
 // course's package). TaiChiTutorial plays the package's tutorial video on the game's tutorial player
 // (jindutiao on its page reads the keys) in Tutorial mode, or moves on at once in Train mode; its
 // pause dialog holds Continue, StartGame and Lobby.
