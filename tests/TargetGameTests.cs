@@ -145,6 +145,9 @@ public class TargetGameTests : PlayerTest
 		Press(KeyCode.Escape);
 		Until(() => UnityEngine.Object.FindObjectOfType<Lobby>() != null);
 		Assert.DoesNotContain(log, l => l.StartsWith("Error"));
+		// (what testloading sets for the run goes, as the process would end)
+		AdjustLeft.disableMainUIElements = AdjustLeft.useMainUIElementsInGame = false;
+		GameMode.gameMode = default(GameMode.GameModeType);
 	}
 }
 
