@@ -40,6 +40,8 @@ namespace GamePlayer
 		public static bool Open(string name)
 		{
 			LoadingScene.Register();
+			ProcessResourceScene.Register();
+			EngineHost.RegisterScene(FirstScene.Name, () => FirstScene.Build());
 			Register();
 			return SceneManager.LoadSceneAsync(name) != null;
 		}
