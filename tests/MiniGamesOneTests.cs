@@ -84,14 +84,20 @@ public class MiniGamesOneTests : PlayerTest
 		Until(() => { bool caught = !ReferenceEquals(a, Get(control, "balla")); if (!caught) score = FitnessGameLogical.instance.gameScore; return caught; });
 		Assert.Equal(Math.Max(score - 100, score / 1000 * 1000), FitnessGameLogical.instance.gameScore);
 		FloorsAtTheLevelStart(control, c => c.start_flag = false, c => c.score_minus());
-		// The last bell of level 10 is collected: at level 11 the game ends itself, with its bells.
+		// The last bell of level 10 is collected just after a level-up (its bells due in 3 s): at level 11 the
+		// game ends itself, with its bells, and the bells due come no more.
 		control.start_flag = true;
-		Set(control, "level", 10);
-		Set(control, "hitsum", 9);
-		control.recreate_b();
+		foreach (int level in new[] { 3, 10 })
+		{
+			Set(control, "level", level);
+			Set(control, "hitsum", 9);
+			control.recreate_b();
+		}
 		EndsItselfToTheResult();
 		Assert.Equal(10000, FitnessGameLogical.instance.gameScore);
 		Assert.True((GameObject)Get(control, "balla") == null);
+		EngineHost.RunFor(4f);
+		Assert.Equal(0, Logged("Exception"));
 	}
 
 	/// <summary>Penalties stopped at the start of the level: with the game held, each takes points until the floor.</summary>

@@ -424,6 +424,7 @@ namespace AlviVan
         public void call_result()
         {
             start_flag = false;
+            CancelInvoke();
             if (ballb != null)
                 ballb.GetComponent<ballb_control>().destroy();
             if (balla != null)
