@@ -1470,15 +1470,16 @@ public class mainctrl : MonoBehaviour
 	public void memberendevent(int groupnum, int count, bool isbonus)
 	{
 		// checkleverup may already move to the next level here. In that case this group's members
-		// and all children are destroyed instead of running the group's ending.
+		// and all children are destroyed instead of running the group's ending; the group is taken first.
+		mainctrl.GameGroup group = this.gamerounds[this.currentlevel].gamegroups[groupnum];
 		if (this.checkleverup())
 		{
 			Debug.Log("levelup");
-			for (int i = 0; i < this.gamerounds[this.currentlevel].gamegroups[groupnum].membersGameObject.Count; i++)
+			for (int i = 0; i < group.membersGameObject.Count; i++)
 			{
-				if (this.gamerounds[this.currentlevel].gamegroups[groupnum].membersGameObject[i] != null)
+				if (group.membersGameObject[i] != null)
 				{
-					this.gamerounds[this.currentlevel].gamegroups[groupnum].membersGameObject[i].GetComponent<PropControl>().destroy();
+					group.membersGameObject[i].GetComponent<PropControl>().destroy();
 				}
 			}
 			for (int j = 0; j < base.transform.childCount; j++)

@@ -16,12 +16,13 @@ public class TargetGameTests : PlayerTest
 		base.Dispose();
 	}
 
-	/// <summary>16x12 grey frames: the picture flickers (where moving holds for a cell), after still frames.</summary>
-	void Frames(int still, Func<int, int, bool> moving)
+	/// <summary>16x12 grey frames: the picture flickers (where moving holds for a cell, or all of it for the first
+	/// frames given), after still frames.</summary>
+	void Frames(int still, Func<int, int, bool> moving, int all = 0)
 	{
 		string dir = Directory.CreateDirectory(Path.Combine(dataRoot, "frames")).FullName;
 		for (int f = 0; f < still + 2000; f++)
-			File.WriteAllText(Path.Combine(dir, f.ToString("D4") + ".pgm"), "P2 16 12 255\n" + string.Concat(Enumerable.Range(0, 192).Select(i => f >= still && f % 2 == 1 && moving(i % 16, i / 16) ? "250 " : "10 ")));
+			File.WriteAllText(Path.Combine(dir, f.ToString("D4") + ".pgm"), "P2 16 12 255\n" + string.Concat(Enumerable.Range(0, 192).Select(i => f >= still && f % 2 == 1 && (f < still + all || moving(i % 16, i / 16)) ? "250 " : "10 ")));
 		Environment.SetEnvironmentVariable(EngineHost.CameraFramesSetting, dir);
 	}
 
@@ -94,6 +95,18 @@ public class TargetGameTests : PlayerTest
 		// A hit action's "PropLifeTime" (read as "SetPropLifeTime") sets the target's life.
 		target.doAction(new ActionProperty { id = target.prop.id, property = "SetPropLifeTime", value = score(20000) });
 		Assert.Equal(20000, target.prop.LifeTime);
+	}
+
+	[Fact]
+	public void ALevelUpAtAMembersEndTakesThatLevelsProps()
+	{
+		// The whole picture for the calibration, then only the right-hand targets: the level-up comes as a
+		// member ends (memberendevent), and the first level's props go, the decoy on the fighter's head too.
+		Frames(0, (x, y) => (x == 12 || x == 13) && (y == 2 || y == 3 || y == 8 || y == 9), 300);
+		mainctrl game = StartTargetGame();
+		Until(() => (int)Get(game, "currentlevel") == 1, 2500);
+		EngineHost.RunFor(3);
+		Assert.Equal(0, Logged("Exception"));
 	}
 
 	[Fact]
