@@ -39,6 +39,8 @@ public class GameStart : LogicalFlowAction {
 		// Takes ownership of the static package so the next scene starts clean; OnDestroy releases
 		// it.
 		currPackage = null;
+		// The chosen setting is kept here, once (Restart may lower it); OnDestroy puts it back.
+		GameConfig.TempMotionCheck = GameConfig.motionCheck;
 
 		_paid = GameManager.IsGamePaid (Loading.loadGameCode) || BrarezaSetting._debugPaid;
 
@@ -63,6 +65,7 @@ public class GameStart : LogicalFlowAction {
 		if (package != null) 
 		{
 			package.Release();
+			GameConfig.motionCheck = GameConfig.TempMotionCheck;
 		}
 	}
 
@@ -193,9 +196,8 @@ public class GameStart : LogicalFlowAction {
 			}
 			
 			string boneDataPath = GameManager.GetGameRootPath(Loading.gameMD5) + "/OpenPoseDataBytes.bytes";
-			// The chosen setting is saved before it may be lowered to Normal below, when High is
+			// OnEnter kept the chosen setting: it may be lowered to Normal below, when High is
 			// requested but no pose data file exists.
-			GameConfig.TempMotionCheck = GameConfig.motionCheck;
 			if (GameConfig.motionCheck == GameConfig.MotionCheck.High) {
 				if (File.Exists(boneDataPath)) {
 					NewBoneDataManager.Instance.LoadOpenPoseData(GameManager.GetGameRootPath(Loading.gameMD5),package.training.recordFrame);

@@ -85,6 +85,8 @@ public class TrainingTests : PlayerTest
 		Until(() => pause.pause.activeSelf);
 		Press(KeyCode.RightArrow, KeyCode.Return);
 		Until(() => UnityEngine.Object.FindObjectOfType<Lobby>() != null && Loaded);
+		// The course has no pose data: High (精准) was lowered to Normal for it, and is back once it is left.
+		Assert.Equal(GameConfig.MotionCheck.High, GameConfig.motionCheck);
 		PostedItem record = null;
 		Until(() => (record = server.Posted.FirstOrDefault(p => p.Path.EndsWith("/learners/records"))) != null);
 		Assert.Equal(0, (int)record.Json["record"]["score"]);
