@@ -134,8 +134,10 @@ public class SettingsTests : PlayerTest
 		Assert.Equal("Camera frames", TortaLinManager.instance.webCamera.deviceName);
 
 		File.WriteAllText(file, "enableSE-1\r\nenableVoice-0\r\nenableBGM-0\r\ndeviceCameraID-0\r\npolicyname-1\r\ntime-0");
+		// Its lines hold past the preferences' load (LobbyEntry's first ConfigDialog.instance).
 		Relaunch();
-		Until(() => State == "Logo");
+		Until(() => State == "TipSlider");
+		Assert.Equal(1, Logged("Load GameConfig"));
 		Assert.True(CYVATO.soundControl.enableSE);
 		Assert.False(CYVATO.soundControl.enableVoice);
 		Assert.False(CYVATO.soundControl.enableBGM);

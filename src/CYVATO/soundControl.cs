@@ -40,10 +40,12 @@ namespace CYVATO
         public string movie_name = "MovieSamples/RocketBunnies.ogg";
         public string call_adjust = "call_adjust";
 
-        // The same settings as GameConfig's, which the players read.
-        public static bool enableSE { get { return GameConfig.enableSE; } set { GameConfig.enableSE = value; } }
-        public static bool enableVoice { get { return GameConfig.enableVoice; } set { GameConfig.enableVoice = value; } }
-        public static bool enableBGM { get { return GameConfig.enableBGM; } set { GameConfig.enableBGM = value; } }
+        // Its own flags (Config.txt's lines, read after the preferences); a switch sets GameConfig's too,
+        // which the players read, while ConfigDialog's first load sets only GameConfig's.
+        static bool se = true, voice = true, bgm = true;
+        public static bool enableSE { get { return se; } set { se = GameConfig.enableSE = value; } }
+        public static bool enableVoice { get { return voice; } set { voice = GameConfig.enableVoice = value; } }
+        public static bool enableBGM { get { return bgm; } set { bgm = GameConfig.enableBGM = value; } }
 
         bool BeforeGameFlag = false;
         int BeforeGameIndex = 0;
