@@ -387,6 +387,7 @@ namespace GamePlayer
 			ConfigDialog dialog = go.AddComponent<ConfigDialog>();
 			GameObject version = new GameObject("Version");
 			version.transform.SetParent(go.transform);
+			version.transform.localPosition = new Vector3(0f, -700f, 0f);
 			dialog.version = version.AddComponent<Text>();
 			version.AddComponent<Button>();
 			GameObject scroll = new GameObject("Scroll");
@@ -412,6 +413,7 @@ namespace GamePlayer
 			dialog.ToggleWindow.transform.SetParent(dialog.ToggleUI.transform);
 			dialog.ToggleWindow.AddComponent<RectTransform>().sizeDelta = new Vector2(600f, 0f);
 			dialog.ToggleWindow.AddComponent<ToggleGroup>();
+			dialog.ToggleWindow.AddComponent<VerticalLayoutGroup>();
 
 			// The option toggle and the setting button are prefabs of their own.
 			dialog.TogglePrefab = new GameObject("Toggle");
@@ -438,10 +440,16 @@ namespace GamePlayer
 			for (int i = 0; i < 2; i++)
 			{
 				GameObject product = Node("Product" + i, panel);
+				product.transform.localPosition = new Vector3(400f * i - 200f, 0f, 0f);
 				ui.productBtn[i] = product.AddComponent<Button>();
 				ui.proPriceText[i] = UIText(product, "Price");
 				ui.proNameText[i] = UIText(product, "Name");
 			}
+			// Its way back, below the products: the button hides the panel.
+			GameObject close = Node("Close", panel);
+			close.transform.localPosition = new Vector3(0f, -300f, 0f);
+			close.AddComponent<Button>().onClick.AddListener(() => panel.SetActive(false));
+			UIText(close, "Text").text = "关闭";
 			SDKPurchase purchase = panel.AddComponent<SDKPurchase>();
 			purchase.sdkPurchaseUI = ui;
 			GameObject info = Node("VIPInfo", lobbyUI, false);

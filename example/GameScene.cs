@@ -134,6 +134,7 @@ namespace GamePlayer
 			for (int i = 0; i < 2; i++)
 			{
 				Button b = UIButton(sdk, names[i]);
+				b.transform.localPosition = new Vector3(400f * i, 0f, 0f);
 				purchase.proPriceText[i] = Text(b.gameObject, "Price");
 				purchase.proNameText[i] = Text(b.gameObject, "Name");
 			}

@@ -105,11 +105,12 @@ namespace GamePlayer
 			return 0;
 		}
 
-		/// <summary>The selected object and the dialog on top of UICamera's dialog stack.</summary>
+		/// <summary>The selected object, the uGUI selection if it takes the keys (with its first text), and the dialog on top of UICamera's dialog stack.</summary>
 		static string Focus()
 		{
 			string dialog = UICamera.dialogStack.Count > 0 ? Name(UICamera.dialogStack.Peek().root) : "none";
-			return "  [selected " + Name(UICamera.selectedObject) + ", dialog " + dialog + "]";
+			GameObject ugui = UnityEngine.UI.Selectable.selected;
+			return "  [selected " + Name(UICamera.selectedObject) + (ugui != null && ugui.activeInHierarchy && UnityEngine.EventSystems.StandaloneInputModule.takesKeys(ugui) ? ", uGUI " + ugui.name + " \"" + ugui.GetComponentInChildren<UnityEngine.UI.Text>()?.text + "\"" : "") + ", dialog " + dialog + "]";
 		}
 
 		/// <summary>The object's name, or its path when another active object has the same name.</summary>

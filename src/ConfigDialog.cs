@@ -202,8 +202,10 @@ public class ConfigDialog : MonoBehaviour
 		// if buttonList has no other Button children.
 		btns = buttonList.GetComponentsInChildren<Button>();
 
+		// The first option takes the selection whatever the keyboard mode (off at each start), so the remote's keys reach
+		// the options: selected only in keyboard mode, the dialog opened with nothing selected.
+		btns[0].Select ();
 		if (GameConfig.enableKeboard) {
-			btns[0].Select ();
 			topLeftPos = btns [0].transform.position;
 		}
 

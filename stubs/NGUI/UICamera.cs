@@ -1,6 +1,7 @@
 // Stand-in for NGUI: UICamera with this project's dialog stack, the selected object and the arrow-key navigation.
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.EventSystems;
 
 public class UICamera : MonoBehaviour
 {
@@ -76,13 +77,25 @@ public class UICamera : MonoBehaviour
 		}
 	}
 
+	static UICamera() { StandaloneInputModule.takesKeys = UGUITakesKeys; }
+
+	/// <summary>Whether a key goes to the uGUI selection rather than to NGUI's: NGUI's key navigation does not reach it (a control
+	/// of both, as a message box's button, is NGUI's), and it lies in the current dialog or NGUI's selection does not (a uGUI
+	/// dialog, such as the settings, pushes a panel with nothing to select).</summary>
+	static bool UGUITakesKeys(GameObject go) { return go.GetComponent<UIKeyNavigation>() == null && (InCurrentDialog(go) || !Live(mSelected)); }
+
+	/// <summary>Active and in the current dialog: Return clicks only such an object, the arrows lead only to one.</summary>
+	static bool Live(GameObject go) { return go != null && go.activeInHierarchy && InCurrentDialog(go); }
+
 	void Update()
 	{
+		// A key acts once: on the uGUI selection if it took the key, else on NGUI's.
+		if (StandaloneInputModule.keyUsed || mSelected == null || !mSelected.activeInHierarchy) return;
 		if (Input.GetKeyDown(KeyCode.UpArrow)) Navigate(0);
 		if (Input.GetKeyDown(KeyCode.DownArrow)) Navigate(1);
 		if (Input.GetKeyDown(KeyCode.LeftArrow)) Navigate(2);
 		if (Input.GetKeyDown(KeyCode.RightArrow)) Navigate(3);
-		if ((Input.GetKeyDown(KeyCode.Return) || Input.GetKeyDown(KeyCode.KeypadEnter)) && mSelected != null && mSelected.activeInHierarchy)
+		if ((Input.GetKeyDown(KeyCode.Return) || Input.GetKeyDown(KeyCode.KeypadEnter)) && InCurrentDialog(mSelected))
 		{
 			currentScheme = ControlScheme.Controller;
 			UIButton button = mSelected.GetComponent<UIButton>();
@@ -96,6 +109,6 @@ public class UICamera : MonoBehaviour
 		UIKeyNavigation nav = mSelected != null ? mSelected.GetComponent<UIKeyNavigation>() : null;
 		if (nav == null || !nav.enabled) return;
 		GameObject target = direction == 0 ? nav.onUp : direction == 1 ? nav.onDown : direction == 2 ? nav.onLeft : nav.onRight;
-		if (target != null && target.activeInHierarchy) selectedObject = target;
+		if (Live(target)) selectedObject = target;
 	}
 }

@@ -71,6 +71,7 @@ namespace UnityEngine
 			foreach (MonoBehaviour b in Behaviours()) if (Live(b) && b.started) Call(b, "FixedUpdate");
 			PhysicsStep.Run(Time.deltaTime);
 			ResumeCoroutines(c => c.waitKind == WaitKind.FixedUpdate);
+			EventSystems.StandaloneInputModule.Process();
 			foreach (MonoBehaviour b in Behaviours()) if (Live(b) && b.started) Call(b, "Update");
 			RunInvokes();
 			ResumeCoroutines(Due);

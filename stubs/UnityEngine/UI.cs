@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: the UI (UnityEngine.UI, UnityEngine.EventSystems, RectTransform,
-// CanvasGroup, Sprite). Controls hold their values and call their listeners; nothing is drawn.
+// CanvasGroup, Sprite, the event system's keys). Controls hold their values and call their listeners; nothing is drawn.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -35,6 +35,31 @@ namespace UnityEngine.EventSystems
 	public enum EventTriggerType { PointerEnter = 0, PointerExit = 1, PointerDown = 2, PointerUp = 3, PointerClick = 4, Drag = 5, Drop = 6, Scroll = 7, UpdateSelected = 8, Select = 9, Deselect = 10, Move = 11, InitializePotentialDrag = 12, BeginDrag = 13, EndDrag = 14, Submit = 15, Cancel = 16 }
 
 	public abstract class UIBehaviour : MonoBehaviour { }
+
+	/// <summary>
+	/// The event system's standalone input module, run by the frame loop before the Updates: the arrow keys move the
+	/// selection (Selectable.selected) along its navigation, Return or KeypadEnter submits it (a Button clicks, a Toggle
+	/// flips). Only an active, interactable selection takes a key, and only where takesKeys lets it (the game's other UI,
+	/// NGUI's UICamera, keeps the keys it handles); keyUsed tells that UI that this frame's key was taken.
+	/// </summary>
+	public static class StandaloneInputModule
+	{
+		public static Func<GameObject, bool> takesKeys = go => true;
+		public static bool keyUsed { get; private set; }
+
+		internal static void Process()
+		{
+			keyUsed = false;
+			UI.Selectable s = UI.Selectable.selected != null ? UI.Selectable.selected.GetComponent<UI.Selectable>() : null;
+			if (s == null || !s.IsLive() || !takesKeys(s.gameObject)) return;
+			int dir = Input.GetKeyDown(KeyCode.UpArrow) ? 0 : Input.GetKeyDown(KeyCode.DownArrow) ? 1 : Input.GetKeyDown(KeyCode.LeftArrow) ? 2 : Input.GetKeyDown(KeyCode.RightArrow) ? 3 : -1;
+			bool submit = Input.GetKeyDown(KeyCode.Return) || Input.GetKeyDown(KeyCode.KeypadEnter);
+			keyUsed = dir >= 0 || submit;
+			if (dir >= 0) { UI.Selectable next = s.FindSelectable(dir); if (next != null) next.Select(); }
+			else if (submit && s is UI.Button) ((UI.Button)s).onClick.Invoke();
+			else if (submit && s is UI.Toggle) ((UI.Toggle)s).isOn = !((UI.Toggle)s).isOn;
+		}
+	}
 
 	public class BaseEventData
 	{
@@ -110,13 +135,37 @@ namespace UnityEngine.UI
 	/// <summary>A control that can be selected; selecting sends Deselect/Select to the objects' EventTriggers.</summary>
 	public class Selectable : UIBehaviour
 	{
-		/// <summary>The object selected last, as the event system holds it.</summary>
-		internal static GameObject selected;
+		/// <summary>The object selected last, as the event system holds it (its currentSelectedGameObject).</summary>
+		public static GameObject selected { get; internal set; }
 		public bool interactable = true;
 		public Navigation navigation = new Navigation { mode = Navigation.Mode.Automatic };
 		public Graphic targetGraphic;
 		/// <summary>The target graphic as an Image; unset, the object's own graphic (as the editor sets it).</summary>
 		public Image image { get { return (targetGraphic != null ? targetGraphic : GetComponent<Graphic>()) as Image; } set { targetGraphic = value; } }
+
+		/// <summary>Interactable, and so are the CanvasGroups above it.</summary>
+		public bool IsInteractable()
+		{
+			for (Transform t = transform; t != null; t = t.parent) if (t.GetComponent<CanvasGroup>() != null && !t.GetComponent<CanvasGroup>().interactable) return false;
+			return interactable;
+		}
+		internal bool IsLive() { return isActiveAndEnabled && IsInteractable(); }
+
+		/// <summary>Where a move (up, down, left, right) leads: Explicit, its target; otherwise the live selectable nearest
+		/// that way (the most in line and the closest, by position); live only.</summary>
+		internal Selectable FindSelectable(int dir)
+		{
+			if (navigation.mode == Navigation.Mode.Explicit)
+			{
+				Selectable t = dir == 0 ? navigation.selectOnUp : dir == 1 ? navigation.selectOnDown : dir == 2 ? navigation.selectOnLeft : navigation.selectOnRight;
+				return t != null && t.IsLive() ? t : null;
+			}
+			if (navigation.mode == Navigation.Mode.None) return null;
+			Vector3 way = dir == 0 ? Vector3.up : dir == 1 ? Vector3.down : dir == 2 ? Vector3.left : Vector3.right;
+			return FindObjectsOfType<Selectable>().Where(o => o != this && o.IsLive() && o.navigation.mode != Navigation.Mode.None)
+				.Select(o => new { o, d = o.transform.position - transform.position })
+				.Where(c => Vector3.Dot(way, c.d) > 0).OrderByDescending(c => Vector3.Dot(way, c.d) / c.d.sqrMagnitude).Select(c => c.o).FirstOrDefault();
+		}
 
 		public virtual void Select()
 		{
@@ -186,6 +235,17 @@ namespace UnityEngine.UI
 	}
 
 	public class ScrollRect : UIBehaviour { }
+
+	/// <summary>Lays its active children out from the top down, one each spacing.</summary>
+	public class VerticalLayoutGroup : UIBehaviour
+	{
+		public float spacing = 110f;
+		void LateUpdate()
+		{
+			int i = 0;
+			foreach (Transform c in transform) if (c.gameObject.activeSelf) c.localPosition = new Vector3(0f, -spacing * i++, 0f);
+		}
+	}
 
 	public class CanvasScaler : UIBehaviour
 	{
