@@ -11,7 +11,7 @@ public class VIPUI : MonoBehaviour
 
 	public void ShowVipInfo()
 	{
-		UICamera.PushSelection(gameObject);
+		// It only shows the membership: it is no dialog (pushed, nothing closed it, and the lobby's keys were dead under it).
 		gameObject.SetActive(true);
 		ShowInfo(BrarezaSetting.currUser.data);
 		StartCoroutine(RefreshInfo());

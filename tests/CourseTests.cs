@@ -46,12 +46,15 @@ public class CourseTests : PlayerTest
 		ADmoviectrl ad = ADmoviectrl.instance;
 		Until(() => ad.lbBG.gameObject.activeSelf);
 		float shown = Time.time;
-		Press(KeyCode.Escape);
+		// Return on its tile (under the ad) starts nothing again.
+		Press(KeyCode.Escape, KeyCode.Return);
 		Assert.True(ad.root.activeSelf);
 		Until(() => ad.closeBtn.activeSelf, 1000);
 		Assert.InRange(Time.time - shown, 8.9f, 9.2f);
-		Press(KeyCode.Escape);
+		// Its close button takes the selection and closes it.
+		Press(KeyCode.Return);
 		Assert.False(ad.root.activeSelf);
+		Assert.True(UICamera.IsCurrentDialog());
 		Directory.CreateDirectory(Installs + "/stray");
 		GameManager.installGames.Clear();
 		Relaunch();

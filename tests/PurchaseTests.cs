@@ -73,9 +73,12 @@ public class PurchaseTests : PlayerTest
 	{
 		PurchaseUI panel = Train(true);
 		Until(() => panel.proPriceText[0].text == "￥30");
-		panel.transform.Find("SDKUI/YearVIPBtn").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
-		string order = null;
-		Until(() => (order = (string)Get(panel, "_orderId")) != null);
+		// Month is selected: Return orders it, RightArrow and Return the year.
+		Press(KeyCode.Return);
+		Until(() => Logged("productName月度会员") == 1);
+		Press(KeyCode.RightArrow, KeyCode.Return);
+		Until(() => Logged("productName年度会员") == 1);
+		string order = (string)Get(panel, "_orderId");
 		Assert.Contains(server.Requests, r => r.Contains("/learners/orders/?product=p-year"));
 		Assert.Contains("Log: AndroidJavaObject com.unity3d.player.UnityPlayer.currentActivity", log);
 
@@ -121,7 +124,7 @@ public class PurchaseTests : PlayerTest
 		SDKPurchaseUI ui = vip.sdkPurchaseUI;
 		Until(() => ui.proPriceText[1].text == "￥298");
 		Assert.Equal("月度会员", ui.proNameText[0].text);
-		ui.productBtn[0].onClick.Invoke();
+		Press(KeyCode.Return);
 		string order = null;
 		Until(() => (order = (string)Get(vip, "_orderID")) != null);
 		Assert.Contains(server.Requests, r => r.Contains("/learners/orders/?product=p-month"));
@@ -136,10 +139,13 @@ public class PurchaseTests : PlayerTest
 		Press(KeyCode.Return);
 		Until(() => vip.vipUI.info.text == "小明\n会员等级：1");
 
-		// Opened again, it holds the products once.
-		UICamera.selectedObject = GameObject.Find("Buttons/VIP");
+		// Opened again, it holds the products once; its close button (below them) leaves the lobby's keys working.
 		Press(KeyCode.Return);
 		EngineHost.RunFor(1f);
 		Assert.Equal(2, ((System.Collections.IList)Get(vip, "_productItems")).Count);
+		Press(KeyCode.DownArrow, KeyCode.Return);
+		Assert.False(vip.gameObject.activeSelf);
+		Press(KeyCode.LeftArrow);
+		Assert.Equal("Clock", UICamera.selectedObject.name);
 	}
 }

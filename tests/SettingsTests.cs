@@ -24,15 +24,6 @@ public class SettingsTests : PlayerTest
 		CYVATO.soundControl.RestoreSetting();
 	}
 
-	/// <summary>A click: the button is selected, then clicked.</summary>
-	static void Click(Selectable control)
-	{
-		control.Select();
-		if (control is Button) ((Button)control).onClick.Invoke();
-		else ((Toggle)control).isOn = true;
-		EngineHost.RunFor(0.2f);
-	}
-
 	static Button[] Buttons { get { return ConfigDialog.instance.buttonList.GetComponentsInChildren<Button>(); } }
 	static Toggle[] Options { get { return ConfigDialog.instance.ToggleWindow.GetComponentsInChildren<Toggle>(); } }
 	static string[] Texts(Component[] controls) { return controls.Select(c => c.GetComponentInChildren<Text>().text).ToArray(); }
@@ -56,16 +47,15 @@ public class SettingsTests : PlayerTest
 		ToLobby();
 		OpenConfig();
 
-		// The options are the enum's descriptions, the current one on; a choice shows on its button.
-		Click(Buttons[0]);
+		// The first option is selected; its list holds the enum's descriptions, the current one on; a choice shows on its button.
+		Press(KeyCode.Return);
 		// (Enum.GetValues orders them by their bits: the negative ones last)
 		Assert.Equal(new[] { "一般", "精准", "无", "粗略" }, Texts(Options));
 		Assert.True(Options[1].isOn);
-		Click(Options[3]);
+		Press(KeyCode.DownArrow, KeyCode.DownArrow, KeyCode.Return);
 		Assert.Equal("粗略", Setting(0));
-		// A later change of another option keeps it.
-		Click(Buttons[4]);
-		Click(Options[0]);
+		// A later change of another option (below it) keeps it.
+		Press(KeyCode.DownArrow, KeyCode.Return, KeyCode.UpArrow, KeyCode.Return);
 		Assert.Equal("关闭", Setting(4));
 		Assert.Equal(GameConfig.MotionCheck.Low, GameConfig.motionCheck);
 		Assert.False(GameConfig.enableBGM);
@@ -81,7 +71,7 @@ public class SettingsTests : PlayerTest
 		Assert.Equal(1f, Buttons[17].GetComponent<CanvasGroup>().alpha);
 
 		// The cameras are the camera stand-in's; Escape closes the list, then the dialog, saving.
-		Click(Buttons[8]);
+		Press(KeyCode.DownArrow, KeyCode.Return);
 		Assert.Equal(new[] { "Camera frames" }, Texts(Options));
 		Press(KeyCode.Escape);
 		Assert.True(ConfigDialog.instance.gameObject.activeSelf);
@@ -97,14 +87,14 @@ public class SettingsTests : PlayerTest
 		Until(() => State == "Lobby" && Loaded);
 		Assert.Equal(GameConfig.MotionCheck.Low, GameConfig.motionCheck);
 		Assert.False(GameConfig.enableBGM);
-		// Seven clicks on the version show the hidden options; what was read back is kept by a change.
+		// The dialog shows them; seven taps on the version show the hidden options; what was read back is kept by a change.
 		OpenConfig();
+		Assert.Equal("粗略", Setting(0));
 		Assert.Equal(visible, shown());
 		Button version = ConfigDialog.instance.version.GetComponent<Button>();
-		for (int i = 0; i < 7; i++) Click(version);
+		for (int i = 0; i < 7; i++) version.onClick.Invoke();
 		Assert.Contains(17, shown());
-		Click(Buttons[5]);
-		Click(Options[0]);
+		Press(KeyCode.RightArrow, KeyCode.DownArrow, KeyCode.Return, KeyCode.UpArrow, KeyCode.Return);
 		Assert.False(GameConfig.enableSE);
 		Assert.Equal(GameConfig.MotionCheck.Low, GameConfig.motionCheck);
 		Assert.False(GameConfig.enableBGM);

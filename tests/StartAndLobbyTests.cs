@@ -268,7 +268,11 @@ public class StartAndLobbyTests : PlayerTest
 		Assert.True(UICamera.IsCurrentDialog(UI.NGUIPanel));
 		Assert.Equal("客户端版本：3.2.0", config.version.text);
 		Assert.Equal(18, config.buttonList.transform.childCount);
-		Press(KeyCode.Escape);
+		// A second Return acts in the dialog (its first option's list), not on the lobby's button under it.
+		Press(KeyCode.Return);
+		Assert.Single(UICamera.dialogStack);
+		Assert.True(config.ToggleUI.activeSelf);
+		Press(KeyCode.Escape, KeyCode.Escape);
 		Assert.False(config.gameObject.activeSelf);
 		Assert.True(PlayerPrefs.HasKey("tipMode"));
 

@@ -94,6 +94,7 @@ namespace UnityEngine
 
 		static void Render()
 		{
+			foreach (UI.VerticalLayoutGroup g in Object.FindObjectsOfType<UI.VerticalLayoutGroup>()) g.Layout();
 			foreach (Camera cam in gameObjects.ToArray().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Camera>())
 				.Where(c => c.enabled).OrderBy(c => c.depth).ToList())
 				RenderCamera(cam);

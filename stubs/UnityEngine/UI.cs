@@ -236,11 +236,11 @@ namespace UnityEngine.UI
 
 	public class ScrollRect : UIBehaviour { }
 
-	/// <summary>Lays its active children out from the top down, one each spacing.</summary>
+	/// <summary>Lays its active children out from the top down, one each spacing, in the canvas's layout pass before rendering.</summary>
 	public class VerticalLayoutGroup : UIBehaviour
 	{
 		public float spacing = 110f;
-		void LateUpdate()
+		internal void Layout()
 		{
 			int i = 0;
 			foreach (Transform c in transform) if (c.gameObject.activeSelf) c.localPosition = new Vector3(0f, -spacing * i++, 0f);
