@@ -72,6 +72,7 @@ namespace UnityEngine
 			foreach (MonoBehaviour b in Behaviours()) if (Live(b) && b.started) Call(b, "FixedUpdate");
 			PhysicsStep.Run(Time.deltaTime);
 			ResumeCoroutines(c => c.waitKind == WaitKind.FixedUpdate);
+			EventSystems.StandaloneInputModule.Process();
 			foreach (MonoBehaviour b in Behaviours()) if (Live(b) && b.started) Call(b, "Update");
 			RunInvokes();
 			ResumeCoroutines(Due);
@@ -94,6 +95,7 @@ namespace UnityEngine
 
 		static void Render()
 		{
+			foreach (UI.VerticalLayoutGroup g in Object.FindObjectsOfType<UI.VerticalLayoutGroup>()) g.Layout();
 			foreach (Camera cam in gameObjects.ToArray().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Camera>())
 				.Where(c => c.enabled).OrderBy(c => c.depth).ToList())
 				RenderCamera(cam);
