@@ -222,7 +222,9 @@ namespace GamePlayer
 			exit.GetComponent<UIKeyNavigation>().onRight = clock;
 			GameObject vip = lobbyUI.transform.Find("Buttons/VIP").gameObject;
 			Link(clock, left: exit, right: vip);
-			Link(vip, left: clock);
+			GameObject language = lobbyUI.transform.Find("Buttons/Language").gameObject;
+			Link(vip, left: clock, right: language);
+			Link(language, left: vip);
 		}
 
 		/// <summary>A page of courses: TopPanel (the title, then the disk figures), the list (grid, table, tile wired to method).</summary>

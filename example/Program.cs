@@ -109,7 +109,9 @@ namespace GamePlayer
 		static string Focus()
 		{
 			string dialog = UICamera.dialogStack.Count > 0 ? Name(UICamera.dialogStack.Peek().root) : "none";
-			return "  [selected " + Name(UICamera.selectedObject) + ", dialog " + dialog + "]";
+			UIPopupList list = UICamera.selectedObject ? UICamera.selectedObject.GetComponent<UIPopupList>() : null;
+			string item = !list ? "" : " (" + (list.highlighted != null ? "list at " + list.highlighted : list.value) + ")";
+			return "  [selected " + Name(UICamera.selectedObject) + item + ", dialog " + dialog + "]";
 		}
 
 		/// <summary>The object's name, or its path when another active object has the same name.</summary>

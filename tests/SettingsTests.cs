@@ -111,14 +111,18 @@ public class SettingsTests : PlayerTest
 	}
 
 	[Fact]
-	public void ChoosingALanguageInThePopupSwitchesTheLanguage()
+	public void TheLanguagePopupSwitchesToEnglishAndBackByKeys()
 	{
 		ToLobby();
-		UIPopupList popup = UnityEngine.Object.FindObjectOfType<LanguageSelection>().GetComponent<UIPopupList>();
-		Assert.Equal(new[] { "中文", "English" }, popup.items);
-		Assert.Equal("中文", popup.value);
-		popup.value = "English";
+		DismissNotice();
+		// Up to the bar, right past Exit, the clock and VIP to the popup; the open list takes the arrows.
+		Press(KeyCode.UpArrow, KeyCode.UpArrow);
+		Press(Enumerable.Repeat(KeyCode.RightArrow, 7).ToArray());
+		Press(KeyCode.Return, KeyCode.LeftArrow, KeyCode.DownArrow, KeyCode.Return);
+		Assert.Equal("Language", UICamera.selectedObject.name);
 		Assert.Equal("English", Localization.language);
+		Press(KeyCode.Return, KeyCode.UpArrow, KeyCode.Return);
+		Assert.Equal("中文", Localization.language);
 	}
 
 	[Fact]

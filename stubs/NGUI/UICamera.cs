@@ -94,7 +94,8 @@ public class UICamera : MonoBehaviour
 	{
 		currentScheme = ControlScheme.Controller;
 		UIKeyNavigation nav = mSelected != null ? mSelected.GetComponent<UIKeyNavigation>() : null;
-		if (nav == null || !nav.enabled) return;
+		// An open popup list takes the arrows itself.
+		if (nav == null || !nav.enabled || UIPopupList.isOpen) return;
 		GameObject target = direction == 0 ? nav.onUp : direction == 1 ? nav.onDown : direction == 2 ? nav.onLeft : nav.onRight;
 		if (target != null && target.activeInHierarchy) selectedObject = target;
 	}

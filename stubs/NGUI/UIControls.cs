@@ -29,10 +29,17 @@ public class UISlider : UIProgressBar
 {
 }
 
-/// <summary>A list of choices; choosing one (setting value) calls onChange with current set to this list.</summary>
+/// <summary>A list of choices; choosing one (setting value) calls onChange with current set to this list.
+/// A click (Return) opens the list; while it is open the arrows move through it (not the key navigation),
+/// Return picks the highlighted item and Escape closes it without picking.</summary>
 public class UIPopupList : MonoBehaviour
 {
 	public static UIPopupList current;
+	static UIPopupList mOpen;
+	int mHighlight;
+	public static bool isOpen { get { return mOpen != null; } }
+	/// <summary>The item the open list highlights (null when closed).</summary>
+	public string highlighted { get { return mOpen == this ? items[mHighlight] : null; } }
 	public List<string> items = new List<string>();
 	public List<EventDelegate> onChange = new List<EventDelegate>();
 	[SerializeField] string mSelected;
@@ -52,6 +59,22 @@ public class UIPopupList : MonoBehaviour
 	}
 
 	public void Clear() { items.Clear(); }
+
+	void OnClick()
+	{
+		if (mOpen == this) { mOpen = null; value = items[mHighlight]; }
+		else if (items.Count > 0) { mOpen = this; mHighlight = Mathf.Max(0, items.IndexOf(mSelected)); }
+	}
+
+	void Update()
+	{
+		if (mOpen != this) return;
+		if (Input.GetKeyDown(KeyCode.UpArrow)) mHighlight = Mathf.Max(0, mHighlight - 1);
+		if (Input.GetKeyDown(KeyCode.DownArrow)) mHighlight = Mathf.Min(items.Count - 1, mHighlight + 1);
+		if (Input.GetKeyDown(KeyCode.Escape)) mOpen = null;
+	}
+
+	void OnDisable() { if (mOpen == this) mOpen = null; }
 }
 
 /// <summary>One callback in a list of callbacks: a delegate, or (as a scene saves it) a target and the name of
