@@ -102,8 +102,11 @@ namespace GamePlayer
 			fsm.AddTransition("AdjustRight", "Next", "AdjustEnd");
 			fsm.AddTransition("AdjustEnd", "FINISHED", "StartGame");
 			fsm.AddTransition("StartGame", "Next", "Gaming");
-			fsm.AddTransition("Gaming", "Result", "Result");
-			fsm.AddTransition(null, "GoResult", "Result");
+			// The game's UI goes as the result comes.
+			fsm.AddCallState("EndGame", () => gaming.mainUI.SetActive(false));
+			fsm.AddTransition("Gaming", "Result", "EndGame");
+			fsm.AddTransition(null, "GoResult", "EndGame");
+			fsm.AddTransition("EndGame", "FINISHED", "Result");
 			// Resume goes back to the state paused from (FitnessGameLogical.Resume).
 			fsm.AddTransition(null, "Pause", "Pause");
 
@@ -136,11 +139,37 @@ namespace GamePlayer
 			camera.AddComponent<Record>();
 			GameScene.Node("ScreenShot", root).AddComponent<ScreenShot>();
 			GameScene.Node("receiveUIEvent", root).AddComponent<CYVATO.receiveUIEvent>();
-			// The in-game sound switches (effects, voice, music).
+			// The in-game sound switches (effects, voice, music), NGUI buttons one above the other, opened by the
+			// game's UI's "Setting" button (selected while the game runs; FitnessGaming shows that UI).
 			SettingInGame setting = GameScene.Node("SettingInGame", root, false).AddComponent<SettingInGame>();
-			setting.sound = GameScene.Node("Sound", setting.gameObject).AddComponent<UISprite>();
-			setting.voice = GameScene.Node("Voice", setting.gameObject).AddComponent<UISprite>();
-			setting.bgm = GameScene.Node("BGM", setting.gameObject).AddComponent<UISprite>();
+			setting.enableColor = Color.white;
+			setting.disableColor = Color.gray;
+			setting.sound = Switch(setting, "Sound", "ToggleSound");
+			setting.voice = Switch(setting, "Voice", "ToggleVoice");
+			setting.bgm = Switch(setting, "BGM", "ToggleBGM");
+			Link(setting.sound, setting.voice).startsSelected = true;
+			Link(setting.voice, setting.bgm, setting.sound);
+			Link(setting.bgm, null, setting.voice);
+			gaming.mainUI = GameScene.Node("GameUI", root, false);
+			UIButton open = GameScene.Node("Setting", gaming.mainUI).AddComponent<UIButton>();
+			EventDelegate.Add(open.onClick, () => setting.gameObject.SetActive(true));
+			open.onClick.Add(new EventDelegate(setting, "OnEnter"));
+			open.gameObject.AddComponent<UIKeyNavigation>().startsSelected = true;
+		}
+
+		static UISprite Switch(SettingInGame setting, string name, string method)
+		{
+			GameObject go = GameScene.Node(name, setting.gameObject);
+			go.AddComponent<UIButton>().onClick.Add(new EventDelegate(setting, method));
+			return go.AddComponent<UISprite>();
+		}
+
+		static UIKeyNavigation Link(UISprite s, UISprite down, UISprite up = null)
+		{
+			UIKeyNavigation nav = s.gameObject.AddComponent<UIKeyNavigation>();
+			nav.onDown = down ? down.gameObject : null;
+			nav.onUp = up ? up.gameObject : null;
+			return nav;
 		}
 
 		/// <summary>The result screen (score, time, calories, rank, three photos, the GIF, the commit button)

@@ -111,7 +111,11 @@ namespace GamePlayer
 			string dialog = UICamera.dialogStack.Count > 0 ? Name(UICamera.dialogStack.Peek().root) : "none";
 			UIPopupList list = UICamera.selectedObject ? UICamera.selectedObject.GetComponent<UIPopupList>() : null;
 			string item = !list ? "" : " (" + (list.highlighted != null ? "list at " + list.highlighted : list.value) + ")";
-			return "  [selected " + Name(UICamera.selectedObject) + item + ", dialog " + dialog + "]";
+			// In a game, what the user hears: the volumes of its music, voice and effects.
+			CYVATO.soundControl sc = CYVATO.soundControl.instance;
+			Func<AudioSource, string> v = a => a ? a.volume.ToString() : "-";
+			string sound = !sc ? "" : ", music " + v(sc.GetComponent<AudioSource>()) + " voice " + v(sc.AtGameAudioSource) + " effects " + v(sc.EffectAudioSource);
+			return "  [selected " + Name(UICamera.selectedObject) + item + ", dialog " + dialog + sound + "]";
 		}
 
 		/// <summary>The object's name, or its path when another active object has the same name.</summary>

@@ -13,6 +13,8 @@ public class SettingInGame : MonoBehaviour {
     /// </summary>
     public void OnEnter()
     {
+        // Shown as the dialog on top: its switches take the keys until Return.
+        UICamera.PushSelection(gameObject);
         toggle(sound,CYVATO.soundControl.enableSE);
         toggle(voice, CYVATO.soundControl.enableVoice);        
         toggle(bgm, CYVATO.soundControl.enableBGM);
@@ -35,7 +37,9 @@ public class SettingInGame : MonoBehaviour {
 
     public void Return()
     {
-       
+        // Escape hides the switches; the selection goes back to the game's.
+        gameObject.SetActive(false);
+        UICamera.PopSelection();
     }
 
     void toggle(UISprite s,bool isOn)

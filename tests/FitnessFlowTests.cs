@@ -82,13 +82,6 @@ public class FitnessFlowTests : PlayerTest
 		Assert.Single(ScreenShot.instance.capturePhotos);
 		Press(KeyCode.C);
 		Assert.Equal(2, ScreenShot.instance.capturePhotos.Count);
-		// The in-game music switch is heard: the game's music goes silent, and back.
-		SettingInGame setting = GameObject.Find("NewGameUI").transform.Find("SettingInGame").GetComponent<SettingInGame>();
-		AudioSource music = CYVATO.soundControl.instance.GetComponent<AudioSource>();
-		setting.ToggleBGM();
-		Assert.Equal(0f, music.volume);
-		setting.ToggleBGM();
-		Assert.Equal(1f, music.volume);
 
 		// The time runs out: the camera closes and the result shows the score, calories of R3's table and rank.
 		Until(() => logic.fsm.ActiveStateName == "Result", 4000);
@@ -107,6 +100,29 @@ public class FitnessFlowTests : PlayerTest
 		Assert.Equal(3, posted.Json["record"]["photos"].AsArray().Count);
 		Press(KeyCode.Return);
 		Until(() => UnityEngine.Object.FindObjectOfType<Lobby>() != null && Loaded);
+	}
+
+	/// <summary>In a game (wildfire), Return on the game's Setting button opens the sound switches; Return on each
+	/// turns its sound off and on again, and Escape goes back to the game.</summary>
+	[Fact]
+	public void TheSoundSwitchesTurnEffectsVoiceAndMusicOffAndOnByKeys()
+	{
+		PlayFitnessGame(1);
+		CYVATO.soundControl sound = CYVATO.soundControl.instance;
+		AudioSource[] sources = { sound.EffectAudioSource, sound.AtGameAudioSource, sound.GetComponent<AudioSource>() };
+		Assert.Equal("Setting", UICamera.selectedObject.name);
+		Press(KeyCode.Return);
+		foreach (AudioSource source in sources)
+		{
+			Press(KeyCode.Return);
+			Assert.Equal(sources.Select(a => a == source ? 0f : 1f), sources.Select(a => a.volume));
+			Press(KeyCode.Return);
+			Assert.All(sources, a => Assert.Equal(1f, a.volume));
+			Press(KeyCode.DownArrow);
+		}
+		Press(KeyCode.Escape);
+		Assert.Equal("Setting", UICamera.selectedObject.name);
+		Assert.Equal("Gaming", FitnessGameLogical.instance.fsm.ActiveStateName);
 	}
 
 	/// <summary>A key and a few frames (time stands still while paused).</summary>
