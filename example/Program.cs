@@ -122,7 +122,13 @@ namespace GamePlayer
 		{
 			string dialog = UICamera.dialogStack.Count > 0 ? Name(UICamera.dialogStack.Peek().root) : "none";
 			GameObject ugui = UnityEngine.UI.Selectable.selected;
-			return "  [selected " + Name(UICamera.selectedObject) + (ugui != null && ugui.activeInHierarchy && UnityEngine.EventSystems.StandaloneInputModule.takesKeys(ugui) ? ", uGUI " + ugui.name + " \"" + ugui.GetComponentInChildren<UnityEngine.UI.Text>()?.text + "\"" : "") + ", dialog " + dialog + "]";
+			UIPopupList list = UICamera.selectedObject ? UICamera.selectedObject.GetComponent<UIPopupList>() : null;
+			string item = !list ? "" : " (" + (list.highlighted != null ? "list at " + list.highlighted : list.value) + ")";
+			// In a game, what the user hears: the volumes of its music, voice and effects.
+			CYVATO.soundControl sc = CYVATO.soundControl.instance;
+			Func<AudioSource, string> v = a => a ? a.volume.ToString() : "-";
+			string sound = !sc ? "" : ", music " + v(sc.GetComponent<AudioSource>()) + " voice " + v(sc.AtGameAudioSource) + " effects " + v(sc.EffectAudioSource);
+			return "  [selected " + Name(UICamera.selectedObject) + item + (ugui != null && ugui.activeInHierarchy && UnityEngine.EventSystems.StandaloneInputModule.takesKeys(ugui) ? ", uGUI " + ugui.name + " \"" + ugui.GetComponentInChildren<UnityEngine.UI.Text>()?.text + "\"" : "") + ", dialog " + dialog + sound + "]";
 		}
 
 		/// <summary>The object's name, or its path when another active object has the same name.</summary>
