@@ -144,32 +144,20 @@ namespace GamePlayer
 			SettingInGame setting = GameScene.Node("SettingInGame", root, false).AddComponent<SettingInGame>();
 			setting.enableColor = Color.white;
 			setting.disableColor = Color.gray;
-			setting.sound = Switch(setting, "Sound", "ToggleSound");
-			setting.voice = Switch(setting, "Voice", "ToggleVoice");
-			setting.bgm = Switch(setting, "BGM", "ToggleBGM");
-			Link(setting.sound, setting.voice).startsSelected = true;
-			Link(setting.voice, setting.bgm, setting.sound);
-			Link(setting.bgm, null, setting.voice);
+			GameObject sound = CameraTestScenes.Button(setting.gameObject, "Sound", setting, "ToggleSound");
+			GameObject voice = CameraTestScenes.Button(setting.gameObject, "Voice", setting, "ToggleVoice");
+			GameObject bgm = CameraTestScenes.Button(setting.gameObject, "BGM", setting, "ToggleBGM");
+			setting.sound = sound.GetComponent<UISprite>();
+			setting.voice = voice.GetComponent<UISprite>();
+			setting.bgm = bgm.GetComponent<UISprite>();
+			CameraTestScenes.Link(sound, null, voice).startsSelected = true;
+			CameraTestScenes.Link(voice, sound, bgm);
+			CameraTestScenes.Link(bgm, voice);
 			gaming.mainUI = GameScene.Node("GameUI", root, false);
 			UIButton open = GameScene.Node("Setting", gaming.mainUI).AddComponent<UIButton>();
 			EventDelegate.Add(open.onClick, () => setting.gameObject.SetActive(true));
 			open.onClick.Add(new EventDelegate(setting, "OnEnter"));
 			open.gameObject.AddComponent<UIKeyNavigation>().startsSelected = true;
-		}
-
-		static UISprite Switch(SettingInGame setting, string name, string method)
-		{
-			GameObject go = GameScene.Node(name, setting.gameObject);
-			go.AddComponent<UIButton>().onClick.Add(new EventDelegate(setting, method));
-			return go.AddComponent<UISprite>();
-		}
-
-		static UIKeyNavigation Link(UISprite s, UISprite down, UISprite up = null)
-		{
-			UIKeyNavigation nav = s.gameObject.AddComponent<UIKeyNavigation>();
-			nav.onDown = down ? down.gameObject : null;
-			nav.onUp = up ? up.gameObject : null;
-			return nav;
 		}
 
 		/// <summary>The result screen (score, time, calories, rank, three photos, the GIF, the commit button)

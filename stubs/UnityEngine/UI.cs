@@ -146,7 +146,11 @@ namespace UnityEngine.UI
 		/// <summary>Interactable, and so are the CanvasGroups above it.</summary>
 		public bool IsInteractable()
 		{
-			for (Transform t = transform; t != null; t = t.parent) if (t.GetComponent<CanvasGroup>() != null && !t.GetComponent<CanvasGroup>().interactable) return false;
+			for (Transform t = transform; t != null; t = t.parent)
+			{
+				CanvasGroup g = t.GetComponent<CanvasGroup>();
+				if (g != null && !g.interactable) return false;
+			}
 			return interactable;
 		}
 		internal bool IsLive() { return isActiveAndEnabled && IsInteractable(); }
