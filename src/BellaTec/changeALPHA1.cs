@@ -50,7 +50,7 @@ public class changeALPHA1 : MonoBehaviour {
 			
 			// Only a runonce play stops by itself after the curve length; run() keeps going until
 			// pause or clear.
-			if(timeX>offsetX.length&&runOnce){
+			if(timeX>(offsetX.length > 0 ? offsetX[offsetX.length - 1].time : 0f)&&runOnce){
 				canRun = false;
 			}
 		}
@@ -64,6 +64,7 @@ public class changeALPHA1 : MonoBehaviour {
 		canRun = true;
 		// run() never resets timeX, so a repeated call continues from where the curve was.
 		runOnce = false;
+		offsetX.postWrapMode = WrapMode.Loop;
 	}
 	
 	public void clear()

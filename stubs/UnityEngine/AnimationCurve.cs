@@ -20,6 +20,7 @@ namespace UnityEngine
 		public AnimationCurve() : this(new Keyframe[0]) { }
 		public AnimationCurve(params Keyframe[] keys) { this.keys = keys ?? new Keyframe[0]; }
 		public int length { get { return keys.Length; } }
+		public Keyframe this[int index] { get { return keys[index]; } }
 
 		public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
 		{
