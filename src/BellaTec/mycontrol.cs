@@ -192,6 +192,19 @@ namespace BellaTec
             red.GetComponent<Ball_control>().color = 1;
             red.GetComponent<Ball_control>().pool_eff = pool_red;
         }
+        private bool has_free_neighbour(int cell, int rowmin, int rowmax)
+        {
+            int row = cell / 6;
+            if (cell % 6 > 0 && !all_ball.Contains(cell - 1))
+                return true;
+            if (cell % 6 < 5 && !all_ball.Contains(cell + 1))
+                return true;
+            if (row > rowmin && !all_ball.Contains(cell - 6))
+                return true;
+            if (row < rowmax && !all_ball.Contains(cell + 6))
+                return true;
+            return false;
+        }
         /// <summary>
         /// Spawns the next target(s) of the current pattern. When the queue is empty a new pattern
         /// is built first, its cells are added to all_ball, and its first items are spawned.
@@ -392,7 +405,7 @@ namespace BellaTec
                             // Keeps cell 5 from being chosen when cell 4 is already taken; 367
                             // rules out 5 next to 11, and 396/431 do the same for 35 and its
                             // neighbours.
-                            if (hpos1 == 5 && all_ball.Contains(4))
+                            if ((hpos1 == 5 && all_ball.Contains(4)) || !has_free_neighbour(hpos1, 0, 2))
                             {
                                 isok_1 = false;
                             }
@@ -458,7 +471,7 @@ namespace BellaTec
                         if (!all_ball.Contains(hpos2))
                         {
                             bool isok2 = true;
-                            if ( hpos2 == 35 && all_ball.Contains(34))
+                            if (( hpos2 == 35 && all_ball.Contains(34)) || !has_free_neighbour(hpos2, 3, 5))
                             {
                                 isok2 = false;
                             }
