@@ -141,6 +141,8 @@ namespace CYVATO
         public void StartHelp()
         {
             currLevel = 0;
+            currLevelPath = 0;
+            score = 0f;
             soundcontrol.PlayBeforeGameAudio();
             ChangeGameState(GameState.help);
         }
@@ -775,7 +777,7 @@ namespace CYVATO
                         IfCanShake = false;
                         LineFlag = false;
 
-                        PathIndex++;        //进入下一个路段
+                        PathIndex = 1;        //进入第一个路段
 
                         PathLength = iTween.PathLength(mypath.GetPath(PathIndex));      //得到切换到的路线长度
                         InitTyreData();     //切换到下一段路
