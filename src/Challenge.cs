@@ -158,11 +158,11 @@ public class Challenge : MonoBehaviour {
             if (success)
             {
                 // The texture comes from the request object passed as extra, not from data. The
-                // status message is hidden only on success.
+                // status message is hidden whether or not the download succeeded.
                 NWWW nWWW = extra as NWWW;
                 action(nWWW.texture);
-                AppStatus.instance.Hide();
             }
+            AppStatus.instance.Hide();
         };
         yield return StartCoroutine(NWWW.doWebAsyncAccess(QrCodeUrl, qrcoderesule, null, this));
         // Payment polling starts after the download attempt finishes, whether or not it succeeded.
