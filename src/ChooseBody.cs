@@ -26,6 +26,7 @@ public class ChooseBody : LogicalFlowAction
         if (FitnessGameLogical.exerciseMode == string.Empty)
         {
             GoNext();
+            return;
         }
         chooseUI.gameObject.SetActive(true);
     }
