@@ -24,7 +24,7 @@ public class Coin3 : PropEffect
 	public override void playanime (Propeffectdef l)
 	{
 		playanime (l.effectname);
-		// Each extra play restarts the animation, so the callback fires after the last play.
+		// Each extra play is queued after the previous one, so the callback fires after the last play.
 		if (l.times > 1 && l.times != 999999) {
 			for (int i = 1; i < l.times; i++) {
 				playqueuedanime (l.effectname);
@@ -58,9 +58,11 @@ public class Coin3 : PropEffect
 	public void playqueuedanime (string animename)
 	{
 		if (!string.IsNullOrEmpty (animename)) {
-			GetComponent<Animation> ().Play (animename);
+			GetComponent<Animation> ().PlayQueued (animename);
 			if (animename.Equals ("hit")) {
-				transform.parent.GetComponent<mainctrl> ().playeffectsound (sound);
+				if (transform.parent.GetComponent<mainctrl> ()) {
+					transform.parent.GetComponent<mainctrl> ().playeffectsound (sound);
+				}
 			}
 			if (animename.Equals ("wrongHit")) {
 				if (transform.parent.GetComponent<mainctrl> ()) {
