@@ -56,9 +56,9 @@ public class Coin4 : PropEffect
 	public void playqueuedanime(string animename)
 	{
 		if(!string.IsNullOrEmpty(animename)){
-			this.GetComponent<Animation>().Play(animename);
-			// Unlike playanime, this assumes a mainctrl on the parent and throws if there is none.
-			if(animename.Equals("hit")){
+			this.GetComponent<Animation>().PlayQueued(animename);
+			// As in playanime, the sound needs a mainctrl on the parent; without one the clip still plays, only silently.
+			if(animename.Equals("hit")&&this.transform.parent.GetComponent<mainctrl>()){
 		        this.transform.parent.GetComponent<mainctrl>().playeffectsound(sound);
 			}
 			if(animename.Equals("wrongHit")&&this.transform.parent.GetComponent<mainctrl>()){
