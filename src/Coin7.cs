@@ -54,9 +54,9 @@ public class Coin7 : PropEffect
 	public void playqueuedanime(string animename)
 	{
 		if(!string.IsNullOrEmpty(animename)){
-			this.GetComponent<Animation>().Play(animename);
-			// This assumes a mainctrl on the parent and throws if there is none.
-			if(animename.Equals("hit")){
+			this.GetComponent<Animation>().PlayQueued(animename);
+			// The sound plays only when the parent has a mainctrl.
+			if(animename.Equals("hit")&&this.transform.parent.GetComponent<mainctrl>()){
 		        this.transform.parent.GetComponent<mainctrl>().playeffectsound(sound);
 			}
 			if(animename.Equals("wrongHit")&&this.transform.parent.GetComponent<mainctrl>()){
