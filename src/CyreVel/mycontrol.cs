@@ -426,6 +426,7 @@ namespace CyreVel
         }
         public void call_result()
         {
+            CancelInvoke();
             redball_unappear();
             blueball.SetActive(false);
             start_flag = false;
