@@ -211,6 +211,7 @@ namespace CyviTia
 					}
 					else   //删除
 					{
+						TortaLinManager.instance.webCamera.shakeAreas.Remove(sa);
 						Destroy(gameObject);
 					}
 				}
