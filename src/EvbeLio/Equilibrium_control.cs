@@ -310,7 +310,7 @@ namespace EvbeLio {
 						createCount = 1;
 					}
 					else {
-						createCount = 3;
+						createCount = 2;
 					}
 				}
 				else if (Level <= 7) {
@@ -318,14 +318,14 @@ namespace EvbeLio {
 						createCount = 1;
 					}
 					else{
-						createCount = 3;
+						createCount = 2;
 					}
 				}
 				else if (randomInt < 273) {
 					createCount = 1;
 				}
 				else {
-					createCount = 3;
+					createCount = 2;
 				}
 			}
 			
