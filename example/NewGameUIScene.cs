@@ -33,6 +33,7 @@ namespace GamePlayer
 			PlayMakerFSM fsm = logic.AddComponent<PlayMakerFSM>();
 			FitnessGameLogical logical = logic.AddComponent<FitnessGameLogical>();
 			logical.profildImage = GameScene.Node("Profile", logic).AddComponent<RawImage>();
+			logical.GifWaterText = GameScene.Node("GifWater", logic).AddComponent<Text>();
 			FitnessGaming gaming = GameScene.Node("FitnessGaming", root).AddComponent<FitnessGaming>();
 			gaming.levelUI = gaming.gameObject.AddComponent<LevelUI>();
 			gaming.levelUI.levelLabel = GameScene.Node("Level", gaming.gameObject).AddComponent<Text>();

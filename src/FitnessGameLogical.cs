@@ -458,6 +458,7 @@ public class FitnessGameLogical : MonoBehaviour
         string gameName = g.name;
         DateTime getNowUploadDate = DateTime.Now.Add(BrarezaSetting.timeOffset).ToLocalTime();
         string watrtText = string.Format("运动吧认证：{0}  {1:d}年{2:d}月{3:d}日", gameName, getNowUploadDate.Year, getNowUploadDate.Month, getNowUploadDate.Day);
+        GifWaterText.text = watrtText;
         Debug.Log("Height:" + Screen.height + "Width:" + Screen.width);
 }
     #endregion
