@@ -51,8 +51,9 @@ public class FitnessResultUI : MonoBehaviour {
 		}
 		if (gifGameObject.activeInHierarchy) {
 			TryLoadGif ();
-			// Every load error retries after 0.1 s with no limit; the handler is added again on
-			// each enable.
+			// Every load error retries after 0.1 s with no limit; the handler is registered only
+			// once at a time.
+			gifPlayer.OnLoadError -= TryLoadGif;
 			gifPlayer.OnLoadError += TryLoadGif;
 		}
 	}
