@@ -10,7 +10,8 @@ public class GDjinggong1 : PropEffect {
 	public override void playanime (Propeffectdef l)
 	{
 		// Clears a pending report so a repeated request cannot send two reports.
-		CancelInvoke ();
+		if ("start".Equals (l.effectname))
+			CancelInvoke ();
 		playanime(l.effectname);
 	}
 	
