@@ -80,10 +80,10 @@ public class GameAudiomanager : MonoBehaviour
             case TipVoiceType.Excellent:
                 if (_allVoiceDic[0].Count > 0)
                 {
-                    // Keys are file positions, but clips arrive asynchronously. If some key below
-                    // Count has not loaded yet, this lookup can throw.
+                    // Keys are file positions, but clips arrive asynchronously, so the index picks
+                    // among the clips loaded so far rather than by key.
                     randomIndex = UnityEngine.Random.Range(0, _allVoiceDic[0].Count);
-                    clip = _allVoiceDic[0][randomIndex];
+                    clip = new List<AudioClip>(_allVoiceDic[0].Values)[randomIndex];
                 }
 
                 break;
@@ -91,7 +91,7 @@ public class GameAudiomanager : MonoBehaviour
                 if (_allVoiceDic[1].Count > 0)
                 {
                     randomIndex = UnityEngine.Random.Range(0, _allVoiceDic[1].Count);
-                    clip = _allVoiceDic[1][randomIndex];
+                    clip = new List<AudioClip>(_allVoiceDic[1].Values)[randomIndex];
                 }
 
                 break;
@@ -99,7 +99,7 @@ public class GameAudiomanager : MonoBehaviour
                 if (_allVoiceDic[2].Count > 0)
                 {
                     randomIndex = UnityEngine.Random.Range(0, _allVoiceDic[2].Count);
-                    clip = _allVoiceDic[2][randomIndex];
+                    clip = new List<AudioClip>(_allVoiceDic[2].Values)[randomIndex];
                 }
 
                 break;
@@ -107,7 +107,7 @@ public class GameAudiomanager : MonoBehaviour
                 if (_allVoiceDic[3].Count > 0)
                 {
                     randomIndex = UnityEngine.Random.Range(0, _allVoiceDic[3].Count);
-                    clip = _allVoiceDic[3][randomIndex];
+                    clip = new List<AudioClip>(_allVoiceDic[3].Values)[randomIndex];
                 }
 
                 break;
@@ -115,7 +115,7 @@ public class GameAudiomanager : MonoBehaviour
                 if (_allVoiceDic[4].Count > 0)
                 {
                     randomIndex = UnityEngine.Random.Range(0, _allVoiceDic[4].Count);
-                    clip = _allVoiceDic[4][randomIndex];
+                    clip = new List<AudioClip>(_allVoiceDic[4].Values)[randomIndex];
                 }
 
                 break;
@@ -123,7 +123,7 @@ public class GameAudiomanager : MonoBehaviour
                 if (_allVoiceDic[5].Count > 0)
                 {
                     randomIndex = UnityEngine.Random.Range(0, _allVoiceDic[5].Count);
-                    clip = _allVoiceDic[5][randomIndex];
+                    clip = new List<AudioClip>(_allVoiceDic[5].Values)[randomIndex];
                 }
 
                 break;
