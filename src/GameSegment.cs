@@ -133,8 +133,8 @@ public class GameSegment {
         }
         else
         {
-            // Setting audio to null makes later Length checks in Load or here throw.
-            audio = null;
+            // With no audio the name stays empty, so later Length checks in Load or here still work.
+            audio = string.Empty;
         }
     }
 
