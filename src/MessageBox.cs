@@ -55,6 +55,7 @@ public class MessageBox : MonoBehaviour
 	ClickHandler onOK;
 	ClickHandler onCancel;
 	ClickHandler onNext;
+	private bool nextPage;
 
 	public Text message;
 	public GameObject ok;
@@ -230,11 +231,13 @@ public class MessageBox : MonoBehaviour
 					okMsg.text = "确认";
 					message.text = msgs [count];
 					onNext = next;
+					nextPage = true;
 				}else if(msgs.Length > count+1)
 				{
 					okMsg.text = "下一页";
 					message.text = msgs [count];
 					count ++;
+					nextPage = true;
 				}
 			};
 		}
@@ -341,8 +344,11 @@ public class MessageBox : MonoBehaviour
 			return;
 		}
 		if (onNext != null) {
+			nextPage = false;
 			onNext();
-			Hide ();
+			if (!nextPage) {
+				Hide ();
+			}
 		}else{
 			if (onOK != null) {
 				onOK ();
