@@ -293,9 +293,13 @@ public class NewBoneDataManager : MonoBehaviour
     {
 
         var boneData = new NewBoneData();
-        // P is shared with currentData rather than copied, so S is added into the caller's joints
-        // in place.
-        boneData.P = currentData.P;
+        // P is copied from currentData with S reset, so the caller's joints are left untouched.
+        foreach (var joint in currentData.P)
+        {
+            var copy = new NewPosShake(0, 0, 0);
+            copy.P = new newBoneVector2(joint.P.x, joint.P.y);
+            boneData.P.Add(copy);
+        }
         List<NewBoneData> mean = new List<NewBoneData>();
         mean.Clear();
         for (int i = 0; i < 5; i++)
