@@ -58,8 +58,8 @@ public class ProgressBarUI : MonoBehaviour {
 
 	public void TweenRedBackground(OnFinish onFinish) {
 		// StopCoroutine by name halts only coroutines started by that name, while the one here is
-		// started from an IEnumerator, so an earlier flash may still be running.
-		StopCoroutine("doTween");
+		// started from an IEnumerator, so an earlier flash is halted through its stored IEnumerator.
+		if(tweenBG.currTweenCorou != null) StopCoroutine(tweenBG.currTweenCorou);
 		tweenBG.tweenRedBackground = true;
 		tweenBG.currTweenCorou = doTween(onFinish);
 		StartCoroutine(tweenBG.currTweenCorou);
