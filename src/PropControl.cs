@@ -76,6 +76,7 @@ public class PropControl : MonoBehaviour
 					print ("fallend");
 					// Reported as not bonus because a fall ends the target without a counted hit.
 					mainctrl.GetComponent<mainctrl> ().memberendevent (int.Parse (this.name), prop.count, false);
+					mainctrl.GetComponent<mainctrl> ().setshakeareafree (prop.shakeareacount);
 					Destroy (this.gameObject);
 				}
 			}
@@ -398,7 +399,7 @@ public class PropControl : MonoBehaviour
 					PositionTransformation.Add (v);
 				}
 			} else if (ap.property.Equals ("SetPropRotationTransformation")) {
-				prop.RotationTransformation.Clear ();
+				prop.RotationTransformation = new List<Vector3> ();
 				ArrayList ar = ap.value as ArrayList;
 				int k = UnityEngine.Random.Range (0, ar.Count);
 				ArrayList RT = ar [k] as ArrayList;
@@ -408,7 +409,7 @@ public class PropControl : MonoBehaviour
 					prop.RotationTransformation.Add (v);
 				}
 			} else if (ap.property.Equals ("SetPropSizeTransformation")) {
-				prop.SizeTransformation.Clear ();
+				prop.SizeTransformation = new List<float> ();
 				ArrayList ar = ap.value as ArrayList;
 				int k = UnityEngine.Random.Range (0, ar.Count);
 				ArrayList ST = ar [k] as ArrayList;
@@ -452,7 +453,7 @@ public class PropControl : MonoBehaviour
 					PositionTransformation.Add (v);
 				}
 			} else if (ap.property.Equals ("SetStaticPropRotationTransformation")) {
-				prop.RotationTransformation.Clear ();
+				prop.RotationTransformation = new List<Vector3> ();
 				ArrayList ar = ap.value as ArrayList;
 				int k = UnityEngine.Random.Range (0, ar.Count);
 				ArrayList RT = ar [k] as ArrayList;
@@ -462,7 +463,7 @@ public class PropControl : MonoBehaviour
 					prop.RotationTransformation.Add (v);
 				}
 			} else if (ap.property.Equals ("SetStaticPropSizeTransformation")) {
-				prop.SizeTransformation.Clear ();
+				prop.SizeTransformation = new List<float> ();
 				ArrayList ar = ap.value as ArrayList;
 				int k = UnityEngine.Random.Range (0, ar.Count);
 				ArrayList ST = ar [k] as ArrayList;
