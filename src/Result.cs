@@ -17,6 +17,8 @@ public class Result : LogicalFlowAction
 
     UnityEngine.UI.CanvasScaler UICanvasRoot;
 
+    bool commitListenerAdded = false;
+
     /// <summary>
     /// Rank thresholds, parallel to results and ranks by index. getRank keeps the last index whose
     /// threshold the score strictly exceeds, so 6000 is still C- and 6001 is C; a score of exactly
@@ -48,8 +50,8 @@ MotionSegment.Result.Normal, MotionSegment.Result.Normal, MotionSegment.Result.N
 
     /// <summary>
     /// Entering the result state closes the camera, then either skips straight on, returns to Main
-    /// for the tutorial, or fills the result screen. The commit listener is added on every entry,
-    /// so a repeated entry adds another handler for the same button.
+    /// for the tutorial, or fills the result screen. The commit listener is added only once,
+    /// so a repeated entry does not add another handler for the same button.
     /// </summary>
     public override void OnEnter()
     {
@@ -61,11 +63,15 @@ MotionSegment.Result.Normal, MotionSegment.Result.Normal, MotionSegment.Result.N
             GoNext();
             return;
         }
-        gameUI.resultUI.commit.onClick.AddListener(() => 
+        if (!commitListenerAdded)
         {
-            DoFinish();
-            gameUI.resultUI.CommitButton();
-        });
+            commitListenerAdded = true;
+            gameUI.resultUI.commit.onClick.AddListener(() => 
+            {
+                DoFinish();
+                gameUI.resultUI.CommitButton();
+            });
+        }
 
         if (GameMode.gameMode == GameMode.GameModeType.Tutorial)
         {
@@ -124,7 +130,8 @@ MotionSegment.Result.Normal, MotionSegment.Result.Normal, MotionSegment.Result.N
 
         // UICanvasRoot is only set when OnEnter reaches its end. After a skipCommit or tutorial
         // entry it may still be unset here.
-        UICanvasRoot.matchWidthOrHeight = 1;
+        if (UICanvasRoot != null)
+            UICanvasRoot.matchWidthOrHeight = 1;
         if (gameUI && gameUI.mainGameUI && gameUI.resultUI)
         {
             gameUI.mainGameUI.gameObject.SetActive(false);
