@@ -91,7 +91,8 @@ public class ResultCommiter : MonoBehaviour
                 if (uploadSuccess)
                 {
                     results.RemoveAt(0);
-                    RemoveOneSaveResult();
+                    if (firstStart)
+                        RemoveOneSaveResult();
                     Debug.Log("上传用时" + UpLoadTimer);
                     if (Result.Instance)
                     {
@@ -212,6 +213,8 @@ public class ResultCommiter : MonoBehaviour
         }
 
         ArrayList array = JSON.JsonDecode(code) as ArrayList;
+        if (array == null)
+            array = new ArrayList();
 
         foreach (Hashtable t in array)
         {
