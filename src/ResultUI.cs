@@ -51,6 +51,7 @@ public class ResultUI : MonoBehaviour
         {
             TryLoadGif();
             // Any load error triggers another load attempt after 0.1 s.
+            gifPlayer.OnLoadError -= new AnimatedGifPlayer.OnLoadErrorAction(TryLoadGif);
             gifPlayer.OnLoadError += new AnimatedGifPlayer.OnLoadErrorAction(TryLoadGif);
         }
 
