@@ -135,6 +135,7 @@ public class ScreenShot : MonoBehaviour {
         // Keeps the newest shots, dropping index 0 to hold 3 photos, or 2 in gif mode.
         if (capturePhotos.Count == 3 || (capturePhotos.Count == 2 && GameConfig.usegif && GameConfig.enableUseGif))
         {
+            capturePhotos[0].Release();
             capturePhotos.RemoveAt(0);
         }
 
@@ -142,6 +143,8 @@ public class ScreenShot : MonoBehaviour {
             ret = new CapturePhoto();
             capturePhotos.Add(TakeScreenShot(rtt, ret, factor));
         }
+
+        Destroy(rtt);
 
         Debug.Log("photo" + capturePhotos.Count);
     }
