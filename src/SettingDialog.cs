@@ -531,7 +531,7 @@ public class SettingDialog : MonoBehaviour
         for (int i = 0; i < count; i++)
         {
             name = WebCamTexture.devices[i].name;
-            if (name == cam)
+            if (name == cam || Regex.Replace(name, @"\d$", string.Empty) == cam)
             {
                 return i;
             }
