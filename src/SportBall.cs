@@ -66,14 +66,14 @@ public class SportBall : PropEffect
 	}
 
 	/// <summary>
-	/// This calls Play, not PlayQueued, so each repeat restarts the clip rather than waiting for
-	/// the previous one.
+	/// This calls PlayQueued, not Play, so each repeat waits for the previous one rather than
+	/// restarting the clip.
 	/// </summary>
 	public void playqueuedanime(string animename)
 	{
 		if (!string.IsNullOrEmpty(animename))
 		{
-			GetComponent<Animation>().Play(animename);
+			GetComponent<Animation>().PlayQueued(animename);
 		
 			if (animename.Equals("hit"))
 			{
