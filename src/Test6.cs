@@ -137,6 +137,10 @@ public class Test6 : MonoBehaviour
         }
         else
         {
+            if (webcam != null)
+            {
+                webcam.Stop();
+            }
             webcam = new WebCamTexture(WebCamTexture.devices[cameraIndex].name, 640, 480);
             webcam.Play();
 
