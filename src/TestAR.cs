@@ -4,6 +4,7 @@ public class TestAR : MonoBehaviour
 {
 
     NativeCamera.Size cameraSize;
+    bool cameraOpened = false;
     int cameraIndex = 0;
     WebCamTexture webcam;
     GameObject cube;
@@ -14,12 +15,6 @@ public class TestAR : MonoBehaviour
         webcam = new WebCamTexture(WebCamTexture.devices[cameraIndex].name, 640, 480);
         webcam.Play();
 
-        // Read right after Play, so it holds whatever size the WebCamTexture reports then, not
-        // necessarily the requested 640x480.
-        cameraSize = new NativeCamera.Size(webcam.width, webcam.height);
-        Debug.Log(string.Format("Camera Size = {0} x {1}", cameraSize.w, cameraSize.h));
-
-        NativeCamera.Camera.openWebcamTexture(webcam, cameraSize);
         GetComponent<GUITexture>().texture = webcam;
 
         cube = GameObject.Find("cube");
@@ -31,12 +26,26 @@ public class TestAR : MonoBehaviour
         // Pass data to the plugin only on frames where the webcam delivered a new image.
         if (webcam.didUpdateThisFrame)
         {
+            if (!cameraOpened)
+            {
+                // Read once the first frame has arrived, so it holds the size the WebCamTexture
+                // actually delivers, not necessarily the requested 640x480.
+                cameraSize = new NativeCamera.Size(webcam.width, webcam.height);
+                Debug.Log(string.Format("Camera Size = {0} x {1}", cameraSize.w, cameraSize.h));
+
+                NativeCamera.Camera.openWebcamTexture(webcam, cameraSize);
+                cameraOpened = true;
+            }
             NativeCamera.Camera.updateWebcamTexture();
         }
     }
 
     void OnApplicationPause(bool pause)
     {
+        if (!cameraOpened)
+        {
+            return;
+        }
         if (pause)
         {
             NativeCamera.Camera.closeWebcamTexture();
