@@ -47,7 +47,7 @@ public class changeALPHA_once : MonoBehaviour
             {
             }
             // Only runonce mode stops; run() loops the curve until pause or clear.
-            if (timeX > offsetX.length && runOnce)
+            if (runOnce && timeX > (offsetX.length > 0 ? offsetX[offsetX.length - 1].time : 0.0f))
             {
                 canRun = false;
             }
