@@ -13,10 +13,14 @@ public class TortaLinManager : MonoBehaviour
 	public TortaLinCamera webCamera = new TortaLinCamera();
 	
 	/// <summary>
-	/// Records the instance at construction, so an instance placed in a scene becomes the
+	/// Records the instance when it awakes, so an instance placed in a scene becomes the
 	/// singleton.
 	/// </summary>
 	private TortaLinManager()
+	{
+	}
+
+	void Awake()
 	{
 		_instance = this;
 	}
