@@ -73,6 +73,12 @@ public class UIGameList : MonoBehaviour
 		if (hasbig)
 		{
 			uigameListItem = this.getFreeItem(g.layout);
+			// A big tile cannot start in the last column, so it drops to column 0 of the next row.
+			if (g.layout != 0 && this.y == UIGameList.column - 1)
+			{
+				this.x++;
+				this.y = 0;
+			}
 			// A big tile fills rows x and x+1 and columns y and y+1, so the row below is claimed
 			// ahead of the small tiles that later reach it.
 			if (g.layout != 0 && this.gameItems[this.x, this.y] == null)
@@ -92,18 +98,19 @@ public class UIGameList : MonoBehaviour
 			{
 				uigameListItem.xRow = this.x;
 				uigameListItem.yColumn = this.y;
-				if (this.gameItems[this.x, this.y + 2] == null)
+				if (this.y + 3 < UIGameList.column && this.gameItems[this.x, this.y + 2] == null)
 				{
+					uigameListItem.yColumn = this.y + 2;
 					for (int k = this.x; k < this.x + 2; k++)
 					{
-						for (int l = this.y; l < this.y + 2; l++)
+						for (int l = this.y + 2; l < this.y + 4; l++)
 						{
 							this.gameItems[k, l] = uigameListItem;
 						}
 					}
-					// Skips past the occupied cell and the two just filled: from column 0 this
-					// moves the cursor to 3.
-					this.y += 3;
+					// Skips past the occupied cells and the two just filled: from column 0 this
+					// moves the cursor to the end of the row.
+					this.y += 4;
 				}
 				else
 				{
