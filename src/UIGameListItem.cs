@@ -1100,10 +1100,9 @@ public class UIGameListItem : MonoBehaviour
             yield return new WaitForSeconds(10);
             // The action handed in here runs the download-failure handling when the network check
             // fails.
-            bool isNetWork = MyUtility.CheckNetWork(action);
-            // This compares against "安装成功" with no trailing space, while OnInstall sets "安装成功 "
-            // with one, so only a failed network check ends this loop.
-            if (!isNetWork || progressLabel.text == "安装成功")
+            // A finished install (the label OnInstall sets, with its trailing space) ends this loop
+            // before the network is checked, so a later drop cannot undo the install.
+            if (progressLabel.text == "安装成功 " || !MyUtility.CheckNetWork(action))
             {
                 break;
             }
