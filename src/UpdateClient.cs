@@ -79,8 +79,10 @@ public class UpdateClient : MonoBehaviour {
 	}
 
 	void StartInstallProgram(){
-		Invoke ("QuitClient",0.5f);
-		InstallAPK (filepath);
+		if (InstallAPK (filepath))
+			Invoke ("QuitClient",0.5f);
+		else
+			MessageBox.instance.ShowOK("安装失败, 请稍候再试", "确定", DownloadNewVersion);
 	}
 
 	public bool InstallAPK(string path)
