@@ -50,6 +50,10 @@ namespace ValnoLia
                 {
                     control.GetComponent<mycontrol>().wall.GetComponent<wall_control>().clear1wall(5);
                 }
+                else
+                {
+                    return;
+                }
                 hit_f = true;
             }
         }
