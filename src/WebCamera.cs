@@ -508,11 +508,11 @@ public class WebCamera_NativeCamera : WebCameraImplBase
 
             if(rotate180inEditor)
             {
-                sa.center.x = Mathf.FloorToInt(texture2DRect.width - sa.center.x);
-                sa.center.y = Mathf.FloorToInt(texture2DRect.height - sa.center.y);
+                sa.center.x = Mathf.FloorToInt(texture2DRect.width / ratio - sa.center.x);
+                sa.center.y = Mathf.FloorToInt(texture2DRect.height / ratio - sa.center.y);
 
-                sa.direction.x = Mathf.FloorToInt(texture2DRect.width - sa.direction.x);
-                sa.direction.y = Mathf.FloorToInt(texture2DRect.height - sa.direction.y);
+                sa.direction.x = -sa.direction.x;
+                sa.direction.y = -sa.direction.y;
 
             }
         }
