@@ -285,6 +285,7 @@ public class master : MonoBehaviour {
 		} else {
 			enshake[f2] = -1;
 			create_counter_hint(f2);
+			special_hit = 0;
 			f3 = Random.Range(0,2);
 			if (f3 == 0) {
 				while (true) {
@@ -596,6 +597,7 @@ public class master : MonoBehaviour {
 					attack_time_piece = Time.time;
 				}
 				if ((Time.time - attack_start) > attack_time) {
+					destroyallhint ();
 					status = "wait";
 					time_piece = Time.time;
 				}
