@@ -213,8 +213,8 @@ public class PurchaseUI : MonoBehaviour
             {
                 NWWW dogangroup = extra as NWWW;
                 Qrcode.texture = dogangroup.texture;
-                AppStatus.instance.Hide();
             }
+            AppStatus.instance.Hide();
         };
         yield return StartCoroutine(NWWW.doWebAsyncAccess(QrCodeUrl, c, null, this));
         StartCoroutine(DoBuy());
