@@ -29,8 +29,9 @@ public class yinlidahuang : PropEffect
     public override void playanime(Propeffectdef l)
     {
         // Cancels a pending report from an earlier effect so only the newest effect reports, and
-        // only once.
-        CancelInvoke();
+        // only once; an effect that reports nothing leaves it pending.
+        if ("start".Equals(l.effectname) || "normalhit".Equals(l.effectname) || "finishhit".Equals(l.effectname))
+            CancelInvoke();
         playanime(l.effectname);
     }
     public void playanime(string animename)
