@@ -30,10 +30,9 @@ public class FitnessResult : LogicalFlowAction{
 	public override void OnEnter(){
 		base.OnEnter();
 		waterCamera.transform.parent.gameObject.SetActive(true);
-		// A listener is added on every entry; only doCommit removes them.
-		FitnessResultUi.commitButton.onClick.AddListener (() => {
-			Commit();
-		});
+		// The listener is added once however often the state is entered; doCommit replaces it.
+		FitnessResultUi.commitButton.onClick.RemoveListener (Commit);
+		FitnessResultUi.commitButton.onClick.AddListener (Commit);
 		Time.timeScale = 1;
 
 		if (FitnessGameLogical.instance.receiveUIEventObject) {
