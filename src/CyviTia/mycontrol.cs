@@ -1788,6 +1788,7 @@ public class mycontrol : MonoBehaviour
 
     public void call_result()   //调用结算
     {
+        CancelInvoke();
         start_flag = false;
     }
 

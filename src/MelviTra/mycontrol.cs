@@ -65,6 +65,7 @@ namespace MelviTra
         }
         public void call_result()//遊戲結束 遊戲器件 主要因為要show人別的不需要關掉
         {
+            CancelInvoke();
             start_flag = false;
             allthings.SetActive(false);
         }

@@ -202,7 +202,7 @@ namespace ValnoLia
 		
 		public void call_result()
 		{
-			
+			CancelInvoke("newlevel");
 			start_flag = false;
 			circle.SetActive(false);
 			wall.SetActive(false);
