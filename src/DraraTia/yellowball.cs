@@ -121,6 +121,8 @@ namespace DraraTia
 		{
 			if(f==1)
 			{
+				if (sa != null)
+					TortaLinManager.instance.webCamera.shakeAreas.Remove(sa);
 				sa=new ShakeArea();
 				TortaLinManager.instance.webCamera.shakeAreas.Add(sa);
 				
