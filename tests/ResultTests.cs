@@ -84,6 +84,36 @@ public class ResultTests : PlayerTest
 		Assert.False(dialog.upLoadDataBtn.gameObject.activeSelf);
 	}
 
+	[Fact]
+	public void ARepeatedResultEntryCommitsOnceAndKeepsTheEarlierUnsentResult()
+	{
+		string save = Application.persistentDataPath + "/local.save";
+		File.WriteAllText(save, "[{\"user\":\"u\",\"playDateTime\":\"2026-01-05 10:00:00\",\"gameName\":\"boxing\",\"gameTime\":10,\"gameScore\":80,"
+			+ "\"calorie\":30,\"key\":\"k1\",\"token\":\"demo-token\",\"remark\":\"\",\"sign\":\"s\",\"watch_video\":false,\"photoString\":[]}]");
+		PlayerPrefs.SetInt("FirstTimeInstall3.0", 1);
+		PlayerPrefs.SetInt("FirstTimeInstall3.2", 1);
+		server.SetRecordsDown(true);
+		Frames((750, true), (1, false));
+		ToLobby();
+		DismissNotice();
+		Until(() => ResultCommiter.instance.results.Count == 0);
+
+		// The records come back; 晨间瑜伽 is played, its result entered twice and committed once.
+		server.SetRecordsDown(false);
+		UIGameListItem yoga = Open("推荐", 0);
+		Download(yoga);
+		UICamera.selectedObject = yoga.trainbtn.gameObject;
+		Press(KeyCode.Return);
+		Until(() => Result.Instance != null && Result.Instance.gameUI.resultUI.gameObject.activeSelf, 2500);
+		Result.Instance.OnEnter();
+		Until(() => Result.Instance.gameUI.resultUI.photoButtons.All(b => b.photo.texture != null));
+		Press(KeyCode.Return);
+		Until(() => UnityEngine.Object.FindObjectOfType<Lobby>() != null && Loaded);
+		EngineHost.RunFor(2f);
+		Assert.Single(server.Posted, p => p.Path.EndsWith("/learners/records") && (string)p.Json["record"]["key"] != "k1");
+		Assert.Contains("\"key\":\"k1\"", File.ReadAllText(save));
+	}
+
 	/// <summary>The posted record's fields.</summary>
 	class JsonNodeRecord
 	{
