@@ -95,6 +95,22 @@ public class CourseTests : PlayerTest
 		Assert.True(File.Exists(now.path + "/release.txt"));
 	}
 
+	[Fact]
+	public void AnInstalledCourseStaysInstalledWhenTheNetworkDropsAfterwards()
+	{
+		ToLobby();
+		DismissNotice();
+		UIGameListItem yoga = Open("推荐", 0);
+		Download(yoga);
+		Assert.Equal("安装成功 ", yoga.progressLabel.text);
+		Application.internetReachability = NetworkReachability.NotReachable;
+		EngineHost.RunFor(25f);
+		if (Box.IsShow()) Press(KeyCode.Return);
+		Assert.Single(GameManager.installGames);
+		Assert.True(yoga.playbtn.activeSelf);
+		Assert.False(yoga.dlbtn.activeSelf);
+	}
+
 	/// <summary>Installs the course and plays it; returns when Loading has done its part.</summary>
 	void Play(string tab, int index)
 	{
