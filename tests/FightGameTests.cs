@@ -130,4 +130,19 @@ public class FightGameTests : PlayerTest
 		Until(() => Play(m, false) && !control.start_flag, 300);
 		Assert.Equal(0, control.fail);
 	}
+
+	[Fact]
+	public void AnAttackRoundThatRunsOutWhileThePlayerStandsStillTakesItsTargetHintsAway()
+	{
+		mycontrol control = Start(false);
+		master m = control.master.GetComponent<master>();
+		// Level 1 has no counter rounds; standing still, each attack round ends when its time runs out.
+		for (int round = 0; round < 3; round++)
+		{
+			Until(() => Play(m, false) && m.status == "attack_check", 1200);
+			Assert.NotEqual(0, m.fight_hint_p.Sum(p => p.transform.childCount));
+			Until(() => Play(m, false) && m.status == "wait", 300);
+			Assert.All(m.fight_hint_p, p => Assert.Equal(0, p.transform.childCount));
+		}
+	}
 }
