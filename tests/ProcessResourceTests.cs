@@ -24,4 +24,17 @@ public class ProcessResourceTests : PlayerTest
 		Assert.Equal("yes", PlayerPrefs.GetString("alreadydl"));
 		Assert.Equal("现在我们已经完成了准备，精彩的运动健身即将开始，请稍候", process.uiText.text);
 	}
+
+	[Fact]
+	public void FirstRunWithTheServerDownStillOpensTheLobby()
+	{
+		GamePlayer.Program.Options(RuntimePlatform.WindowsPlayer, false);
+		Launch();
+		Until(() => Object.FindObjectOfType<ProcessResource>() != null);
+		// The server goes down before the first bundle is fetched: each download fails, its bundle is null.
+		server.Stop();
+		Until(() => Object.FindObjectOfType<Lobby>() != null, 100000);
+
+		Assert.Equal("yes", PlayerPrefs.GetString("alreadydl"));
+	}
 }
