@@ -79,4 +79,22 @@ public class ExerciseSessionTests : PlayerTest
 		Assert.Equal(score, (int)(double)posted.Json["record"]["score"]);
 		Until(() => UnityEngine.Object.FindObjectOfType<Lobby>() != null && Loaded);
 	}
+
+	[Fact]
+	public void ACourseWithoutABodyTypeGoesStraightFromThePickerToTheCalibration()
+	{
+		Frames(0);
+		ToLobby();
+		DismissNotice();
+		Download(Open("健身", 0));
+		// The course names no fitnessType.
+		GameManager.GetGameInfo("L1005").param = "time=5";
+		Press(KeyCode.Return);
+		Until(() => FitnessGameLogical.instance != null && FitnessGameLogical.instance.fsm != null && FitnessGameLogical.instance.fsm.ActiveStateName == "AdjustLeft", 6000);
+		EngineHost.RunFor(0.5f);
+		Assert.Null(GameObject.Find("ChooseUI"));
+		// Start does not skip the calibration.
+		Press(KeyCode.Return);
+		Assert.Equal("AdjustLeft", FitnessGameLogical.instance.fsm.ActiveStateName);
+	}
 }

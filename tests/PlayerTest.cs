@@ -26,6 +26,7 @@ public abstract class PlayerTest : SceneTest
 		GameManager.installGames.Clear();
 		GameManager.mygamelist.Clear();
 		GameManager.hasbuygame = false;
+		FitnessGameLogical.exerciseMode = string.Empty;
 		typeof(FitnessMain).GetField("alreadyProcess", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
 		GamePlayer.Program.Options(RuntimePlatform.LinuxPlayer, false);
 	}
