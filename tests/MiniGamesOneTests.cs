@@ -144,6 +144,25 @@ public class MiniGamesOneTests : PlayerTest
 	}
 
 	[Fact]
+	public void BlueAndRedPairsSkipATopCellWithNoFreeNeighbour()
+	{
+		var control = PlayFitnessGame(5).GetComponent<BellaTec.mycontrol>();
+		Set(control, "mode", 3);
+		MethodInfo createball = typeof(BellaTec.mycontrol).GetMethod("createball", BindingFlags.Instance | BindingFlags.NonPublic);
+		// Of the top rows only 0, 4 and 5 are free; 1 and 6 are taken, so 0 has no free neighbour and the pair is 4 and 5.
+		for (int seed = 0; seed < 8; seed++)
+		{
+			UnityEngine.Random.InitState(seed);
+			((Queue<int>)Get(control, "next_ball")).Clear();
+			control.all_ball.Clear();
+			control.all_ball.AddRange(Enumerable.Range(0, 18).Except(new[] { 0, 4, 5 }));
+			Assert.True(System.Threading.Tasks.Task.Run(() => createball.Invoke(control, null)).Wait(5000), "seed " + seed);
+			Assert.Contains(4, control.all_ball);
+			Assert.Contains(5, control.all_ball);
+		}
+	}
+
+	[Fact]
 	public void BlueBallsScoreAndTheRedWaveCostsPoints()
 	{
 		GameObject main = PlayFitnessGame(2);
