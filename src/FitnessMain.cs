@@ -86,8 +86,7 @@ public class FitnessMain : MonoBehaviour {
 		SettingDialog.LoadSetting();
 		
 		// Only reads TortaLinManager.instance, so that it is touched during Awake.
-		MonoBehaviour bleh = null;
-		bleh = TortaLinManager.instance;
+		MonoBehaviour manager = TortaLinManager.instance;
 	}
 	
 	// Use this for initialization

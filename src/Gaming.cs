@@ -437,24 +437,24 @@ public class Gaming : LogicalFlowAction
             Debug.Log("精准模式关键帧成绩 "+ currFinalGrade);
             if (GameConfig.motionCheck == GameConfig.MotionCheck.High)
             {
-                float aaa = 0;
+                float raise = 0;
                 if (GameConfig.motionCheck != GameConfig.MotionCheck.None)
                 {
                     // Every threshold is raised by 0.05 times the integer value of the check
                     // level. Inside this branch the level is always High, so the None test always
                     // passes.
-                    aaa = 0.05f * (int) GameConfig.motionCheck;
+                    raise = 0.05f * (int) GameConfig.motionCheck;
                 }
 
-                if (currFinalGrade >= detector.currRecFrame.excellent + aaa)
+                if (currFinalGrade >= detector.currRecFrame.excellent + raise)
                 {
                     detector.currRecFrame.result = MotionSegment.Result.Excellent;
                 }
-                else if (currFinalGrade >= detector.currRecFrame.good + aaa)
+                else if (currFinalGrade >= detector.currRecFrame.good + raise)
                 {
                     detector.currRecFrame.result = MotionSegment.Result.Good;
                 }
-                else if (currFinalGrade >= detector.currRecFrame.normal + aaa)
+                else if (currFinalGrade >= detector.currRecFrame.normal + raise)
                 {
                     detector.currRecFrame.result = MotionSegment.Result.Normal;
                 }

@@ -211,8 +211,8 @@ public class PurchaseUI : MonoBehaviour
         {
             if (success)
             {
-                NWWW dogangroup = extra as NWWW;
-                Qrcode.texture = dogangroup.texture;
+                NWWW nWWW = extra as NWWW;
+                Qrcode.texture = nWWW.texture;
             }
             AppStatus.instance.Hide();
         };

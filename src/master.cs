@@ -570,18 +570,18 @@ public class master : MonoBehaviour {
 				// After hint_time of idle, the next round begins: a guard round with 50% chance on
 				// level 3 and 40% otherwise.
 				if ((Time.time - time_piece) > hint_time) {
-					int ww = Random.Range (0, 10);
-					bool her = false;
+					int roll = Random.Range (0, 10);
+					bool guard = false;
 					if (control.GetComponent<mycontrol> ().level == 3) {
-						if (ww < 5) {
-							her = true;
+						if (roll < 5) {
+							guard = true;
 						}
 					} else {
-						if (ww < 4) {
-							her = true;
+						if (roll < 4) {
+							guard = true;
 						}
 					}
-					if (her == true) {
+					if (guard == true) {
 						guard_choose ();
 					} else {
 						attackchoose ();

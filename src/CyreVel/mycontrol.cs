@@ -64,13 +64,13 @@ namespace CyreVel
         }
         public void score_minus()
         {
-            int sss;
+            int penalty;
             if (difficulty == 0)
-                sss = 52;
+                penalty = 52;
             else if (difficulty == 1)
-                sss = 60;
+                penalty = 60;
             else
-                sss = 70;
+                penalty = 70;
             // Below 10000 the score cannot drop beneath the start of the current level: at
             // gamelevel 3 the floor is 2000, so 2030 minus 60 becomes 2000.
             if (score < 10000)
@@ -78,8 +78,8 @@ namespace CyreVel
                 // A score at or below the floor is left unchanged and the UI is not updated.
                 if (score > 1000 * (gamelevel - 1))
                 {
-                    if (score - sss >= 1000 * (gamelevel - 1))
-                        score -= sss;
+                    if (score - penalty >= 1000 * (gamelevel - 1))
+                        score -= penalty;
                     else
                         score = 1000 * (gamelevel - 1);
                     uicontrol.changeScore(score);
@@ -89,8 +89,8 @@ namespace CyreVel
             else
             {
                 // From 10000 upward the floor is 10000 and the fill bar is not touched.
-                if (score - sss > 10000)
-                    score -= sss;
+                if (score - penalty > 10000)
+                    score -= penalty;
                 else
                     score = 10000;
                 uicontrol.changeScore(score);
@@ -99,14 +99,14 @@ namespace CyreVel
         }
         public void score_plus()
         {
-            int sss;
+            int points;
             if (difficulty == 0)
-                sss = 47;
+                points = 47;
             else if (difficulty == 1)
-                sss = 54;
+                points = 54;
             else
-                sss = 60;
-            score += sss;
+                points = 60;
+            score += points;
             uicontrol.changeScore(score);
             if (score < 10000)
             {
@@ -320,8 +320,8 @@ namespace CyreVel
                 else
                 {
                     level = 2;
-                    int sss = Random.Range(0, 2);
-                    if (sss == 0)
+                    int pick = Random.Range(0, 2);
+                    if (pick == 0)
                     {
                         mode1();
                         ball_count = 1;
@@ -344,8 +344,8 @@ namespace CyreVel
                 else if (xx < 420)
                 {
                     level = 2;
-                    int sss = Random.Range(0, 2);
-                    if (sss == 0)
+                    int pick = Random.Range(0, 2);
+                    if (pick == 0)
                     {
                         mode1();
                         ball_count = 1;
@@ -359,13 +359,13 @@ namespace CyreVel
                 else
                 {
                     level = 3;
-                    int sss = Random.Range(0, 3);
-                    if (sss == 0)
+                    int pick = Random.Range(0, 3);
+                    if (pick == 0)
                     {
                         mode1();
                         ball_count = 1;
                     }
-                    else if (sss == 1)
+                    else if (pick == 1)
                     {
                         mode2();
                         ball_count = 2;
