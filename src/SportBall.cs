@@ -60,7 +60,7 @@ public class SportBall : PropEffect
 			// object carrying mainctrl.
 			if (animename.Equals("hit"))
 			{
-				((Component)transform.parent).GetComponent<mainctrl>().playeffectsound(sound);
+				transform.parent.GetComponent<mainctrl>().playeffectsound(sound);
 			}
 		}
 	}
@@ -77,7 +77,7 @@ public class SportBall : PropEffect
 		
 			if (animename.Equals("hit"))
 			{
-				((Component)transform.parent).GetComponent<mainctrl>().playeffectsound(sound);
+				transform.parent.GetComponent<mainctrl>().playeffectsound(sound);
 			}
 		}
 	}

@@ -15,8 +15,6 @@ public class TxtHelper {
 
 	public static float ReadVersionTxt(string path)
 	{
-		string current = path + "Version.txt";
-
 		using (StreamReader sr = new StreamReader(path))
 		{
 			string line = sr.ReadLine();

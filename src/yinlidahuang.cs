@@ -48,14 +48,14 @@ public class yinlidahuang : PropEffect
             else if (animename.Equals("normalhit"))
             {
 
-                ((Component)transform.parent).GetComponent<mainctrl>().playeffectsound(sound1);
+                transform.parent.GetComponent<mainctrl>().playeffectsound(sound1);
                 eff_hit1.SetActive(true);
                 eff_glow.SetActive(true);
                 Invoke("report", 0.5f);
             }
             else if (animename.Equals("finishhit"))
             {
-                ((Component)transform.parent).GetComponent<mainctrl>().playeffectsound(sound2);
+                transform.parent.GetComponent<mainctrl>().playeffectsound(sound2);
                 eff_hit2.SetActive(true);
                 Invoke("report", 0.8f);
             }
