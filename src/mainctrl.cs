@@ -227,16 +227,16 @@ public class mainctrl : MonoBehaviour
 		this.file = this.path + "/config.json";
 		Debug.Log("Jsonpath:" + this.file);
 		Hashtable text = JSON.JsonDecode (System.IO.File.ReadAllText(this.file)) as Hashtable;
-		Hashtable hashtable = text["GameDefination"] as Hashtable;
-		this.GameName = (string)hashtable["GameName"];
-		this.GameID = (string)hashtable["GameID"];
+		Hashtable gameDefinition = text["GameDefination"] as Hashtable;
+		this.GameName = (string)gameDefinition["GameName"];
+		this.GameID = (string)gameDefinition["GameID"];
 		// Passed to FitnessGaming as a countdown, and later used in time conditions through
 		// gameTime.
-		this.GameOverTime = (int)((float)hashtable["GameOverTime"]);
-		if (hashtable.ContainsKey("GameBackgroudMusic"))
+		this.GameOverTime = (int)((float)gameDefinition["GameOverTime"]);
+		if (gameDefinition.ContainsKey("GameBackgroudMusic"))
 		{
-			ArrayList arrayList = hashtable["GameBackgroudMusic"] as ArrayList;
-			foreach (string current in arrayList)
+			ArrayList music = gameDefinition["GameBackgroudMusic"] as ArrayList;
+			foreach (string current in music)
 			{
 				this.bgm.Add(current);
 			}
@@ -245,869 +245,869 @@ public class mainctrl : MonoBehaviour
 		// Game-wide static props. They are spawned once by creategamestaticmembers and live for
 		// the whole game. Their children are named "gamestaticprop" so actions and joints can find
 		// them.
-		if (hashtable.ContainsKey("StaticProp"))
+		if (gameDefinition.ContainsKey("StaticProp"))
 		{
-			ArrayList arrayList2 = hashtable["StaticProp"] as ArrayList;
-			foreach (Hashtable hashtable2 in arrayList2)
+			ArrayList staticProps = gameDefinition["StaticProp"] as ArrayList;
+			foreach (Hashtable staticProp in staticProps)
 			{
 				Prop prop = new Prop ();
 				prop.isstatic = true;
-				prop.ResourceName = (string)hashtable2["StaticPropResourceName"];
-				prop.id = (int)((float)hashtable2["StaticPropID"]);
-				Hashtable hashtable3 = hashtable2["StaticPropPosition"] as Hashtable;
-				Hashtable hashtable4 = hashtable3["X"] as Hashtable;
+				prop.ResourceName = (string)staticProp["StaticPropResourceName"];
+				prop.id = (int)((float)staticProp["StaticPropID"]);
+				Hashtable position = staticProp["StaticPropPosition"] as Hashtable;
+				Hashtable positionX = position["X"] as Hashtable;
 				// "Set" takes priority over "Random". If neither key is present, the position type
 				// keeps the Prop default.
-				if (hashtable4.ContainsKey("Set"))
+				if (positionX.ContainsKey("Set"))
 				{
-					ArrayList arrayList3 = hashtable4["Set"] as ArrayList;
-					for (int i = 0; i < arrayList3.Count; i++)
+					ArrayList setX = positionX["Set"] as ArrayList;
+					for (int i = 0; i < setX.Count; i++)
 					{
-						prop.initialpositionxList.Add((int)((float)arrayList3[i]));
+						prop.initialpositionxList.Add((int)((float)setX[i]));
 					}
 					prop.initialtypex = Prop.Initialtype.Set;
 				}
 				else
 				{
-					if (hashtable4.ContainsKey("Random"))
+					if (positionX.ContainsKey("Random"))
 					{
-						ArrayList arrayList4 = hashtable4["Random"] as ArrayList;
+						ArrayList randomX = positionX["Random"] as ArrayList;
 						// Random bounds are stored in initialposition0/1 and are only drawn when
 						// the prop is spawned.
-						prop.initialposition0.x = (int)((float)arrayList4[0]);
-						prop.initialposition1.x = (int)((float)arrayList4[1]);
+						prop.initialposition0.x = (int)((float)randomX[0]);
+						prop.initialposition1.x = (int)((float)randomX[1]);
 						prop.initialtypex = Prop.Initialtype.Random;
 					}
 				}
-				Hashtable hashtable5 = hashtable3["Y"] as Hashtable;
-				if (hashtable5.ContainsKey("Set"))
+				Hashtable positionY = position["Y"] as Hashtable;
+				if (positionY.ContainsKey("Set"))
 				{
-					ArrayList arrayList5 = hashtable5["Set"] as ArrayList;
-					for (int j = 0; j < arrayList5.Count; j++)
+					ArrayList setY = positionY["Set"] as ArrayList;
+					for (int j = 0; j < setY.Count; j++)
 					{
-						prop.initialpositionyList.Add((int)((float)arrayList5[j]));
+						prop.initialpositionyList.Add((int)((float)setY[j]));
 					}
 					prop.initialtypey = Prop.Initialtype.Set;
 				}
 				else
 				{
-					if (hashtable5.ContainsKey("Random"))
+					if (positionY.ContainsKey("Random"))
 					{
-						ArrayList arrayList6 = hashtable5["Random"] as ArrayList;
-						prop.initialposition0.y = (int)((float)arrayList6[0]);
-						prop.initialposition1.y = (int)((float)arrayList6[1]);
+						ArrayList randomY = positionY["Random"] as ArrayList;
+						prop.initialposition0.y = (int)((float)randomY[0]);
+						prop.initialposition1.y = (int)((float)randomY[1]);
 						prop.initialtypey = Prop.Initialtype.Random;
 					}
 				}
-				if (hashtable2.ContainsKey("StaticPropSize"))
+				if (staticProp.ContainsKey("StaticPropSize"))
 				{
-					ArrayList arrayList7 = hashtable2["StaticPropSize"] as ArrayList;
-					for (int k = 0; k < arrayList7.Count; k++)
+					ArrayList sizes = staticProp["StaticPropSize"] as ArrayList;
+					for (int k = 0; k < sizes.Count; k++)
 					{
-						prop.InitialSizeList.Add((float)arrayList7[k]);
+						prop.InitialSizeList.Add((float)sizes[k]);
 					}
 				}
-				if (hashtable2.ContainsKey("StaticPropRotation"))
+				if (staticProp.ContainsKey("StaticPropRotation"))
 				{
-					ArrayList arrayList8 = hashtable2["StaticPropRotation"] as ArrayList;
-					for (int l = 0; l < arrayList8.Count; l++)
+					ArrayList rotations = staticProp["StaticPropRotation"] as ArrayList;
+					for (int l = 0; l < rotations.Count; l++)
 					{
-						ArrayList arrayList9 = arrayList8[l] as ArrayList;
+						ArrayList angles = rotations[l] as ArrayList;
 						// Each rotation value is truncated to a whole number of degrees before it
 						// is stored.
-						Vector3 item = new Vector3((float)((int)((float)arrayList9[0])), (float)((int)((float)arrayList9[1])), (float)((int)((float)arrayList9[2])));
-						prop.InitialRotationList.Add(item);
+						Vector3 rotation = new Vector3((float)((int)((float)angles[0])), (float)((int)((float)angles[1])), (float)((int)((float)angles[2])));
+						prop.InitialRotationList.Add(rotation);
 					}
 				}
-				if (hashtable2.ContainsKey("StaticPropVisible"))
+				if (staticProp.ContainsKey("StaticPropVisible"))
 				{
-					ArrayList arrayList10 = hashtable2["StaticPropVisible"] as ArrayList;
-					for (int m = 0; m < arrayList10.Count; m++)
+					ArrayList visibleTimes = staticProp["StaticPropVisible"] as ArrayList;
+					for (int m = 0; m < visibleTimes.Count; m++)
 					{
-						prop.InitialTimeList.Add((int)((float)arrayList10[m]));
+						prop.InitialTimeList.Add((int)((float)visibleTimes[m]));
 					}
 				}
-				if (hashtable2.ContainsKey("StaticPropCycleTime"))
+				if (staticProp.ContainsKey("StaticPropCycleTime"))
 				{
-					ArrayList arrayList11 = hashtable2["StaticPropCycleTime"] as ArrayList;
-					for (int n = 0; n < arrayList11.Count; n++)
+					ArrayList cycleTimes = staticProp["StaticPropCycleTime"] as ArrayList;
+					for (int n = 0; n < cycleTimes.Count; n++)
 					{
-						prop.CycleTimeList.Add((int)((float)arrayList11[n]));
+						prop.CycleTimeList.Add((int)((float)cycleTimes[n]));
 					}
 				}
-				if (hashtable2.ContainsKey("StaticPropPositionTransformation"))
+				if (staticProp.ContainsKey("StaticPropPositionTransformation"))
 				{
-					ArrayList arrayList12 = hashtable2["StaticPropPositionTransformation"] as ArrayList;
-					for (int num = 0; num < arrayList12.Count; num++)
+					ArrayList positionTransformations = staticProp["StaticPropPositionTransformation"] as ArrayList;
+					for (int i = 0; i < positionTransformations.Count; i++)
 					{
-						ArrayList arrayList13 = arrayList12[num] as ArrayList;
-						List<Vector2> list = new List<Vector2>();
-						for (int num2 = 0; num2 < arrayList13.Count; num2++)
+						ArrayList transformation = positionTransformations[i] as ArrayList;
+						List<Vector2> steps = new List<Vector2>();
+						for (int j = 0; j < transformation.Count; j++)
 						{
-							ArrayList arrayList14 = arrayList13[num2] as ArrayList;
-							Vector2 item2 = new Vector2((float)((int)((float)arrayList14[0])), (float)((int)((float)arrayList14[1])));
-							list.Add(item2);
+							ArrayList xy = transformation[j] as ArrayList;
+							Vector2 step = new Vector2((float)((int)((float)xy[0])), (float)((int)((float)xy[1])));
+							steps.Add(step);
 						}
-						prop.PositionTransformationList.Add(list);
+						prop.PositionTransformationList.Add(steps);
 					}
 				}
-				if (hashtable2.ContainsKey("StaticPropRotationTransformation"))
+				if (staticProp.ContainsKey("StaticPropRotationTransformation"))
 				{
-					ArrayList arrayList15 = hashtable2["StaticPropRotationTransformation"] as ArrayList;
-					for (int num3 = 0; num3 < arrayList15.Count; num3++)
+					ArrayList rotationTransformations = staticProp["StaticPropRotationTransformation"] as ArrayList;
+					for (int i = 0; i < rotationTransformations.Count; i++)
 					{
-						ArrayList arrayList16 = arrayList15[num3] as ArrayList;
-						List<Vector3> list2 = new List<Vector3>();
-						for (int num4 = 0; num4 < arrayList16.Count; num4++)
+						ArrayList transformation = rotationTransformations[i] as ArrayList;
+						List<Vector3> steps = new List<Vector3>();
+						for (int j = 0; j < transformation.Count; j++)
 						{
-							ArrayList arrayList17 = arrayList16[num4] as ArrayList;
-							Vector3 item3 = new Vector3((float)((int)((float)arrayList17[0])), (float)((int)((float)arrayList17[1])), (float)((int)((float)arrayList17[2])));
-							list2.Add(item3);
+							ArrayList angles = transformation[j] as ArrayList;
+							Vector3 step = new Vector3((float)((int)((float)angles[0])), (float)((int)((float)angles[1])), (float)((int)((float)angles[2])));
+							steps.Add(step);
 						}
-						prop.RotationTransformationList.Add(list2);
+						prop.RotationTransformationList.Add(steps);
 					}
 				}
-				if (hashtable2.ContainsKey("StaticPropSizeTransformation"))
+				if (staticProp.ContainsKey("StaticPropSizeTransformation"))
 				{
-					ArrayList arrayList18 = hashtable2["StaticPropSizeTransformation"] as ArrayList;
-					for (int num5 = 0; num5 < arrayList18.Count; num5++)
+					ArrayList sizeTransformations = staticProp["StaticPropSizeTransformation"] as ArrayList;
+					for (int i = 0; i < sizeTransformations.Count; i++)
 					{
-						ArrayList arrayList19 = arrayList18[num5] as ArrayList;
-						List<float> list3 = new List<float>();
-						for (int num6 = 0; num6 < arrayList19.Count; num6++)
+						ArrayList transformation = sizeTransformations[i] as ArrayList;
+						List<float> steps = new List<float>();
+						for (int j = 0; j < transformation.Count; j++)
 						{
-							float item4 = (float)arrayList19[num6];
-							list3.Add(item4);
+							float step = (float)transformation[j];
+							steps.Add(step);
 						}
-						prop.SizeTransformationList.Add(list3);
+						prop.SizeTransformationList.Add(steps);
 					}
 				}
-				if (hashtable2.ContainsKey("StaticPropEffectBuffer"))
+				if (staticProp.ContainsKey("StaticPropEffectBuffer"))
 				{
-					ArrayList arrayList20 = hashtable2["StaticPropEffectBuffer"] as ArrayList;
-					foreach (Hashtable hashtable6 in arrayList20)
+					ArrayList effects = staticProp["StaticPropEffectBuffer"] as ArrayList;
+					foreach (Hashtable effect in effects)
 					{
 						Propeffectdef propeffectdef = new Propeffectdef();
-						propeffectdef.effectname = (string)hashtable6["EffectName"];
-						propeffectdef.times = (int)((float)hashtable6["Times"]);
+						propeffectdef.effectname = (string)effect["EffectName"];
+						propeffectdef.times = (int)((float)effect["Times"]);
 						prop.PropEffectBuffer.Add(propeffectdef);
 					}
 				}
-				prop.PropActive = (bool)hashtable2["StaticPropActive"];
+				prop.PropActive = (bool)staticProp["StaticPropActive"];
 				this.StaticProps.Add(prop);
 			}
 		}
 		// Each entry holds one level: "LevelDefination" for level-wide settings and
 		// "LevelConfiguration" for its groups. The order of entries is the level order.
-		ArrayList arrayList21 = text["GameConfiguration"] as ArrayList;
-		foreach (Hashtable hashtable7 in arrayList21)
+		ArrayList levels = text["GameConfiguration"] as ArrayList;
+		foreach (Hashtable level in levels)
 		{
-			Hashtable hashtable8 = hashtable7["LevelDefination"] as Hashtable;
+			Hashtable levelDefinition = level["LevelDefination"] as Hashtable;
 			GameLevel gameLevel = new GameLevel ();
-			gameLevel.LevelOverScore = (int)((float)hashtable8["LevelOverScore"]);
+			gameLevel.LevelOverScore = (int)((float)levelDefinition["LevelOverScore"]);
 			// Level static props. These are created again on every startlevel and are named
 			// "levelstaticprop".
-			if (hashtable8.ContainsKey("StaticProp"))
+			if (levelDefinition.ContainsKey("StaticProp"))
 			{
-				ArrayList arrayList22 = hashtable8["StaticProp"] as ArrayList;
-				foreach (Hashtable hashtable9 in arrayList22)
+				ArrayList staticProps = levelDefinition["StaticProp"] as ArrayList;
+				foreach (Hashtable staticProp in staticProps)
 				{
-					Prop prop2 = new Prop ();
-					prop2.isstatic = true;
-					prop2.ResourceName = (string)hashtable9["StaticPropResourceName"];
-					prop2.id = (int)((float)hashtable9["StaticPropID"]);
-					Hashtable hashtable10 = hashtable9["StaticPropPosition"] as Hashtable;
-					Hashtable hashtable11 = hashtable10["X"] as Hashtable;
-					if (hashtable11.ContainsKey("Set"))
+					Prop prop = new Prop ();
+					prop.isstatic = true;
+					prop.ResourceName = (string)staticProp["StaticPropResourceName"];
+					prop.id = (int)((float)staticProp["StaticPropID"]);
+					Hashtable position = staticProp["StaticPropPosition"] as Hashtable;
+					Hashtable positionX = position["X"] as Hashtable;
+					if (positionX.ContainsKey("Set"))
 					{
-						ArrayList arrayList23 = hashtable11["Set"] as ArrayList;
-						for (int num7 = 0; num7 < arrayList23.Count; num7++)
+						ArrayList setX = positionX["Set"] as ArrayList;
+						for (int i = 0; i < setX.Count; i++)
 						{
-							prop2.initialpositionxList.Add((int)((float)arrayList23[num7]));
+							prop.initialpositionxList.Add((int)((float)setX[i]));
 						}
-						prop2.initialtypex = Prop.Initialtype.Set;
+						prop.initialtypex = Prop.Initialtype.Set;
 					}
 					else
 					{
-						if (hashtable11.ContainsKey("Random"))
+						if (positionX.ContainsKey("Random"))
 						{
-							ArrayList arrayList24 = hashtable11["Random"] as ArrayList;
-							prop2.initialposition0.x = (int)((float)arrayList24[0]);
-							prop2.initialposition1.x = (int)((float)arrayList24[1]);
-							prop2.initialtypex = Prop.Initialtype.Random;
+							ArrayList randomX = positionX["Random"] as ArrayList;
+							prop.initialposition0.x = (int)((float)randomX[0]);
+							prop.initialposition1.x = (int)((float)randomX[1]);
+							prop.initialtypex = Prop.Initialtype.Random;
 						}
 					}
-					Hashtable hashtable12 = hashtable10["Y"] as Hashtable;
-					if (hashtable12.ContainsKey("Set"))
+					Hashtable positionY = position["Y"] as Hashtable;
+					if (positionY.ContainsKey("Set"))
 					{
-						ArrayList arrayList25 = hashtable12["Set"] as ArrayList;
-						for (int num8 = 0; num8 < arrayList25.Count; num8++)
+						ArrayList setY = positionY["Set"] as ArrayList;
+						for (int j = 0; j < setY.Count; j++)
 						{
-							prop2.initialpositionyList.Add((int)((float)arrayList25[num8]));
+							prop.initialpositionyList.Add((int)((float)setY[j]));
 						}
-						prop2.initialtypey = Prop.Initialtype.Set;
+						prop.initialtypey = Prop.Initialtype.Set;
 					}
 					else
 					{
-						if (hashtable12.ContainsKey("Random"))
+						if (positionY.ContainsKey("Random"))
 						{
-							ArrayList arrayList26 = hashtable12["Random"] as ArrayList;
-							prop2.initialposition0.y = (int)((float)arrayList26[0]);
-							prop2.initialposition1.y = (int)((float)arrayList26[1]);
-							prop2.initialtypey = Prop.Initialtype.Random;
+							ArrayList randomY = positionY["Random"] as ArrayList;
+							prop.initialposition0.y = (int)((float)randomY[0]);
+							prop.initialposition1.y = (int)((float)randomY[1]);
+							prop.initialtypey = Prop.Initialtype.Random;
 						}
 					}
-					if (hashtable9.ContainsKey("StaticPropSize"))
+					if (staticProp.ContainsKey("StaticPropSize"))
 					{
-						ArrayList arrayList27 = hashtable9["StaticPropSize"] as ArrayList;
-						for (int num9 = 0; num9 < arrayList27.Count; num9++)
+						ArrayList sizes = staticProp["StaticPropSize"] as ArrayList;
+						for (int k = 0; k < sizes.Count; k++)
 						{
-							prop2.InitialSizeList.Add((float)arrayList27[num9]);
+							prop.InitialSizeList.Add((float)sizes[k]);
 						}
 					}
-					if (hashtable9.ContainsKey("StaticPropRotation"))
+					if (staticProp.ContainsKey("StaticPropRotation"))
 					{
-						ArrayList arrayList28 = hashtable9["StaticPropRotation"] as ArrayList;
-						for (int num10 = 0; num10 < arrayList28.Count; num10++)
+						ArrayList rotations = staticProp["StaticPropRotation"] as ArrayList;
+						for (int l = 0; l < rotations.Count; l++)
 						{
-							ArrayList arrayList29 = arrayList28[num10] as ArrayList;
-							Vector3 item5 = new Vector3((float)((int)((float)arrayList29[0])), (float)((int)((float)arrayList29[1])), (float)((int)((float)arrayList29[2])));
-							prop2.InitialRotationList.Add(item5);
+							ArrayList angles = rotations[l] as ArrayList;
+							Vector3 rotation = new Vector3((float)((int)((float)angles[0])), (float)((int)((float)angles[1])), (float)((int)((float)angles[2])));
+							prop.InitialRotationList.Add(rotation);
 						}
 					}
-					if (hashtable9.ContainsKey("StaticPropVisible"))
+					if (staticProp.ContainsKey("StaticPropVisible"))
 					{
-						ArrayList arrayList30 = hashtable9["StaticPropVisible"] as ArrayList;
-						for (int num11 = 0; num11 < arrayList30.Count; num11++)
+						ArrayList visibleTimes = staticProp["StaticPropVisible"] as ArrayList;
+						for (int m = 0; m < visibleTimes.Count; m++)
 						{
-							prop2.InitialTimeList.Add((int)((float)arrayList30[num11]));
+							prop.InitialTimeList.Add((int)((float)visibleTimes[m]));
 						}
 					}
-					if (hashtable9.ContainsKey("StaticPropCycleTime"))
+					if (staticProp.ContainsKey("StaticPropCycleTime"))
 					{
-						ArrayList arrayList31 = hashtable9["StaticPropCycleTime"] as ArrayList;
-						for (int num12 = 0; num12 < arrayList31.Count; num12++)
+						ArrayList cycleTimes = staticProp["StaticPropCycleTime"] as ArrayList;
+						for (int n = 0; n < cycleTimes.Count; n++)
 						{
-							prop2.CycleTimeList.Add((int)((float)arrayList31[num12]));
+							prop.CycleTimeList.Add((int)((float)cycleTimes[n]));
 						}
 					}
-					if (hashtable9.ContainsKey("StaticPropPositionTransformation"))
+					if (staticProp.ContainsKey("StaticPropPositionTransformation"))
 					{
-						ArrayList arrayList32 = hashtable9["StaticPropPositionTransformation"] as ArrayList;
-						for (int num13 = 0; num13 < arrayList32.Count; num13++)
+						ArrayList positionTransformations = staticProp["StaticPropPositionTransformation"] as ArrayList;
+						for (int i = 0; i < positionTransformations.Count; i++)
 						{
-							ArrayList arrayList33 = arrayList32[num13] as ArrayList;
-							List<Vector2> list4 = new List<Vector2>();
-							for (int num14 = 0; num14 < arrayList33.Count; num14++)
+							ArrayList transformation = positionTransformations[i] as ArrayList;
+							List<Vector2> steps = new List<Vector2>();
+							for (int j = 0; j < transformation.Count; j++)
 							{
-								ArrayList arrayList34 = arrayList33[num14] as ArrayList;
-								Vector2 item6 = new Vector2((float)((int)((float)arrayList34[0])), (float)((int)((float)arrayList34[1])));
-								list4.Add(item6);
+								ArrayList xy = transformation[j] as ArrayList;
+								Vector2 step = new Vector2((float)((int)((float)xy[0])), (float)((int)((float)xy[1])));
+								steps.Add(step);
 							}
-							prop2.PositionTransformationList.Add(list4);
+							prop.PositionTransformationList.Add(steps);
 						}
 					}
-					if (hashtable9.ContainsKey("StaticPropRotationTransformation"))
+					if (staticProp.ContainsKey("StaticPropRotationTransformation"))
 					{
-						ArrayList arrayList35 = hashtable9["StaticPropRotationTransformation"] as ArrayList;
-						for (int num15 = 0; num15 < arrayList35.Count; num15++)
+						ArrayList rotationTransformations = staticProp["StaticPropRotationTransformation"] as ArrayList;
+						for (int i = 0; i < rotationTransformations.Count; i++)
 						{
-							ArrayList arrayList36 = arrayList35[num15] as ArrayList;
-							List<Vector3> list5 = new List<Vector3>();
-							for (int num16 = 0; num16 < arrayList36.Count; num16++)
+							ArrayList transformation = rotationTransformations[i] as ArrayList;
+							List<Vector3> steps = new List<Vector3>();
+							for (int j = 0; j < transformation.Count; j++)
 							{
-								ArrayList arrayList37 = arrayList36[num16] as ArrayList;
-								Vector3 item7 = new Vector3((float)((int)((float)arrayList37[0])), (float)((int)((float)arrayList37[1])), (float)((int)((float)arrayList37[2])));
-								list5.Add(item7);
+								ArrayList angles = transformation[j] as ArrayList;
+								Vector3 step = new Vector3((float)((int)((float)angles[0])), (float)((int)((float)angles[1])), (float)((int)((float)angles[2])));
+								steps.Add(step);
 							}
-							prop2.RotationTransformationList.Add(list5);
+							prop.RotationTransformationList.Add(steps);
 						}
 					}
-					if (hashtable9.ContainsKey("StaticPropSizeTransformation"))
+					if (staticProp.ContainsKey("StaticPropSizeTransformation"))
 					{
-						ArrayList arrayList38 = hashtable9["StaticPropSizeTransformation"] as ArrayList;
-						for (int num17 = 0; num17 < arrayList38.Count; num17++)
+						ArrayList sizeTransformations = staticProp["StaticPropSizeTransformation"] as ArrayList;
+						for (int i = 0; i < sizeTransformations.Count; i++)
 						{
-							ArrayList arrayList39 = arrayList38[num17] as ArrayList;
-							List<float> list6 = new List<float>();
-							for (int num18 = 0; num18 < arrayList39.Count; num18++)
+							ArrayList transformation = sizeTransformations[i] as ArrayList;
+							List<float> steps = new List<float>();
+							for (int j = 0; j < transformation.Count; j++)
 							{
-								float item8 = (float)arrayList39[num18];
-								list6.Add(item8);
+								float step = (float)transformation[j];
+								steps.Add(step);
 							}
-							prop2.SizeTransformationList.Add(list6);
+							prop.SizeTransformationList.Add(steps);
 						}
 					}
-					if (hashtable9.ContainsKey("StaticPropEffectBuffer"))
+					if (staticProp.ContainsKey("StaticPropEffectBuffer"))
 					{
-						ArrayList arrayList40 = hashtable9["StaticPropEffectBuffer"] as ArrayList;
-						foreach (Hashtable hashtable13 in arrayList40)
+						ArrayList effects = staticProp["StaticPropEffectBuffer"] as ArrayList;
+						foreach (Hashtable effect in effects)
 						{
-							Propeffectdef propeffectdef2 = new Propeffectdef();
-							propeffectdef2.effectname = (string)hashtable13["EffectName"];
-							propeffectdef2.times = (int)((float)hashtable13["Times"]);
-							prop2.PropEffectBuffer.Add(propeffectdef2);
+							Propeffectdef propeffectdef = new Propeffectdef();
+							propeffectdef.effectname = (string)effect["EffectName"];
+							propeffectdef.times = (int)((float)effect["Times"]);
+							prop.PropEffectBuffer.Add(propeffectdef);
 						}
 					}
-					prop2.PropActive = (bool)hashtable9["StaticPropActive"];
-					gameLevel.StaticProps.Add(prop2);
+					prop.PropActive = (bool)staticProp["StaticPropActive"];
+					gameLevel.StaticProps.Add(prop);
 				}
 			}
-			if (hashtable8.ContainsKey("SetStaticProp"))
+			if (levelDefinition.ContainsKey("SetStaticProp"))
 			{
-				ArrayList arrayList41 = hashtable8["SetStaticProp"] as ArrayList;
-				for (int num19 = 0; num19 < arrayList41.Count; num19++)
+				ArrayList setStaticProps = levelDefinition["SetStaticProp"] as ArrayList;
+				for (int i = 0; i < setStaticProps.Count; i++)
 				{
-					Hashtable ht = arrayList41[num19] as Hashtable;
+					Hashtable ht = setStaticProps[i] as Hashtable;
 					// Id 0 here means no default target. Only an "ID" entry in the object chooses
 					// the static prop.
 					this.readaction(ht, ref gameLevel.LevelStartAction, 0, "SetStatic");
 				}
 			}
-			if (hashtable8.ContainsKey("Condition"))
+			if (levelDefinition.ContainsKey("Condition"))
 			{
-				this.readcondition(hashtable8["Condition"] as ArrayList, ref gameLevel.condition);
+				this.readcondition(levelDefinition["Condition"] as ArrayList, ref gameLevel.condition);
 			}
 			// Level-wide "NarratorSound" and "Score" values become start actions. They run after
 			// the SetStaticProp actions in LevelStartAction.
 			for (int i = 0; i < this.publicproperty.Length; i++)
 			{
-				if (hashtable8.ContainsKey(this.publicproperty[i]))
+				if (levelDefinition.ContainsKey(this.publicproperty[i]))
 				{
-					this.readaction(hashtable8[this.publicproperty[i]], ref gameLevel.LevelStartAction, this.publicproperty[i]);
+					this.readaction(levelDefinition[this.publicproperty[i]], ref gameLevel.LevelStartAction, this.publicproperty[i]);
 				}
 			}
-			if (hashtable8.ContainsKey("GameBackgroudMusic"))
+			if (levelDefinition.ContainsKey("GameBackgroudMusic"))
 			{
-				ArrayList arrayList42 = hashtable8["GameBackgroudMusic"] as ArrayList;
-				foreach (string current2 in arrayList42)
+				ArrayList music = levelDefinition["GameBackgroudMusic"] as ArrayList;
+				foreach (string current in music)
 				{
-					gameLevel.bgm.Add(current2);
+					gameLevel.bgm.Add(current);
 				}
 			}
-			ArrayList arrayList43 = hashtable7["LevelConfiguration"] as ArrayList;
-			foreach (Hashtable hashtable14 in arrayList43)
+			ArrayList groups = level["LevelConfiguration"] as ArrayList;
+			foreach (Hashtable group in groups)
 			{
-				Hashtable hashtable15 = hashtable14 ["GroupDefination"] as Hashtable;
+				Hashtable groupDefinition = group ["GroupDefination"] as Hashtable;
 				GameGroup gameGroup = new GameGroup ();
-				gameGroup.GroupID = (int)((float)hashtable15["GroupID"]);
+				gameGroup.GroupID = (int)((float)groupDefinition["GroupID"]);
 				// The string must match a GroupType name exactly; Enum.Parse throws otherwise.
-				gameGroup.grouptype = (GameGroup.GroupType)Enum.Parse(typeof(GameGroup.GroupType), (string)hashtable15["GroupType"]);
-				gameGroup.GroupActive = (bool)hashtable15["GroupActive"];
-				Hashtable hashtable16 = hashtable15["GroupPosition"] as Hashtable;
-				Hashtable hashtable17 = hashtable16["X"] as Hashtable;
+				gameGroup.grouptype = (GameGroup.GroupType)Enum.Parse(typeof(GameGroup.GroupType), (string)groupDefinition["GroupType"]);
+				gameGroup.GroupActive = (bool)groupDefinition["GroupActive"];
+				Hashtable groupPosition = groupDefinition["GroupPosition"] as Hashtable;
+				Hashtable groupPositionX = groupPosition["X"] as Hashtable;
 				// Group positions are absolute. Unlike props, groups have no "Shift" option.
-				if (hashtable17.ContainsKey("Set"))
+				if (groupPositionX.ContainsKey("Set"))
 				{
-					ArrayList arrayList44 = hashtable17["Set"] as ArrayList;
-					for (int num20 = 0; num20 < arrayList44.Count; num20++)
+					ArrayList setX = groupPositionX["Set"] as ArrayList;
+					for (int i = 0; i < setX.Count; i++)
 					{
-						gameGroup.initialpositionxList.Add((int)((float)arrayList44[num20]));
+						gameGroup.initialpositionxList.Add((int)((float)setX[i]));
 					}
 					gameGroup.israndompostionx = false;
 				}
 				else
 				{
-					if (hashtable17.ContainsKey("Random"))
+					if (groupPositionX.ContainsKey("Random"))
 					{
-						ArrayList arrayList45 = hashtable17["Random"] as ArrayList;
-						gameGroup.GroupInitialPosition0.x = (int)((float)arrayList45[0]);
-						gameGroup.GroupInitialPosition1.x = (int)((float)arrayList45[1]);
+						ArrayList randomX = groupPositionX["Random"] as ArrayList;
+						gameGroup.GroupInitialPosition0.x = (int)((float)randomX[0]);
+						gameGroup.GroupInitialPosition1.x = (int)((float)randomX[1]);
 						gameGroup.israndompostionx = true;
 					}
 				}
-				Hashtable hashtable18 = hashtable16["Y"] as Hashtable;
-				if (hashtable18.ContainsKey("Set"))
+				Hashtable groupPositionY = groupPosition["Y"] as Hashtable;
+				if (groupPositionY.ContainsKey("Set"))
 				{
-					ArrayList arrayList46 = hashtable18["Set"] as ArrayList;
-					for (int num21 = 0; num21 < arrayList46.Count; num21++)
+					ArrayList setY = groupPositionY["Set"] as ArrayList;
+					for (int j = 0; j < setY.Count; j++)
 					{
-						gameGroup.initialpositionyList.Add((int)((float)arrayList46[num21]));
+						gameGroup.initialpositionyList.Add((int)((float)setY[j]));
 					}
 					gameGroup.israndompostiony = false;
 				}
 				else
 				{
-					if (hashtable18.ContainsKey("Random"))
+					if (groupPositionY.ContainsKey("Random"))
 					{
-						ArrayList arrayList47 = hashtable18["Random"] as ArrayList;
-						gameGroup.GroupInitialPosition0.y = (int)((float)arrayList47[0]);
-						gameGroup.GroupInitialPosition1.y = (int)((float)arrayList47[1]);
+						ArrayList randomY = groupPositionY["Random"] as ArrayList;
+						gameGroup.GroupInitialPosition0.y = (int)((float)randomY[0]);
+						gameGroup.GroupInitialPosition1.y = (int)((float)randomY[1]);
 						gameGroup.israndompostiony = true;
 					}
 				}
-				if (hashtable15.ContainsKey("GroupVisible"))
+				if (groupDefinition.ContainsKey("GroupVisible"))
 				{
-					ArrayList arrayList48 = hashtable15["GroupVisible"] as ArrayList;
-					for (int num22 = 0; num22 < arrayList48.Count; num22++)
+					ArrayList visibleTimes = groupDefinition["GroupVisible"] as ArrayList;
+					for (int i = 0; i < visibleTimes.Count; i++)
 					{
-						gameGroup.GroupInitialTimeList.Add((int)((float)arrayList48[num22]));
+						gameGroup.GroupInitialTimeList.Add((int)((float)visibleTimes[i]));
 					}
 				}
 				// Read into GroupStartAction; startgroup broadcasts these after all members have
 				// been spawned.
-				if (hashtable15.ContainsKey("SetStaticProp"))
+				if (groupDefinition.ContainsKey("SetStaticProp"))
 				{
-					ArrayList arrayList49 = hashtable15["SetStaticProp"] as ArrayList;
-					for (int num23 = 0; num23 < arrayList49.Count; num23++)
+					ArrayList setStaticProps = groupDefinition["SetStaticProp"] as ArrayList;
+					for (int i = 0; i < setStaticProps.Count; i++)
 					{
-						Hashtable ht2 = arrayList49[num23] as Hashtable;
-						this.readaction(ht2, ref gameGroup.GroupStartAction, 0, "SetStatic");
+						Hashtable ht = setStaticProps[i] as Hashtable;
+						this.readaction(ht, ref gameGroup.GroupStartAction, 0, "SetStatic");
 					}
 				}
-				if (hashtable15.ContainsKey("Condition"))
+				if (groupDefinition.ContainsKey("Condition"))
 				{
-					this.readcondition(hashtable15["Condition"] as ArrayList, ref gameGroup.condition);
+					this.readcondition(groupDefinition["Condition"] as ArrayList, ref gameGroup.condition);
 				}
 				for (int i = 0; i < this.publicproperty.Length; i++)
 				{
-					if (hashtable15.ContainsKey(this.publicproperty[i]))
+					if (groupDefinition.ContainsKey(this.publicproperty[i]))
 					{
-						this.readaction(hashtable15[this.publicproperty[i]], ref gameGroup.GroupStartAction, this.publicproperty[i]);
+						this.readaction(groupDefinition[this.publicproperty[i]], ref gameGroup.GroupStartAction, this.publicproperty[i]);
 					}
 				}
 				// This key is required on every group. ResetGroup is a list of id lists, and one
 				// list is picked at random when the group ends.
-				Hashtable hashtable19 = hashtable14["GroupPositiveEndingAction"] as Hashtable;
-				if (hashtable19.ContainsKey("ResetGroup"))
+				Hashtable positiveEnding = group["GroupPositiveEndingAction"] as Hashtable;
+				if (positiveEnding.ContainsKey("ResetGroup"))
 				{
-					ArrayList arrayList50 = hashtable19["ResetGroup"] as ArrayList;
-					for (int num24 = 0; num24 < arrayList50.Count; num24++)
+					ArrayList resetGroups = positiveEnding["ResetGroup"] as ArrayList;
+					for (int i = 0; i < resetGroups.Count; i++)
 					{
-						ArrayList arrayList51 = arrayList50[num24] as ArrayList;
-						List<int> list8 = new List<int>();
-						for (int num25 = 0; num25 < arrayList51.Count; num25++)
+						ArrayList resetGroup = resetGroups[i] as ArrayList;
+						List<int> groupIds = new List<int>();
+						for (int j = 0; j < resetGroup.Count; j++)
 						{
-							list8.Add((int)((float)arrayList51[num25]));
+							groupIds.Add((int)((float)resetGroup[j]));
 						}
-						gameGroup.GroupPositiveAction.ResetGroupIDs.Add(list8);
+						gameGroup.GroupPositiveAction.ResetGroupIDs.Add(groupIds);
 					}
 				}
-				if (hashtable19.ContainsKey("SetGroupActive"))
+				if (positiveEnding.ContainsKey("SetGroupActive"))
 				{
-					Hashtable hashtable20 = hashtable19["SetGroupActive"] as Hashtable;
-					gameGroup.GroupPositiveAction.Active = (bool)hashtable20["Value"];
+					Hashtable setGroupActive = positiveEnding["SetGroupActive"] as Hashtable;
+					gameGroup.GroupPositiveAction.Active = (bool)setGroupActive["Value"];
 				}
-				if (hashtable19.ContainsKey("SetStaticProp"))
+				if (positiveEnding.ContainsKey("SetStaticProp"))
 				{
-					ArrayList arrayList52 = hashtable19["SetStaticProp"] as ArrayList;
-					for (int num26 = 0; num26 < arrayList52.Count; num26++)
+					ArrayList setStaticProps = positiveEnding["SetStaticProp"] as ArrayList;
+					for (int i = 0; i < setStaticProps.Count; i++)
 					{
-						Hashtable ht3 = arrayList52[num26] as Hashtable;
-						this.readaction(ht3, ref gameGroup.GroupPositiveAction.endingAction, 0, "SetStatic");
+						Hashtable ht = setStaticProps[i] as Hashtable;
+						this.readaction(ht, ref gameGroup.GroupPositiveAction.endingAction, 0, "SetStatic");
 					}
 				}
-				if (hashtable19.ContainsKey("Condition"))
+				if (positiveEnding.ContainsKey("Condition"))
 				{
-					this.readcondition(hashtable19["Condition"] as ArrayList, ref gameGroup.GroupPositiveAction.condition);
+					this.readcondition(positiveEnding["Condition"] as ArrayList, ref gameGroup.GroupPositiveAction.condition);
 				}
 				for (int i = 0; i < this.publicproperty.Length; i++)
 				{
-					if (hashtable19.ContainsKey(this.publicproperty[i]))
+					if (positiveEnding.ContainsKey(this.publicproperty[i]))
 					{
-						this.readaction(hashtable19[this.publicproperty[i]], ref gameGroup.GroupPositiveAction.endingAction, this.publicproperty[i]);
+						this.readaction(positiveEnding[this.publicproperty[i]], ref gameGroup.GroupPositiveAction.endingAction, this.publicproperty[i]);
 					}
 				}
-				Hashtable hashtable21 = hashtable14["GroupNegtiveEndingAction"] as Hashtable;
-				if (hashtable21.ContainsKey("ResetGroup"))
+				Hashtable negativeEnding = group["GroupNegtiveEndingAction"] as Hashtable;
+				if (negativeEnding.ContainsKey("ResetGroup"))
 				{
-					ArrayList arrayList53 = hashtable21["ResetGroup"] as ArrayList;
-					for (int num27 = 0; num27 < arrayList53.Count; num27++)
+					ArrayList resetGroups = negativeEnding["ResetGroup"] as ArrayList;
+					for (int i = 0; i < resetGroups.Count; i++)
 					{
-						ArrayList arrayList54 = arrayList53[num27] as ArrayList;
-						List<int> list9 = new List<int>();
-						for (int num28 = 0; num28 < arrayList54.Count; num28++)
+						ArrayList resetGroup = resetGroups[i] as ArrayList;
+						List<int> groupIds = new List<int>();
+						for (int j = 0; j < resetGroup.Count; j++)
 						{
-							list9.Add((int)((float)arrayList54[num28]));
+							groupIds.Add((int)((float)resetGroup[j]));
 						}
-						gameGroup.GroupNegtiveAction.ResetGroupIDs.Add(list9);
+						gameGroup.GroupNegtiveAction.ResetGroupIDs.Add(groupIds);
 					}
 				}
-				if (hashtable21.ContainsKey("SetGroupActive"))
+				if (negativeEnding.ContainsKey("SetGroupActive"))
 				{
-					Hashtable hashtable22 = hashtable21["SetGroupActive"] as Hashtable;
-					gameGroup.GroupNegtiveAction.Active = (bool)hashtable22["Value"];
+					Hashtable setGroupActive = negativeEnding["SetGroupActive"] as Hashtable;
+					gameGroup.GroupNegtiveAction.Active = (bool)setGroupActive["Value"];
 				}
-				if (hashtable21.ContainsKey("SetStaticProp"))
+				if (negativeEnding.ContainsKey("SetStaticProp"))
 				{
-					ArrayList arrayList55 = hashtable21["SetStaticProp"] as ArrayList;
-					for (int num29 = 0; num29 < arrayList55.Count; num29++)
+					ArrayList setStaticProps = negativeEnding["SetStaticProp"] as ArrayList;
+					for (int i = 0; i < setStaticProps.Count; i++)
 					{
-						Hashtable ht4 = arrayList55[num29] as Hashtable;
-						this.readaction(ht4, ref gameGroup.GroupNegtiveAction.endingAction, 0, "SetStatic");
+						Hashtable ht = setStaticProps[i] as Hashtable;
+						this.readaction(ht, ref gameGroup.GroupNegtiveAction.endingAction, 0, "SetStatic");
 					}
 				}
-				if (hashtable21.ContainsKey("Condition"))
+				if (negativeEnding.ContainsKey("Condition"))
 				{
-					this.readcondition(hashtable21["Condition"] as ArrayList, ref gameGroup.GroupNegtiveAction.condition);
+					this.readcondition(negativeEnding["Condition"] as ArrayList, ref gameGroup.GroupNegtiveAction.condition);
 				}
 				for (int i = 0; i < this.publicproperty.Length; i++)
 				{
-					if (hashtable21.ContainsKey(this.publicproperty[i]))
+					if (negativeEnding.ContainsKey(this.publicproperty[i]))
 					{
-						this.readaction(hashtable21[this.publicproperty[i]], ref gameGroup.GroupNegtiveAction.endingAction, this.publicproperty[i]);
+						this.readaction(negativeEnding[this.publicproperty[i]], ref gameGroup.GroupNegtiveAction.endingAction, this.publicproperty[i]);
 					}
 				}
-				ArrayList arrayList56 = hashtable14["GroupConfiguration"] as ArrayList;
+				ArrayList members = group["GroupConfiguration"] as ArrayList;
 				// Running index over bonus members only. For Orderly groups it fixes the order in
 				// which members must be hit; for Simultaneously groups it is the slot in
 				// shakingmembers.
-				int num30 = 0;
-				foreach (Hashtable hashtable23 in arrayList56)
+				int bonusIndex = 0;
+				foreach (Hashtable member in members)
 				{
-					Prop prop3 = new Prop ();
-					Hashtable hashtable24 = hashtable23["PropDefination"] as Hashtable;
-					prop3.ResourceName = (string)hashtable24["PropResourceName"];
-					prop3.id = (int)((float)hashtable24["PropID"]);
-					prop3.role = (bool)hashtable24["PropType"];
-					if (prop3.role)
+					Prop prop = new Prop ();
+					Hashtable propDefinition = member["PropDefination"] as Hashtable;
+					prop.ResourceName = (string)propDefinition["PropResourceName"];
+					prop.id = (int)((float)propDefinition["PropID"]);
+					prop.role = (bool)propDefinition["PropType"];
+					if (prop.role)
 					{
-						prop3.count = num30;
-						num30++;
+						prop.count = bonusIndex;
+						bonusIndex++;
 						gameGroup.GroupBonusMemberCount++;
 					}
 					gameGroup.GroupTotelMemberCount++;
 					// Bonus members of a Simultaneously group are marked nocd, as the code does
 					// for every such member.
-					if (gameGroup.grouptype == GameGroup.GroupType.SimultaneouslyGroup && prop3.role)
+					if (gameGroup.grouptype == GameGroup.GroupType.SimultaneouslyGroup && prop.role)
 					{
-						prop3.nocd = true;
+						prop.nocd = true;
 					}
-					Hashtable hashtable25 = hashtable24["PropPosition"] as Hashtable;
-					if (hashtable25.ContainsKey("X"))
+					Hashtable position = propDefinition["PropPosition"] as Hashtable;
+					if (position.ContainsKey("X"))
 					{
-						Hashtable hashtable26 = hashtable25["X"] as Hashtable;
-						if (hashtable26.ContainsKey("Set"))
+						Hashtable positionX = position["X"] as Hashtable;
+						if (positionX.ContainsKey("Set"))
 						{
-							ArrayList arrayList57 = hashtable26["Set"] as ArrayList;
-							for (int num31 = 0; num31 < arrayList57.Count; num31++)
+							ArrayList setX = positionX["Set"] as ArrayList;
+							for (int i = 0; i < setX.Count; i++)
 							{
-								prop3.initialpositionxList.Add((int)((float)arrayList57[num31]));
+								prop.initialpositionxList.Add((int)((float)setX[i]));
 							}
-							prop3.initialtypex = Prop.Initialtype.Set;
+							prop.initialtypex = Prop.Initialtype.Set;
 						}
 						else
 						{
-							if (hashtable26.ContainsKey("Random"))
+							if (positionX.ContainsKey("Random"))
 							{
-								ArrayList arrayList58 = hashtable26["Random"] as ArrayList;
-								prop3.initialposition0.x = (int)((float)arrayList58[0]);
-								prop3.initialposition1.x = (int)((float)arrayList58[1]);
-								prop3.initialtypex = Prop.Initialtype.Random;
+								ArrayList randomX = positionX["Random"] as ArrayList;
+								prop.initialposition0.x = (int)((float)randomX[0]);
+								prop.initialposition1.x = (int)((float)randomX[1]);
+								prop.initialtypex = Prop.Initialtype.Random;
 							}
 							else
 							{
 								// "Shift" values are offsets added to the group's drawn position
 								// when the prop is spawned.
-								if (hashtable26.ContainsKey("Shift"))
+								if (positionX.ContainsKey("Shift"))
 								{
-									ArrayList arrayList59 = hashtable26["Shift"] as ArrayList;
-									for (int num32 = 0; num32 < arrayList59.Count; num32++)
+									ArrayList shiftX = positionX["Shift"] as ArrayList;
+									for (int i = 0; i < shiftX.Count; i++)
 									{
-										prop3.initialpositionxList.Add((int)((float)arrayList59[num32]));
+										prop.initialpositionxList.Add((int)((float)shiftX[i]));
 									}
-									prop3.initialtypex = Prop.Initialtype.Shift;
+									prop.initialtypex = Prop.Initialtype.Shift;
 								}
 							}
 						}
 					}
-					if (hashtable25.ContainsKey("Y"))
+					if (position.ContainsKey("Y"))
 					{
-						Hashtable hashtable27 = hashtable25["Y"] as Hashtable;
-						if (hashtable27.ContainsKey("Set"))
+						Hashtable positionY = position["Y"] as Hashtable;
+						if (positionY.ContainsKey("Set"))
 						{
-							ArrayList arrayList60 = hashtable27["Set"] as ArrayList;
-							for (int num33 = 0; num33 < arrayList60.Count; num33++)
+							ArrayList setY = positionY["Set"] as ArrayList;
+							for (int i = 0; i < setY.Count; i++)
 							{
-								prop3.initialpositionyList.Add((int)((float)arrayList60[num33]));
+								prop.initialpositionyList.Add((int)((float)setY[i]));
 							}
-							prop3.initialtypey = Prop.Initialtype.Set;
+							prop.initialtypey = Prop.Initialtype.Set;
 						}
 						else
 						{
-							if (hashtable27.ContainsKey("Random"))
+							if (positionY.ContainsKey("Random"))
 							{
-								ArrayList arrayList61 = hashtable27["Random"] as ArrayList;
-								prop3.initialposition0.y = (int)((float)arrayList61[0]);
-								prop3.initialposition1.y = (int)((float)arrayList61[1]);
-								prop3.initialtypey = Prop.Initialtype.Random;
+								ArrayList randomY = positionY["Random"] as ArrayList;
+								prop.initialposition0.y = (int)((float)randomY[0]);
+								prop.initialposition1.y = (int)((float)randomY[1]);
+								prop.initialtypey = Prop.Initialtype.Random;
 							}
 							else
 							{
-								if (hashtable27.ContainsKey("Shift"))
+								if (positionY.ContainsKey("Shift"))
 								{
-									ArrayList arrayList62 = hashtable27["Shift"] as ArrayList;
-									for (int num34 = 0; num34 < arrayList62.Count; num34++)
+									ArrayList shiftY = positionY["Shift"] as ArrayList;
+									for (int i = 0; i < shiftY.Count; i++)
 									{
-										prop3.initialpositionyList.Add((int)((float)arrayList62[num34]));
+										prop.initialpositionyList.Add((int)((float)shiftY[i]));
 									}
-									prop3.initialtypey = Prop.Initialtype.Shift;
+									prop.initialtypey = Prop.Initialtype.Shift;
 								}
 							}
 						}
 					}
-					if (hashtable25.ContainsKey("Joint"))
+					if (position.ContainsKey("Joint"))
 					{
 						// The joint is only attached when StaticPropID is non-zero. getjoint later
 						// finds the static prop by this id.
-						if ((int)((float)hashtable25["StaticPropID"]) != 0)
+						if ((int)((float)position["StaticPropID"]) != 0)
 						{
-							prop3.Jointname = (string)hashtable25["Joint"];
-							prop3.Jointid = (int)((float)hashtable25["StaticPropID"]);
+							prop.Jointname = (string)position["Joint"];
+							prop.Jointid = (int)((float)position["StaticPropID"]);
 						}
 					}
-					if (hashtable24.ContainsKey("PropPositionTransformation"))
+					if (propDefinition.ContainsKey("PropPositionTransformation"))
 					{
-						ArrayList arrayList63 = hashtable24["PropPositionTransformation"] as ArrayList;
-						for (int num35 = 0; num35 < arrayList63.Count; num35++)
+						ArrayList positionTransformations = propDefinition["PropPositionTransformation"] as ArrayList;
+						for (int i = 0; i < positionTransformations.Count; i++)
 						{
-							ArrayList arrayList64 = arrayList63[num35] as ArrayList;
-							List<Vector2> list10 = new List<Vector2>();
-							for (int num36 = 0; num36 < arrayList64.Count; num36++)
+							ArrayList transformation = positionTransformations[i] as ArrayList;
+							List<Vector2> steps = new List<Vector2>();
+							for (int j = 0; j < transformation.Count; j++)
 							{
-								ArrayList arrayList65 = arrayList64[num36] as ArrayList;
-								Vector2 item9 = new Vector2((float)((int)((float)arrayList65[0])), (float)((int)((float)arrayList65[1])));
-								list10.Add(item9);
+								ArrayList xy = transformation[j] as ArrayList;
+								Vector2 step = new Vector2((float)((int)((float)xy[0])), (float)((int)((float)xy[1])));
+								steps.Add(step);
 							}
-							prop3.PositionTransformationList.Add(list10);
+							prop.PositionTransformationList.Add(steps);
 						}
 					}
-					if (hashtable24.ContainsKey("PropRotationTransformation"))
+					if (propDefinition.ContainsKey("PropRotationTransformation"))
 					{
-						ArrayList arrayList66 = hashtable24["PropRotationTransformation"] as ArrayList;
-						for (int num37 = 0; num37 < arrayList66.Count; num37++)
+						ArrayList rotationTransformations = propDefinition["PropRotationTransformation"] as ArrayList;
+						for (int i = 0; i < rotationTransformations.Count; i++)
 						{
-							ArrayList arrayList67 = arrayList66[num37] as ArrayList;
-							List<Vector3> list11 = new List<Vector3>();
-							for (int num38 = 0; num38 < arrayList67.Count; num38++)
+							ArrayList transformation = rotationTransformations[i] as ArrayList;
+							List<Vector3> steps = new List<Vector3>();
+							for (int j = 0; j < transformation.Count; j++)
 							{
-								ArrayList arrayList68 = arrayList67[num38] as ArrayList;
-								Vector3 item10 = new Vector3((float)((int)((float)arrayList68[0])), (float)((int)((float)arrayList68[1])), (float)((int)((float)arrayList68[2])));
-								list11.Add(item10);
+								ArrayList angles = transformation[j] as ArrayList;
+								Vector3 step = new Vector3((float)((int)((float)angles[0])), (float)((int)((float)angles[1])), (float)((int)((float)angles[2])));
+								steps.Add(step);
 							}
-							prop3.RotationTransformationList.Add(list11);
+							prop.RotationTransformationList.Add(steps);
 						}
 					}
-					if (hashtable24.ContainsKey("PropSizeTransformation"))
+					if (propDefinition.ContainsKey("PropSizeTransformation"))
 					{
-						ArrayList arrayList69 = hashtable24["PropSizeTransformation"] as ArrayList;
-						for (int num39 = 0; num39 < arrayList69.Count; num39++)
+						ArrayList sizeTransformations = propDefinition["PropSizeTransformation"] as ArrayList;
+						for (int i = 0; i < sizeTransformations.Count; i++)
 						{
-							ArrayList arrayList70 = arrayList69[num39] as ArrayList;
-							List<float> list12 = new List<float>();
-							for (int num40 = 0; num40 < arrayList70.Count; num40++)
+							ArrayList transformation = sizeTransformations[i] as ArrayList;
+							List<float> steps = new List<float>();
+							for (int j = 0; j < transformation.Count; j++)
 							{
-								float item11 = (float)arrayList70[num40];
-								list12.Add(item11);
+								float step = (float)transformation[j];
+								steps.Add(step);
 							}
-							prop3.SizeTransformationList.Add(list12);
+							prop.SizeTransformationList.Add(steps);
 						}
 					}
-					if (hashtable24.ContainsKey("PropSize"))
+					if (propDefinition.ContainsKey("PropSize"))
 					{
-						ArrayList arrayList71 = hashtable24["PropSize"] as ArrayList;
-						for (int num41 = 0; num41 < arrayList71.Count; num41++)
+						ArrayList sizes = propDefinition["PropSize"] as ArrayList;
+						for (int i = 0; i < sizes.Count; i++)
 						{
-							prop3.InitialSizeList.Add((float)arrayList71[num41]);
+							prop.InitialSizeList.Add((float)sizes[i]);
 						}
 					}
-					if (hashtable24.ContainsKey("PropRotation"))
+					if (propDefinition.ContainsKey("PropRotation"))
 					{
-						ArrayList arrayList72 = hashtable24["PropRotation"] as ArrayList;
-						for (int num42 = 0; num42 < arrayList72.Count; num42++)
+						ArrayList rotations = propDefinition["PropRotation"] as ArrayList;
+						for (int i = 0; i < rotations.Count; i++)
 						{
-							ArrayList arrayList73 = arrayList72[num42] as ArrayList;
-							Vector3 item12 = new Vector3((float)((int)((float)arrayList73[0])), (float)((int)((float)arrayList73[1])), (float)((int)((float)arrayList73[2])));
-							prop3.InitialRotationList.Add(item12);
+							ArrayList angles = rotations[i] as ArrayList;
+							Vector3 rotation = new Vector3((float)((int)((float)angles[0])), (float)((int)((float)angles[1])), (float)((int)((float)angles[2])));
+							prop.InitialRotationList.Add(rotation);
 						}
 					}
-					prop3.PropActive = (bool)hashtable24["PropActive"];
-					if (hashtable24.ContainsKey("PropVisible"))
+					prop.PropActive = (bool)propDefinition["PropActive"];
+					if (propDefinition.ContainsKey("PropVisible"))
 					{
-						ArrayList arrayList74 = hashtable24["PropVisible"] as ArrayList;
-						for (int num43 = 0; num43 < arrayList74.Count; num43++)
+						ArrayList visibleTimes = propDefinition["PropVisible"] as ArrayList;
+						for (int i = 0; i < visibleTimes.Count; i++)
 						{
-							prop3.InitialTimeList.Add((int)((float)arrayList74[num43]));
+							prop.InitialTimeList.Add((int)((float)visibleTimes[i]));
 						}
 					}
-					if (hashtable24.ContainsKey("PropLifeTime"))
+					if (propDefinition.ContainsKey("PropLifeTime"))
 					{
-						ArrayList arrayList75 = hashtable24["PropLifeTime"] as ArrayList;
-						for (int num44 = 0; num44 < arrayList75.Count; num44++)
+						ArrayList lifeTimes = propDefinition["PropLifeTime"] as ArrayList;
+						for (int i = 0; i < lifeTimes.Count; i++)
 						{
-							prop3.LifeTimeList.Add((int)((float)arrayList75[num44]));
+							prop.LifeTimeList.Add((int)((float)lifeTimes[i]));
 						}
 					}
-					if (hashtable24.ContainsKey("PropCycleTime"))
+					if (propDefinition.ContainsKey("PropCycleTime"))
 					{
-						ArrayList arrayList76 = hashtable24["PropCycleTime"] as ArrayList;
-						for (int num45 = 0; num45 < arrayList76.Count; num45++)
+						ArrayList cycleTimes = propDefinition["PropCycleTime"] as ArrayList;
+						for (int i = 0; i < cycleTimes.Count; i++)
 						{
-							prop3.CycleTimeList.Add((int)((float)arrayList76[num45]));
+							prop.CycleTimeList.Add((int)((float)cycleTimes[i]));
 						}
 					}
-					if (hashtable24.ContainsKey("PropHitable"))
+					if (propDefinition.ContainsKey("PropHitable"))
 					{
-						ArrayList arrayList77 = hashtable24["PropHitable"] as ArrayList;
-						for (int num46 = 0; num46 < arrayList77.Count; num46++)
+						ArrayList hitableTimes = propDefinition["PropHitable"] as ArrayList;
+						for (int i = 0; i < hitableTimes.Count; i++)
 						{
-							prop3.InitialHitableTimeList.Add((int)((float)arrayList77[num46]));
+							prop.InitialHitableTimeList.Add((int)((float)hitableTimes[i]));
 						}
 					}
 					// PropEffectBuffer, PropShake, PropHitCount and PropActive are required keys.
 					// Only the first entry of PropHitCount is used.
-					ArrayList arrayList78 = hashtable24["PropEffectBuffer"] as ArrayList;
-					foreach (Hashtable hashtable28 in arrayList78)
+					ArrayList effects = propDefinition["PropEffectBuffer"] as ArrayList;
+					foreach (Hashtable effect in effects)
 					{
-						Propeffectdef propeffectdef3 = new Propeffectdef();
-						propeffectdef3.effectname = (string)hashtable28["EffectName"];
-						propeffectdef3.times = (int)((float)hashtable28["Times"]);
-						prop3.PropEffectBuffer.Add(propeffectdef3);
+						Propeffectdef propeffectdef = new Propeffectdef();
+						propeffectdef.effectname = (string)effect["EffectName"];
+						propeffectdef.times = (int)((float)effect["Times"]);
+						prop.PropEffectBuffer.Add(propeffectdef);
 					}
-					prop3.Shake = (int)((float)hashtable24["PropShake"]);
-					ArrayList arrayList79 = hashtable24["PropHitCount"] as ArrayList;
-					prop3.HitCount = (int)((float)arrayList79[0]);
-					if (hashtable23.ContainsKey("PropPositiveHitingAction"))
+					prop.Shake = (int)((float)propDefinition["PropShake"]);
+					ArrayList hitCounts = propDefinition["PropHitCount"] as ArrayList;
+					prop.HitCount = (int)((float)hitCounts[0]);
+					if (member.ContainsKey("PropPositiveHitingAction"))
 					{
-						ArrayList arrayList80 = hashtable23["PropPositiveHitingAction"] as ArrayList;
-						foreach (Hashtable hashtable29 in arrayList80)
+						ArrayList positiveActions = member["PropPositiveHitingAction"] as ArrayList;
+						foreach (Hashtable hitAction in positiveActions)
 						{
 							PropAction propAction = new PropAction();
-							if (hashtable29.ContainsKey("SetProp"))
+							if (hitAction.ContainsKey("SetProp"))
 							{
-								ArrayList arrayList81 = hashtable29["SetProp"] as ArrayList;
-								for (int num47 = 0; num47 < arrayList81.Count; num47++)
+								ArrayList setProps = hitAction["SetProp"] as ArrayList;
+								for (int i = 0; i < setProps.Count; i++)
 								{
-									Hashtable ht5 = arrayList81[num47] as Hashtable;
+									Hashtable ht = setProps[i] as Hashtable;
 									// "Set" actions default to this prop's own id unless the entry
 									// gives a non-zero "ID".
-									this.readaction(ht5, ref propAction.ap, prop3.id, "Set");
+									this.readaction(ht, ref propAction.ap, prop.id, "Set");
 								}
 							}
-							if (hashtable29.ContainsKey("SetStaticProp"))
+							if (hitAction.ContainsKey("SetStaticProp"))
 							{
-								ArrayList arrayList82 = hashtable29["SetStaticProp"] as ArrayList;
-								for (int num48 = 0; num48 < arrayList82.Count; num48++)
+								ArrayList setStaticProps = hitAction["SetStaticProp"] as ArrayList;
+								for (int i = 0; i < setStaticProps.Count; i++)
 								{
-									Hashtable ht6 = arrayList82[num48] as Hashtable;
-									this.readaction(ht6, ref propAction.ap, prop3.id, "SetStatic");
+									Hashtable ht = setStaticProps[i] as Hashtable;
+									this.readaction(ht, ref propAction.ap, prop.id, "SetStatic");
 								}
 							}
-							if (hashtable29.ContainsKey("Condition"))
+							if (hitAction.ContainsKey("Condition"))
 							{
-								this.readcondition(hashtable29["Condition"] as ArrayList, ref propAction.condition);
+								this.readcondition(hitAction["Condition"] as ArrayList, ref propAction.condition);
 							}
-							if (hashtable29.ContainsKey("Score"))
+							if (hitAction.ContainsKey("Score"))
 							{
 								ActionProperty actionProperty = new ActionProperty();
-								actionProperty.id = prop3.id;
+								actionProperty.id = prop.id;
 								actionProperty.property = "Score";
-								actionProperty.value = hashtable29["Score"];
+								actionProperty.value = hitAction["Score"];
 								propAction.ap.Add(actionProperty);
 							}
-							if (hashtable29.ContainsKey("NarratorSound"))
+							if (hitAction.ContainsKey("NarratorSound"))
 							{
-								ActionProperty actionProperty2 = new ActionProperty();
-								actionProperty2.id = prop3.id;
-								actionProperty2.property = "NarratorSound";
-								actionProperty2.value = hashtable29["NarratorSound"];
-								propAction.ap.Add(actionProperty2);
+								ActionProperty actionProperty = new ActionProperty();
+								actionProperty.id = prop.id;
+								actionProperty.property = "NarratorSound";
+								actionProperty.value = hitAction["NarratorSound"];
+								propAction.ap.Add(actionProperty);
 							}
-							prop3.positiveHitingAction.Add(propAction);
+							prop.positiveHitingAction.Add(propAction);
 						}
 					}
-					if (hashtable23.ContainsKey("PropNegtiveHitingAction"))
+					if (member.ContainsKey("PropNegtiveHitingAction"))
 					{
-						ArrayList arrayList83 = hashtable23["PropNegtiveHitingAction"] as ArrayList;
-						foreach (Hashtable hashtable30 in arrayList83)
+						ArrayList negativeActions = member["PropNegtiveHitingAction"] as ArrayList;
+						foreach (Hashtable hitAction in negativeActions)
 						{
-							PropAction propAction2 = new PropAction();
-							if (hashtable30.ContainsKey("SetProp"))
+							PropAction propAction = new PropAction();
+							if (hitAction.ContainsKey("SetProp"))
 							{
-								ArrayList arrayList84 = hashtable30["SetProp"] as ArrayList;
-								for (int num49 = 0; num49 < arrayList84.Count; num49++)
+								ArrayList setProps = hitAction["SetProp"] as ArrayList;
+								for (int i = 0; i < setProps.Count; i++)
 								{
-									Hashtable ht7 = arrayList84[num49] as Hashtable;
-									this.readaction(ht7, ref propAction2.ap, prop3.id, "Set");
+									Hashtable ht = setProps[i] as Hashtable;
+									this.readaction(ht, ref propAction.ap, prop.id, "Set");
 								}
 							}
-							if (hashtable30.ContainsKey("SetStaticProp"))
+							if (hitAction.ContainsKey("SetStaticProp"))
 							{
-								ArrayList arrayList85 = hashtable30["SetStaticProp"] as ArrayList;
-								for (int num50 = 0; num50 < arrayList85.Count; num50++)
+								ArrayList setStaticProps = hitAction["SetStaticProp"] as ArrayList;
+								for (int i = 0; i < setStaticProps.Count; i++)
 								{
-									Hashtable ht8 = arrayList85[num50] as Hashtable;
-									this.readaction(ht8, ref propAction2.ap, prop3.id, "SetStatic");
+									Hashtable ht = setStaticProps[i] as Hashtable;
+									this.readaction(ht, ref propAction.ap, prop.id, "SetStatic");
 								}
 							}
-							if (hashtable30.ContainsKey("Condition"))
+							if (hitAction.ContainsKey("Condition"))
 							{
-								this.readcondition(hashtable30["Condition"] as ArrayList, ref propAction2.condition);
+								this.readcondition(hitAction["Condition"] as ArrayList, ref propAction.condition);
 							}
-							if (hashtable30.ContainsKey("Score"))
+							if (hitAction.ContainsKey("Score"))
 							{
-								ActionProperty actionProperty3 = new ActionProperty();
-								actionProperty3.id = prop3.id;
-								actionProperty3.property = "Score";
-								actionProperty3.value = hashtable30["Score"];
-								propAction2.ap.Add(actionProperty3);
+								ActionProperty actionProperty = new ActionProperty();
+								actionProperty.id = prop.id;
+								actionProperty.property = "Score";
+								actionProperty.value = hitAction["Score"];
+								propAction.ap.Add(actionProperty);
 							}
-							if (hashtable30.ContainsKey("NarratorSound"))
+							if (hitAction.ContainsKey("NarratorSound"))
 							{
-								ActionProperty actionProperty4 = new ActionProperty();
-								actionProperty4.id = prop3.id;
-								actionProperty4.property = "NarratorSound";
-								actionProperty4.value = hashtable30["NarratorSound"];
-								propAction2.ap.Add(actionProperty4);
+								ActionProperty actionProperty = new ActionProperty();
+								actionProperty.id = prop.id;
+								actionProperty.property = "NarratorSound";
+								actionProperty.value = hitAction["NarratorSound"];
+								propAction.ap.Add(actionProperty);
 							}
-							prop3.negtiveHitingAction.Add(propAction2);
+							prop.negtiveHitingAction.Add(propAction);
 						}
 					}
-					if (hashtable23.ContainsKey("PropEndingAction"))
+					if (member.ContainsKey("PropEndingAction"))
 					{
-						Hashtable hashtable31 = hashtable23["PropEndingAction"] as Hashtable;
-						if (hashtable31.ContainsKey("SetProp"))
+						Hashtable ending = member["PropEndingAction"] as Hashtable;
+						if (ending.ContainsKey("SetProp"))
 						{
-							ArrayList arrayList86 = hashtable31["SetProp"] as ArrayList;
-							for (int num51 = 0; num51 < arrayList86.Count; num51++)
+							ArrayList setProps = ending["SetProp"] as ArrayList;
+							for (int i = 0; i < setProps.Count; i++)
 							{
-								Hashtable ht9 = arrayList86[num51] as Hashtable;
-								this.readaction(ht9, ref prop3.endingAction.ap, prop3.id, "Set");
+								Hashtable ht = setProps[i] as Hashtable;
+								this.readaction(ht, ref prop.endingAction.ap, prop.id, "Set");
 							}
 						}
-						if (hashtable31.ContainsKey("SetStaticProp"))
+						if (ending.ContainsKey("SetStaticProp"))
 						{
-							ArrayList arrayList87 = hashtable31["SetStaticProp"] as ArrayList;
-							for (int num52 = 0; num52 < arrayList87.Count; num52++)
+							ArrayList setStaticProps = ending["SetStaticProp"] as ArrayList;
+							for (int i = 0; i < setStaticProps.Count; i++)
 							{
-								Hashtable ht10 = arrayList87[num52] as Hashtable;
-								this.readaction(ht10, ref prop3.endingAction.ap, prop3.id, "SetStatic");
+								Hashtable ht = setStaticProps[i] as Hashtable;
+								this.readaction(ht, ref prop.endingAction.ap, prop.id, "SetStatic");
 							}
 						}
-						if (hashtable31.ContainsKey("Condition"))
+						if (ending.ContainsKey("Condition"))
 						{
-							this.readcondition(hashtable31["Condition"] as ArrayList, ref prop3.endingAction.condition);
+							this.readcondition(ending["Condition"] as ArrayList, ref prop.endingAction.condition);
 						}
-						if (hashtable31.ContainsKey("Score"))
+						if (ending.ContainsKey("Score"))
 						{
-							ActionProperty actionProperty5 = new ActionProperty();
-							actionProperty5.id = prop3.id;
-							actionProperty5.property = "Score";
-							actionProperty5.value = hashtable31["Score"];
-							prop3.endingAction.ap.Add(actionProperty5);
+							ActionProperty actionProperty = new ActionProperty();
+							actionProperty.id = prop.id;
+							actionProperty.property = "Score";
+							actionProperty.value = ending["Score"];
+							prop.endingAction.ap.Add(actionProperty);
 						}
-						if (hashtable31.ContainsKey("NarratorSound"))
+						if (ending.ContainsKey("NarratorSound"))
 						{
-							ActionProperty actionProperty6 = new ActionProperty();
-							actionProperty6.id = prop3.id;
-							actionProperty6.property = "NarratorSound";
-							actionProperty6.value = hashtable31["NarratorSound"];
-							prop3.endingAction.ap.Add(actionProperty6);
+							ActionProperty actionProperty = new ActionProperty();
+							actionProperty.id = prop.id;
+							actionProperty.property = "NarratorSound";
+							actionProperty.value = ending["NarratorSound"];
+							prop.endingAction.ap.Add(actionProperty);
 						}
 					}
 					// Prop objects are shared across every start of this group, and startgroup
 					// overwrites their drawn positions and times in place.
-					gameGroup.members.Add(prop3);
+					gameGroup.members.Add(prop);
 				}
 				gameLevel.gamegroups.Add(gameGroup);
 			}
@@ -1128,57 +1128,57 @@ public class mainctrl : MonoBehaviour
 	{
 		for (int i = 0; i < Conditions.Count; i++)
 		{
-			Hashtable hashtable = Conditions[i] as Hashtable;
+			Hashtable entry = Conditions[i] as Hashtable;
 			mainctrl.Condition condition = new mainctrl.Condition ();
-			if (hashtable.ContainsKey("GameScore"))
+			if (entry.ContainsKey("GameScore"))
 			{
-				Hashtable hashtable2 = hashtable["GameScore"] as Hashtable;
-				condition.scoreoperation = (string)hashtable2["Operation"];
-				condition.scorevalue = (int)((float)hashtable2["Value"]);
+				Hashtable gameScore = entry["GameScore"] as Hashtable;
+				condition.scoreoperation = (string)gameScore["Operation"];
+				condition.scorevalue = (int)((float)gameScore["Value"]);
 			}
-			if (hashtable.ContainsKey("GameTime"))
+			if (entry.ContainsKey("GameTime"))
 			{
-				Hashtable hashtable3 = hashtable["GameTime"] as Hashtable;
-				condition.timeoperation = (string)hashtable3["Operation"];
-				condition.timevalue = (int)((float)hashtable3["Value"]);
+				Hashtable gameTime = entry["GameTime"] as Hashtable;
+				condition.timeoperation = (string)gameTime["Operation"];
+				condition.timevalue = (int)((float)gameTime["Value"]);
 			}
-			if (hashtable.ContainsKey("Then"))
+			if (entry.ContainsKey("Then"))
 			{
-				Hashtable hashtable4 = hashtable["Then"] as Hashtable;
-				if (hashtable4.ContainsKey("SetStaticProp"))
+				Hashtable thenBranch = entry["Then"] as Hashtable;
+				if (thenBranch.ContainsKey("SetStaticProp"))
 				{
-					ArrayList arrayList = hashtable4["SetStaticProp"] as ArrayList;
-					for (int j = 0; j < arrayList.Count; j++)
+					ArrayList setStaticProps = thenBranch["SetStaticProp"] as ArrayList;
+					for (int j = 0; j < setStaticProps.Count; j++)
 					{
-						Hashtable ht = arrayList[j] as Hashtable;
+						Hashtable ht = setStaticProps[j] as Hashtable;
 						this.readaction(ht, ref condition.thenvalue, 0, "SetStatic");
 					}
 				}
 				for (int k = 0; k < this.publicproperty.Length; k++)
 				{
-					if (hashtable4.ContainsKey(this.publicproperty[k]))
+					if (thenBranch.ContainsKey(this.publicproperty[k]))
 					{
-						this.readaction(hashtable4[this.publicproperty[k]], ref condition.thenvalue, this.publicproperty[k]);
+						this.readaction(thenBranch[this.publicproperty[k]], ref condition.thenvalue, this.publicproperty[k]);
 					}
 				}
 			}
-			if (hashtable.ContainsKey("Else"))
+			if (entry.ContainsKey("Else"))
 			{
-				Hashtable hashtable5 = hashtable["Else"] as Hashtable;
-				if (hashtable5.ContainsKey("SetStaticProp"))
+				Hashtable elseBranch = entry["Else"] as Hashtable;
+				if (elseBranch.ContainsKey("SetStaticProp"))
 				{
-					ArrayList arrayList2 = hashtable5["SetStaticProp"] as ArrayList;
-					for (int l = 0; l < arrayList2.Count; l++)
+					ArrayList setStaticProps = elseBranch["SetStaticProp"] as ArrayList;
+					for (int l = 0; l < setStaticProps.Count; l++)
 					{
-						Hashtable ht2 = arrayList2[l] as Hashtable;
-						this.readaction(ht2, ref condition.elsevalue, 0, "SetStatic");
+						Hashtable ht = setStaticProps[l] as Hashtable;
+						this.readaction(ht, ref condition.elsevalue, 0, "SetStatic");
 					}
 				}
 				for (int m = 0; m < this.publicproperty.Length; m++)
 				{
-					if (hashtable5.ContainsKey(this.publicproperty[m]))
+					if (elseBranch.ContainsKey(this.publicproperty[m]))
 					{
-						this.readaction(hashtable5[this.publicproperty[m]], ref condition.elsevalue, this.publicproperty[m]);
+						this.readaction(elseBranch[this.publicproperty[m]], ref condition.elsevalue, this.publicproperty[m]);
 					}
 				}
 			}
@@ -1266,10 +1266,10 @@ public class mainctrl : MonoBehaviour
 			}
 			else
 			{
-				foreach (ActionProperty current2 in condition[i].elsevalue)
+				foreach (ActionProperty current in condition[i].elsevalue)
 				{
-					Debug.Log("conditionelse:" + current2.id + current2.property);
-					this.broadcastaction(-1, current2);
+					Debug.Log("conditionelse:" + current.id + current.property);
+					this.broadcastaction(-1, current);
 				}
 			}
 		}
@@ -1282,11 +1282,11 @@ public class mainctrl : MonoBehaviour
 	/// </summary>
 	private void readaction(Hashtable ht, ref List<ActionProperty> settings, int id, string s)
 	{
-		int id2 = id;
+		int targetId = id;
 		// A zero or missing "ID" keeps the caller's default id.
 		if (ht.ContainsKey("ID") && (int)((float)ht["ID"]) != 0)
 		{
-			id2 = (int)((float)ht["ID"]);
+			targetId = (int)((float)ht["ID"]);
 		}
 		foreach (string str in ((IEnumerable)ht.Keys))
 		{
@@ -1294,15 +1294,15 @@ public class mainctrl : MonoBehaviour
 			{
 				ActionProperty actionProperty = new ActionProperty();
 				actionProperty.property = "Set" + str;
-				actionProperty.id = id2;
+				actionProperty.id = targetId;
 				actionProperty.value = ht[str];
 				settings.Add(actionProperty);
 			}
 		}
-		ActionProperty actionProperty2 = new ActionProperty();
-		actionProperty2.property = s + "Propplayanime";
-		actionProperty2.id = id2;
-		settings.Add(actionProperty2);
+		ActionProperty playAnimeAction = new ActionProperty();
+		playAnimeAction.property = s + "Propplayanime";
+		playAnimeAction.id = targetId;
+		settings.Add(playAnimeAction);
 	}
 	/// <summary>
 	/// Builds one action from a publicproperty key. Score and NarratorSound keep their raw value,
@@ -1314,18 +1314,18 @@ public class mainctrl : MonoBehaviour
 		actionProperty.property = key;
 		if (key.StartsWith("Set"))
 		{
-			Hashtable hashtable = value as Hashtable;
-			if (hashtable.ContainsKey("ID") && (int)((float)hashtable["ID"]) != 0)
+			Hashtable entry = value as Hashtable;
+			if (entry.ContainsKey("ID") && (int)((float)entry["ID"]) != 0)
 			{
-				actionProperty.id = (int)((float)hashtable["ID"]);
+				actionProperty.id = (int)((float)entry["ID"]);
 			}
 			else
 			{
 				actionProperty.id = 0;
 			}
-			if (hashtable.ContainsKey("Value"))
+			if (entry.ContainsKey("Value"))
 			{
-				actionProperty.value = hashtable["Value"];
+				actionProperty.value = entry["Value"];
 			}
 		}
 		else
@@ -1346,12 +1346,12 @@ public class mainctrl : MonoBehaviour
 	{
 		if (ap.property.Equals("Score"))
 		{
-			ArrayList arrayList = ap.value as ArrayList;
-			if (arrayList.Count > 0)
+			ArrayList scores = ap.value as ArrayList;
+			if (scores.Count > 0)
 			{
 				// One score is drawn at random from the listed values. Example: [5,10] adds either
 				// 5 or 10.
-				int score = (int)((float)arrayList[UnityEngine.Random.Range(0, arrayList.Count)]);
+				int score = (int)((float)scores[UnityEngine.Random.Range(0, scores.Count)]);
 				this.changescore(score);
 			}
 		}
@@ -1359,13 +1359,13 @@ public class mainctrl : MonoBehaviour
 		{
 			if (ap.property.Equals("NarratorSound"))
 			{
-				List<string> list = new List<string>();
-				ArrayList arrayList2 = ap.value as ArrayList;
-				foreach (string current in arrayList2)
+				List<string> sounds = new List<string>();
+				ArrayList soundNames = ap.value as ArrayList;
+				foreach (string current in soundNames)
 				{
-					list.Add(current);
+					sounds.Add(current);
 				}
-				this.playsound(list);
+				this.playsound(sounds);
 			}
 		}
 		for (int i = 0; i < base.transform.childCount; i++)
@@ -1897,24 +1897,24 @@ public class mainctrl : MonoBehaviour
 	/// </summary>
 	private float currlevelscorepercent()
 	{
-		float num = 0f;
+		float percent = 0f;
 		if (this.currentlevel == 0)
 		{
-			num = (float)this.totalscore * 1f / (float)this.gamerounds[this.currentlevel].LevelOverScore;
+			percent = (float)this.totalscore * 1f / (float)this.gamerounds[this.currentlevel].LevelOverScore;
 		}
 		else
 		{
-			num = ((float)this.totalscore - (float)this.gamerounds[this.currentlevel - 1].LevelOverScore) * 1f / ((float)this.gamerounds[this.currentlevel].LevelOverScore - (float)this.gamerounds[this.currentlevel - 1].LevelOverScore);
+			percent = ((float)this.totalscore - (float)this.gamerounds[this.currentlevel - 1].LevelOverScore) * 1f / ((float)this.gamerounds[this.currentlevel].LevelOverScore - (float)this.gamerounds[this.currentlevel - 1].LevelOverScore);
 		}
-		if (num <= 0f)
+		if (percent <= 0f)
 		{
-			num = 0f;
+			percent = 0f;
 		}
-		if (num >= 1f)
+		if (percent >= 1f)
 		{
-			num = 1f;
+			percent = 1f;
 		}
-		return num;
+		return percent;
 	}
 	/// <summary>
 	/// Keeps the score from falling below the threshold already reached. Level 0 is floored at 0;
