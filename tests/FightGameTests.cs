@@ -109,7 +109,8 @@ public class FightGameTests : PlayerTest
 	{
 		mycontrol control = Start(false);
 		master m = control.master.GetComponent<master>();
-		// Standing still: each guard round costs 5 at level 1.
+		// Standing still: each guard round costs 5 at level 1. The rounds are drawn from a fixed seed, so one comes in time.
+		UnityEngine.Random.InitState(1);
 		Until(() => Play(m, false) && control.life_player < 200, 1200);
 		Assert.Equal(195, control.life_player);
 		Assert.Equal(control.life_player / 200f, control.life[0].fillAmount);
