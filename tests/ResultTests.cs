@@ -58,8 +58,8 @@ public class ResultTests : PlayerTest
 		Until(() => UnityEngine.Object.FindObjectOfType<Lobby>() != null && Loaded);
 	}
 
-	[Fact]
-	public void AResultThatCannotBeSentIsKeptAndTheUserDialogSendsItLater()
+	/// <summary>The lobby opens with the unsent result k1 saved and the records down, so its upload fails; the save file's path.</summary>
+	string ToLobbyWithAnUnsentResult()
 	{
 		string save = Application.persistentDataPath + "/local.save";
 		File.WriteAllText(save, "[{\"user\":\"u\",\"playDateTime\":\"2026-01-05 10:00:00\",\"gameName\":\"boxing\",\"gameTime\":10,\"gameScore\":80,"
@@ -70,6 +70,13 @@ public class ResultTests : PlayerTest
 		ToLobby();
 		DismissNotice();
 		Until(() => ResultCommiter.instance.results.Count == 0);
+		return save;
+	}
+
+	[Fact]
+	public void AResultThatCannotBeSentIsKeptAndTheUserDialogSendsItLater()
+	{
+		string save = ToLobbyWithAnUnsentResult();
 		Assert.Contains("\"key\":\"k1\"", File.ReadAllText(save));
 		Press(KeyCode.UpArrow, KeyCode.UpArrow, KeyCode.Return);
 		UserDialog dialog = UI.userDialog;
@@ -87,16 +94,8 @@ public class ResultTests : PlayerTest
 	[Fact]
 	public void ARepeatedResultEntryCommitsOnceAndKeepsTheEarlierUnsentResult()
 	{
-		string save = Application.persistentDataPath + "/local.save";
-		File.WriteAllText(save, "[{\"user\":\"u\",\"playDateTime\":\"2026-01-05 10:00:00\",\"gameName\":\"boxing\",\"gameTime\":10,\"gameScore\":80,"
-			+ "\"calorie\":30,\"key\":\"k1\",\"token\":\"demo-token\",\"remark\":\"\",\"sign\":\"s\",\"watch_video\":false,\"photoString\":[]}]");
-		PlayerPrefs.SetInt("FirstTimeInstall3.0", 1);
-		PlayerPrefs.SetInt("FirstTimeInstall3.2", 1);
-		server.SetRecordsDown(true);
 		Frames((750, true), (1, false));
-		ToLobby();
-		DismissNotice();
-		Until(() => ResultCommiter.instance.results.Count == 0);
+		string save = ToLobbyWithAnUnsentResult();
 
 		// The records come back; 晨间瑜伽 is played, its result entered twice and committed once.
 		server.SetRecordsDown(false);
