@@ -222,10 +222,10 @@ public class ConfigDialog : MonoBehaviour
 	/// </summary>
 	private void SetButtonNav()
 	{
-		Navigation nav = new Navigation ();
-		nav.mode = Navigation.Mode.Explicit;
-
 		for (int i = 0; i < btns.Length; i++) {
+			// Each button starts with no targets, so an absent or hidden neighbour leaves no link.
+			Navigation nav = new Navigation ();
+			nav.mode = Navigation.Mode.Explicit;
 			if (i % 4 != 0 && btns [i - 1].GetComponent<CanvasGroup> ().alpha > 0) {
 				nav.selectOnLeft = btns [i - 1];
 			}

@@ -98,6 +98,9 @@ public class SettingsTests : PlayerTest
 		Assert.False(GameConfig.enableSE);
 		Assert.Equal(GameConfig.MotionCheck.Low, GameConfig.motionCheck);
 		Assert.False(GameConfig.enableBGM);
+		// An arrow towards a hidden option (11, above 15) leads nowhere, not to an earlier button's target.
+		Press(KeyCode.DownArrow, KeyCode.DownArrow, KeyCode.RightArrow, KeyCode.RightArrow, KeyCode.UpArrow);
+		Assert.Same(Buttons[15].gameObject, Selectable.selected);
 	}
 
 	[Fact]
