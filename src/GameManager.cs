@@ -486,7 +486,13 @@ public class GameManager : MonoBehaviour
 			while ((zip = zipInStream.GetNextEntry()) != null)
 			{
 				Debug.Log("name is:" + zip.Name + " zipStream " + zipInStream);
-				UnzipFile(zip, zipInStream, packagePath);
+				// An entry that can't be written fails the install: nothing is recorded.
+				if (!UnzipFile(zip, zipInStream, packagePath))
+				{
+					zipInStream.Close();
+					d.SendInstallEvent(InstallEvent.InstallFail, null);
+					yield break;
+				}
 				yield return new WaitForEndOfFrame();
 			}
 			try
@@ -566,7 +572,7 @@ public class GameManager : MonoBehaviour
 	/// <param name="zip"></param>
 	/// <param name="zipInStream"></param>
 	/// <param name="dirPath"></param>
-	private static void UnzipFile(ZipEntry zip, ZipInputStream zipInStream, string dirPath)
+	private static bool UnzipFile(ZipEntry zip, ZipInputStream zipInStream, string dirPath)
 	{
 		try
 		{
@@ -607,7 +613,7 @@ public class GameManager : MonoBehaviour
 				if (!IsInsideDirectory(path, dirPath))
 				{
 					Debug.Log("Skip entry outside package folder: " + zip.Name);
-					return;
+					return true;
 				}
 				//判断一下,如果是文件夹先创建文件夹,如果是文件再创建文件到指定的目录下
 				if (IsDirectory(path))
@@ -649,7 +655,9 @@ public class GameManager : MonoBehaviour
 		catch (Exception ex)
 		{
 			Debug.Log(ex.Message);
+			return false;
 		}
+		return true;
 	}
 	/// <summary>
 	///判断是否是是文件夹

@@ -111,6 +111,20 @@ public class CourseTests : PlayerTest
 		Assert.False(yoga.dlbtn.activeSelf);
 	}
 
+	[Fact]
+	public void APackageEntryThatCannotBeWrittenFailsTheInstall()
+	{
+		ToLobby();
+		DismissNotice();
+		UIGameListItem yoga = Open("推荐", 0);
+		// A folder stands where the package's Version.txt goes.
+		Directory.CreateDirectory(Installs + "/" + ((DownloadableGame)Get(yoga, "dlg")).md5 + "/Version.txt");
+		Download(yoga);
+		Assert.Empty(GameManager.installGames);
+		Assert.True(yoga.dlbtn.activeSelf);
+		Assert.False(yoga.playbtn.activeSelf);
+	}
+
 	/// <summary>Installs the course and plays it; returns when Loading has done its part.</summary>
 	void Play(string tab, int index)
 	{
