@@ -38,9 +38,10 @@ public class LevelUp : MonoBehaviour {
 		name = "youxi_ui_shuzi0" + level % 10;
 		levelNumberSprite [2].spriteName = name;
 		s.spriteName = name;
+		// Active first: an inactive object's animation does not play.
+		gameObject.SetActive (true);
 		gameObject.GetComponent<Animation>().Play("Levelup_show");
 		gameObject.GetComponent<Animation>().PlayQueued("Levelup_hide");
-		gameObject.SetActive (true);
 		// Deactivates after both queued clips have played.
 		Invoke ("close", gameObject.GetComponent<Animation>()["Levelup_show"].length + gameObject.GetComponent<Animation>()["Levelup_hide"].length);
 	}

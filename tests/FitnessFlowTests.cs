@@ -75,6 +75,7 @@ public class FitnessFlowTests : PlayerTest
 		EngineHost.RunFor(0.2f);
 		Assert.Equal(0.5f, gaming.progress.value);
 		Assert.True(gaming.levelUp.gameObject.activeSelf);
+		Assert.True(gaming.levelUp.GetComponent<Animation>().isPlaying);
 		Assert.Equal("1", gaming.levelUI.levelLabel.text);
 		EngineHost.RunFor(10);
 		Assert.False(gaming.levelUp.gameObject.activeSelf);

@@ -329,8 +329,10 @@ namespace UnityEngine
 
 		public bool isPlaying { get { Advance(); return current != null; } }
 		public bool Play() { return clip != null && Play(clip.name); }
+		/// <summary>An inactive object's animation does not play (false).</summary>
 		public bool Play(string animation)
 		{
+			if (!isActiveAndEnabled) return false;
 			AnimationState s = this[animation];
 			if (s == null) { Debug.LogWarning("The animation state " + animation + " could not be played because it couldn't be found!"); return false; }
 			if (current != null) current.enabled = false;
@@ -342,6 +344,7 @@ namespace UnityEngine
 		{
 			AnimationState s = this[animation];
 			if (s == null) { Debug.LogWarning("The animation state " + animation + " could not be played because it couldn't be found!"); return null; }
+			if (!isActiveAndEnabled) return null;
 			if (!isPlaying) Play(animation); else queue.Add(s);
 			return s;
 		}
