@@ -56,12 +56,13 @@ public class AutoAdjustCameraAspect : MonoBehaviour
         }
 
         // A culling mask of 0 and a depth of -100 make the background camera draw only the clear
-        // colour, behind every other camera.
+        // colour, behind every other camera; it keeps the whole screen, so the bars are cleared.
         if (backgroundCam == null)
         {
             var go = new GameObject("backgroundCam");
             go.transform.parent = transform;
             go.AddComponent<Camera>();
+            go.AddComponent<SkipCameraAdjust>();
             go.GetComponent<Camera>().cullingMask = 0;
             go.GetComponent<Camera>().depth = -100;
             go.GetComponent<Camera>().clearFlags = CameraClearFlags.SolidColor;

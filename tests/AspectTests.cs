@@ -22,6 +22,7 @@ public class AspectTests : SceneTest
 		Assert.Equal(new Rect(0, 0, 1024, 768), video.pixelRect);
 		Assert.Equal(-100f, a.backgroundCam.depth);
 		Assert.Equal(0, a.backgroundCam.cullingMask);
+		Assert.Equal(new Rect(0, 0, 1024, 768), a.backgroundCam.pixelRect);
 
 		Screen.SetResolution(2560, 1080, true);
 		EngineHost.Frame();
