@@ -31,13 +31,16 @@ public class UtilityTests : SceneTest
 	{
 		var m = Matrix4x4.identity;
 		m.m00 = 0; m.m01 = -1; m.m10 = 1; m.m11 = 0;
-		m.m30 = 1; m.m31 = 2; m.m32 = 10;
+		m.m03 = 1; m.m13 = 2; m.m23 = 10;
 		var t = new GameObject("bone").transform;
 		Utils.Matrix4x4ToTransform(m, t);
-		Assert.Equal(new Vector3(1, 2, 2), t.position);
+		Assert.Equal(new Vector3(1, 2, 10), t.position);
 		Assert.Equal(90f, t.eulerAngles.z, 2);
-		m.m00 = 2; m.m11 = 3;
-		Assert.Equal(new Vector3(Mathf.Sqrt(5), Mathf.Sqrt(10), 1), Utils.GetScale(m));
+		// A half turn about z; the quarter turn scaled by 2 along x and 3 along y.
+		m.m00 = -1; m.m01 = 0; m.m10 = 0; m.m11 = -1;
+		Assert.Equal(180f, Utils.GetRotation(m).eulerAngles.z, 2);
+		m.m00 = 0; m.m01 = -3; m.m10 = 2; m.m11 = 0;
+		Assert.Equal(new Vector3(2, 3, 1), Utils.GetScale(m));
 	}
 
 	[Fact]
